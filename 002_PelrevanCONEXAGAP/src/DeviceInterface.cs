@@ -1105,8 +1105,9 @@ namespace Pelrevan.CONEXAGAP
         {
             if (m_ConexInterface != null && !m_CommunicationIsStopped)
             {
-                // The last state and positions are read while the link is still open, before the
-                // instrument is closed.
+                // Marked stopped first, so a failing read below does not call Disconnect again.
+                // The last state and positions are read before the instrument is closed.
+                m_CommunicationIsStopped = true;
                 UpdateControllerState();
                 for (int nAxis = 0; nAxis < 2; nAxis++)
                 {

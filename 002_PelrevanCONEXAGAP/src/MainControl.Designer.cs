@@ -84,6 +84,7 @@ namespace Pelrevan.CONEXAGAP
             this.textBoxMaxRun.Size = new System.Drawing.Size(68, 20);
             this.textBoxMaxRun.TabIndex = 6;
             this.textBoxMaxRun.TextChanged += new System.EventHandler(this.textBox_TextChanged);
+            this.textBoxMaxRun.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxMaxRun_KeyPress);
             // 
             // textBoxCurrMaxLimit
             // 
@@ -101,6 +102,7 @@ namespace Pelrevan.CONEXAGAP
             this.textBoxMinRun.Size = new System.Drawing.Size(69, 20);
             this.textBoxMinRun.TabIndex = 4;
             this.textBoxMinRun.TextChanged += new System.EventHandler(this.textBox_TextChanged);
+            this.textBoxMinRun.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxMinRun_KeyPress);
             // 
             // textBoxCurrMinLimit
             // 

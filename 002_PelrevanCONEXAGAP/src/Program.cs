@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Pelrevan.CONEXAGAP
@@ -13,8 +14,10 @@ namespace Pelrevan.CONEXAGAP
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // Creating the main form here is all Main does; no message loop is started.
-            new frmMain();
+            // Each argument is "name=value", e.g. InstrumentKey=COM3 Caption=CONEX-AGAP.
+            frmMain form = new frmMain();
+            form.StartApplet(args.Select(a => a.Split('=')[0]).ToArray(), args.Select(a => a.Substring(a.IndexOf('=') + 1)).ToArray());
+            Application.Run(form);
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
 using Pelrevan.Common.XmlViewer;
+using Pelrevan.CONEXAGP;
 using Pelrevan.CONEXAGAP.AppletToolBox;
 using Pelrevan.CONEXAGAP.Properties;
 using System.Threading;
@@ -291,12 +292,12 @@ namespace Pelrevan.CONEXAGAP
                          m_configManager.Config.TrackingConfiguration.MaximumAmplitudeX,
                          m_configManager.Config.TrackingConfiguration.MaximumAmplitudeY,
                          m_configManager.Config.TrackingConfiguration.IncrementalStep,
-                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Positive),
-                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Positive));
+                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
 
                     m_joystickControl.SetParameters(
-                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Positive),
-                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Positive));
+                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
 
                     // The first argument is passed as the literal 1, unlike TrackingControl, which
                     // takes StartedSensibility from the configuration.
@@ -307,8 +308,8 @@ namespace Pelrevan.CONEXAGAP
                          m_configManager.Config.TrackingConfiguration.MaximumAmplitudeX,
                          m_configManager.Config.TrackingConfiguration.MaximumAmplitudeY,
                          m_configManager.Config.TrackingConfiguration.IncrementalStep,
-                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Positive),
-                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Positive));
+                         (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+                         (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
 
                     // Key Jogging Configuration
                     configureKey(out m_keyNegative[c_ndxX], m_configManager.Config.JoggingConfiguration.XKey1);
@@ -537,9 +538,9 @@ namespace Pelrevan.CONEXAGAP
         {
             try
             {
-                // With YX orientation the V and U axes are swapped on the tracking, joystick and
+                // With Inverse orientation the V and U axes are swapped on the tracking, joystick and
                 // position views. The main tabs and memorized positions keep U as X.
-                if (m_configManager.Config.TrackingConfiguration.Orientation == XSD.Orientation.YX)
+                if (m_configManager.Config.TrackingConfiguration.Orientation == XSD.Orientation.Inverse)
                 {
                     m_trackingControl.initializeInterface(c_ndxX, m_ConexDevice.V);
                     m_trackingControl.initializeInterface(c_ndxY, m_ConexDevice.U);

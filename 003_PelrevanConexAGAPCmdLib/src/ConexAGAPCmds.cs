@@ -2514,10 +2514,10 @@ namespace Pelrevan.ConexAGAPCmdLib
                 if (response.Length > 0)
                 {
                     //remove command part from response
-                    int idxString = response.IndexOf(command[command.Length - 1]);
+                    int idxString = response.IndexOf(command);
                     if (idxString >= 0)
                     {
-                        response = response.Substring(idxString + 1, response.Length - idxString - 1);
+                        response = response.Substring(idxString + command.Length);
                     }
                     m_logData.Trace(m_logSource, string.Format("{0} {1} => {2} {3}", m_getResourceCmdStr, command, m_getResourceResponseStr, response));
                     strValue = response;
@@ -2537,10 +2537,10 @@ namespace Pelrevan.ConexAGAPCmdLib
                 if (response.Length > 0)
                 {
                     //remove command part from response
-                    int idxString = response.IndexOf(command[command.Length - 1]);
+                    int idxString = response.IndexOf(command);
                     if (idxString >= 0)
                     {
-                        response = response.Substring(idxString + 1, response.Length - idxString - 1);
+                        response = response.Substring(idxString + command.Length);
                     }
                     m_logData.Trace(m_logSource, string.Format("{0} {1} => {2} {3}", m_getResourceCmdStr, command, m_getResourceResponseStr, response));
                     // A parse failure is swallowed, so the output stays 0.0 and the caller still
@@ -2567,10 +2567,10 @@ namespace Pelrevan.ConexAGAPCmdLib
                 if (response.Length > 0)
                 {
                     //remove command part from response
-                    int idxString = response.IndexOf(command[command.Length - 1]);
+                    int idxString = response.IndexOf(command);
                     if (idxString >= 0)
                     {
-                        response = response.Substring(idxString + 1, response.Length - idxString - 1);
+                        response = response.Substring(idxString + command.Length);
                     }
                     m_logData.Trace(m_logSource, string.Format("{0} {1} => {2} {3}", m_getResourceCmdStr, command, m_getResourceResponseStr, response));
                     // int.Parse rejects fractional text such as "12.5" under NumberStyles.Any, and

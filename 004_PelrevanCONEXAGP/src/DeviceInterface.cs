@@ -1,5 +1,5 @@
-using Pelrevan.CONEXAGP.AppletFormInterface;
-using Pelrevan.CONEXAGP.AppletFormHandler;
+using Pelrevan.CONEXAGAP.AppletFormInterface;
+using Pelrevan.CONEXAGAP.AppletFormHandler;
 using Pelrevan.ConexAGPCmdLib;
 using System;
 using System.Reflection;
@@ -507,7 +507,7 @@ namespace Pelrevan.CONEXAGP
         {
             // Sends a raw command with 0 as the last library argument and returns the library
             // status, where 0 means success.
-            return (m_ConexInterface.WriteToInstrument(command, out response, 0));
+            return (m_ConexInterface.WriteToInstrument(command, ref response, 0));
         }
         /// <summary>
         /// Sends PW with 1. The instrument state then reads as configuration (hex 14) on the next
@@ -1223,8 +1223,10 @@ namespace Pelrevan.CONEXAGP
             if ((m_ConexInterface != null) &
                 (m_CommunicationIsStopped == false))
             {
+                // Marked stopped first, so a failing read below does not call Disconnect again.
                 // The last state and position are read while the port is still open, so the
                 // interface shows them before closing.
+                m_CommunicationIsStopped = true;
                 UpdateControllerState();
                 UpdateCurrentPosition();
 

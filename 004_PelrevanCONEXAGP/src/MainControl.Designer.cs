@@ -40,11 +40,11 @@ namespace Pelrevan.CONEXAGP
             this.buttonMemorizeCurrentPosition = new System.Windows.Forms.Button();
             this.buttonInitialize = new System.Windows.Forms.Button();
             this.groupBoxCPosition = new System.Windows.Forms.GroupBox();
-            this.slideCurrentPosition = new Pelrevan.CONEXAGP.AppletToolBox.Slide();
-            this.ledAppletStatus = new Pelrevan.CONEXAGP.AppletToolBox.StateLed();
-            this.textBoxPosition = new Pelrevan.CONEXAGP.AppletToolBox.PositionTextBox();
-            this.groupBoxCMotion = new Pelrevan.CONEXAGP.CommonApplet.AppletToolBox.Controls.CyclicMotionGroupControl();
-            this.groupBoxIMotion = new Pelrevan.CONEXAGP.AppletToolBox.IncrementalMotionGroupControl();
+            this.slideCurrentPosition = new Pelrevan.CONEXAGAP.AppletToolBox.Slide();
+            this.ledAppletStatus = new Pelrevan.CONEXAGAP.AppletToolBox.StateLed();
+            this.textBoxPosition = new Pelrevan.CONEXAGAP.AppletToolBox.PositionTextBox();
+            this.groupBoxCMotion = new Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox.Controls.CyclicMotionGroupControl();
+            this.groupBoxIMotion = new Pelrevan.CONEXAGAP.AppletToolBox.IncrementalMotionGroupControl();
             this.groupBoxCurrentValues.SuspendLayout();
             this.groupBoxInit.SuspendLayout();
             this.groupBoxCPosition.SuspendLayout();
@@ -84,6 +84,7 @@ namespace Pelrevan.CONEXAGP
             this.textBoxMaxRun.Size = new System.Drawing.Size(64, 20);
             this.textBoxMaxRun.TabIndex = 6;
             this.textBoxMaxRun.TextChanged += new System.EventHandler(this.textBox_TextChanged);
+            this.textBoxMaxRun.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxMaxRun_KeyPress);
             // 
             // textBoxCurrMaxLimit
             // 
@@ -101,6 +102,7 @@ namespace Pelrevan.CONEXAGP
             this.textBoxMinRun.Size = new System.Drawing.Size(65, 20);
             this.textBoxMinRun.TabIndex = 4;
             this.textBoxMinRun.TextChanged += new System.EventHandler(this.textBox_TextChanged);
+            this.textBoxMinRun.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxMinRun_KeyPress);
             // 
             // textBoxCurrMinLimit
             // 
@@ -256,13 +258,13 @@ namespace Pelrevan.CONEXAGP
         private System.Windows.Forms.Button buttonSetValues;
         private System.Windows.Forms.Button buttonMemorizeCurrentPosition;
 
-        private Pelrevan.CONEXAGP.AppletToolBox.IncrementalMotionGroupControl groupBoxIMotion;
-        private Pelrevan.CONEXAGP.AppletToolBox.PositionTextBox textBoxPosition;
-        private Pelrevan.CONEXAGP.AppletToolBox.StateLed ledAppletStatus;
+        private Pelrevan.CONEXAGAP.AppletToolBox.IncrementalMotionGroupControl groupBoxIMotion;
+        private Pelrevan.CONEXAGAP.AppletToolBox.PositionTextBox textBoxPosition;
+        private Pelrevan.CONEXAGAP.AppletToolBox.StateLed ledAppletStatus;
         private System.Windows.Forms.GroupBox groupBoxCPosition;
-        private Pelrevan.CONEXAGP.CommonApplet.AppletToolBox.Controls.CyclicMotionGroupControl groupBoxCMotion;
+        private Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox.Controls.CyclicMotionGroupControl groupBoxCMotion;
         
-        private Pelrevan.CONEXAGP.AppletToolBox.Slide slideCurrentPosition; 
+        private Pelrevan.CONEXAGAP.AppletToolBox.Slide slideCurrentPosition; 
 
     }
 }

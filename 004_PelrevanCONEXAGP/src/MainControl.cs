@@ -1,9 +1,10 @@
 using System;
 using System.Windows.Forms;
-using Pelrevan.CONEXAGP.CommonApplet.AppletToolBox;
-using Pelrevan.CONEXAGP.CommonApplet.AppletToolBox.Controls;
-using Pelrevan.CONEXAGP.AppletFormInterface;
-using Pelrevan.CONEXAGP.AppletToolBox;
+using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox;
+using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox.Controls;
+using Pelrevan.CONEXAGAP.AppletFormInterface;
+using Pelrevan.CONEXAGAP.AppletToolBox;
+using AppletFormHandler = Pelrevan.CONEXAGAP.AppletFormHandler;
 using System.Reflection;
 
 namespace Pelrevan.CONEXAGP

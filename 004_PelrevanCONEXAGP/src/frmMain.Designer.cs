@@ -1,4 +1,4 @@
-using Pelrevan.CONEXAGP.AppletToolBox;
+using Pelrevan.CONEXAGAP.AppletToolBox;
 
 namespace Pelrevan.CONEXAGP
 {
@@ -271,6 +271,6 @@ namespace Pelrevan.CONEXAGP
         private MainControl m_mainX;
         private MemorizePositionListBox memorizePositionListBox1;
         private MainControl m_mainY;
-        private Pelrevan.CONEXAGP.AppletToolBox.TrackingControl m_trackingControl;
+        private Pelrevan.CONEXAGAP.AppletToolBox.TrackingControl m_trackingControl;
     }
 }

@@ -1,5 +1,5 @@
-using Pelrevan.CONEXAGP.AppletToolBox;
-using Pelrevan.CONEXAGP.AppletFormInterface;
+using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.CONEXAGAP.AppletFormInterface;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,7 +8,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Pelrevan.CONEXAGP.AppletFormHandler;
+using Pelrevan.CONEXAGAP.AppletFormHandler;
 using Pelrevan.Common.Logging;
 using Pelrevan.Common.XmlViewer;
 using System.Linq;
@@ -109,7 +109,7 @@ namespace Pelrevan.CONEXAGP
             // The names "X" and "Y" passed here are what DisplayResponse prints as the short name
             // before ">>" and "<<".
             m_ConexDeviceX = new DeviceInterface("X");
-            m_ConexDeviceY = new DeviceInterface("Y");
+            m_ConexDeviceY = new DeviceInterface("Y") { Axis = 1 };
             m_InstrumentKeys = new List<string>();
 
             m_LogFileName  = Properties.Resources.ConexAGP;
@@ -347,6 +347,8 @@ namespace Pelrevan.CONEXAGP
                 {
                     DiagLog("Profile already present, skipping copy.");
                 }
+                // The grid finds the schema beside the profile, through xsi:noNamespaceSchemaLocation.
+                File.Copy(Path.Combine(m_assemblyPath, "Config", CONFIG_BASE_XSD), Path.Combine(m_userDocsConfigDir, CONFIG_BASE_XSD), true);
 
                 // 6) Ouvrir l'XML utilisateur dans la grille de configuration
                 try
@@ -487,7 +489,7 @@ namespace Pelrevan.CONEXAGP
 
         /// <summary>
         /// Opens each axis on the instrument key whose position matches its configured model:
-        /// CONEXAGP1 uses key 0 and CONEXPPAG100 uses key 1. An axis that fails is bound to null so
+        /// Instrument1 uses key 0 and Instrument2 uses key 1. An axis that fails is bound to null so
         /// its controls show no device.
         /// </summary>
         private void SetInstruments()
@@ -503,10 +505,10 @@ namespace Pelrevan.CONEXAGP
                 {
                     switch (m_configManager.Config.Models.InstrumentInfo.XAxis)
                     {
-                        case XSD.Instrument.CONEXAGP1:
+                        case XSD.Instrument.Instrument1:
                             indexInstrumentX = 0;
                             break;
-                        case XSD.Instrument.CONEXPPAG100:
+                        case XSD.Instrument.Instrument2:
                             indexInstrumentX = 1;
                             break;
                         default:
@@ -539,10 +541,10 @@ namespace Pelrevan.CONEXAGP
 
                     switch (m_configManager.Config.Models.InstrumentInfo.YAxis)
                     {
-                        case XSD.Instrument.CONEXAGP1:
+                        case XSD.Instrument.Instrument1:
                             indexInstrumentY = 0;
                             break;
-                        case XSD.Instrument.CONEXPPAG100:
+                        case XSD.Instrument.Instrument2:
                             indexInstrumentY = 1;
                             break;
                         default:
@@ -847,8 +849,8 @@ namespace Pelrevan.CONEXAGP
            m_configManager.Config.TrackingConfiguration.MaximumAmplitudeX,
            m_configManager.Config.TrackingConfiguration.MaximumAmplitudeY,
            m_configManager.Config.TrackingConfiguration.IncrementalStep,
-           (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Positive),   // invertX
-           (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Positive));  // invertY
+           (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+           (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
 
 
                     m_memorizedPositionManager.MaxMemorizePosition = m_configManager.Config.MemorizedPositionRollingBuffer.BufferDepth;
@@ -881,6 +883,8 @@ namespace Pelrevan.CONEXAGP
                 if (m_configManager != null && m_xmlGridsetup != null)
                 {
                     m_xmlGridsetup.BtnSave_Click();
+                    // Read back so the saved settings and memorized positions are the ones applied.
+                    ReadXMLConfigurationFile();
 
                     LogManager.Instance.SetBaseProperty(ConexLog, "loggingLevel", ((int)m_configManager.Config.LoggingConfiguration.Level).ToString());
                     InsertTextInStatusListBox(Properties.Resources.Config_Save);
@@ -921,8 +925,8 @@ namespace Pelrevan.CONEXAGP
            m_configManager.Config.TrackingConfiguration.MaximumAmplitudeX,
            m_configManager.Config.TrackingConfiguration.MaximumAmplitudeY,
            m_configManager.Config.TrackingConfiguration.IncrementalStep,
-           (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Positive),   // invertX
-           (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Positive));  // invertY
+           (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+           (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
 
                 }
             }
@@ -1026,6 +1030,7 @@ namespace Pelrevan.CONEXAGP
                     // A return value of 0 means success, as DisplayResponse interprets it.
                     int successResp = dev.WriteCommand(textBoxCommand.Text, ref response);
                     DisplayResponse(dev.ShortName, textBoxCommand.Text, response, successResp);
+                    InsertTextInCommandHistoryListBox(dev.ShortName + ":" + textBoxCommand.Text.Trim());
                 }
                 // The command box is cleared even when the device is stopped and nothing was sent.
                 textBoxCommand.Text = string.Empty;

@@ -2303,14 +2303,12 @@ namespace Pelrevan.ConexAGPCmdLib
             {
                 if (response.Length > 0)
                 {
-                    // The marker is the last character of the command, so for "1TS" it is 'S'.
-                    // IndexOf finds the first 'S' in the reply, so a value that echoes the address
-                    // digits is cut right after the echoed command. If the character is absent,
-                    // the whole reply is returned unchanged.
-                    int position = response.IndexOf(command[command.Length - 1]);
+                    // The value starts after the echoed command. If the echo is absent, the
+                    // whole reply is returned unchanged.
+                    int position = response.IndexOf(command);
                     if (position >= 0)
                     {
-                        response = response.Substring(position + 1, response.Length - position - 1);
+                        response = response.Substring(position + command.Length);
                     }
 
                     if (m_logData != null)
@@ -2335,13 +2333,12 @@ namespace Pelrevan.ConexAGPCmdLib
             {
                 if (response.Length > 0)
                 {
-                    // The reply is cut after the first match of the command's final character. For
-                    // "1KP" and the reply "1KP2.5", the text left to parse is "2.5". If a digit in
-                    // the address equals that character, the cut falls at the wrong place.
-                    int position = response.IndexOf(command[command.Length - 1]);
+                    // The reply is cut after the echoed command. For "1KP" and the reply
+                    // "1KP2.5", the text left to parse is "2.5".
+                    int position = response.IndexOf(command);
                     if (position >= 0)
                     {
-                        response = response.Substring(position + 1, response.Length - position - 1);
+                        response = response.Substring(position + command.Length);
                     }
 
                     if (m_logData != null)
@@ -2370,10 +2367,10 @@ namespace Pelrevan.ConexAGPCmdLib
             {
                 if (response.Length > 0)
                 {
-                    int position = response.IndexOf(command[command.Length - 1]);
+                    int position = response.IndexOf(command);
                     if (position >= 0)
                     {
-                        response = response.Substring(position + 1, response.Length - position - 1);
+                        response = response.Substring(position + command.Length);
                     }
 
                     if (m_logData != null)

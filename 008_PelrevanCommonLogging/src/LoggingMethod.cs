@@ -16,13 +16,13 @@ namespace Pelrevan.Common.Logging
 		static protected string m_DateTimeFormat = "yyyyMMdd-HHmmss";
 
 		/// <summary>
-		/// Indexed directly by LogEntry.LogLevel, so valid levels are 0 to 6, and 3 is "Info". Any
-		/// other level throws in WriteLogEntry; the writer thread prints that exception to
-		/// Console.Error and drops the entry.
+		/// Indexed directly by LogEntry.LogLevel, so valid levels are 0 to 7, 3 is "Info" and 7 is
+		/// AlwaysLog's level. Any other level throws in WriteLogEntry; the writer thread prints that
+		/// exception to Console.Error and drops the entry.
 		/// </summary>
 		static protected string[] m_LogLevel = new string[]	{"Trace", "Detail", "Instrument Message",
 																"Info",	"Warning",	"Error",
-																"Critical Error"};
+																"Critical Error", "Always"};
 
 		protected LogWriter m_LogWriter = null;
 

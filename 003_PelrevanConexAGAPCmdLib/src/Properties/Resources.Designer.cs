@@ -155,9 +155,57 @@ namespace Pelrevan.ConexAGAPCmdLib.Properties {
             }
         }
         
+        internal static string ControllerState0A {
+            get {
+                return ResourceManager.GetString("ControllerState0A", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState0B {
+            get {
+                return ResourceManager.GetString("ControllerState0B", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState0C {
+            get {
+                return ResourceManager.GetString("ControllerState0C", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState0D {
+            get {
+                return ResourceManager.GetString("ControllerState0D", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState0E {
+            get {
+                return ResourceManager.GetString("ControllerState0E", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState0F {
+            get {
+                return ResourceManager.GetString("ControllerState0F", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState10 {
+            get {
+                return ResourceManager.GetString("ControllerState10", resourceCulture);
+            }
+        }
+        
         internal static string ControllerState14 {
             get {
                 return ResourceManager.GetString("ControllerState14", resourceCulture);
+            }
+        }
+        
+        internal static string ControllerState1E {
+            get {
+                return ResourceManager.GetString("ControllerState1E", resourceCulture);
             }
         }
         

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Generic;
 using USBHIDDRIVER;
-using io.pelrevan.Log;
 using Pelrevan.CONEXAGAP.AppletFormHandler;
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Pelrevan.CONEXAGP.AppletToolBox
+namespace Pelrevan.CONEXAGAP.AppletToolBox
 {
     /// <summary>
     /// Button whose caption and enabled state may be set from any thread; each setter re-enters

@@ -1,4 +1,4 @@
-namespace Pelrevan.CONEXAGP.AppletToolBox
+namespace Pelrevan.CONEXAGAP.AppletToolBox
 {
     partial class StateLed
     {

@@ -1,9 +1,9 @@
-using Pelrevan.CONEXAGP.AppletFormHandler;
+using Pelrevan.CONEXAGAP.AppletFormHandler;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Pelrevan.CONEXAGP.AppletToolBox
+namespace Pelrevan.CONEXAGAP.AppletToolBox
 {
     public partial class StateLed : Led
     {

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Xml.Serialization;
+using AppletToolBox = Pelrevan.CONEXAGAP.AppletToolBox;
 
 namespace Pelrevan.CONEXAGP
 {
@@ -46,9 +47,9 @@ namespace Pelrevan.CONEXAGP
             tr.Close();
         }
 
-        public Pelrevan.CONEXAGP.AppletToolBox.MouseConfiguration ConvertMouseConfiguration(XSD.MouseConfiguration obj)
+        public Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration ConvertMouseConfiguration(XSD.MouseConfiguration obj)
         {
-            Pelrevan.CONEXAGP.AppletToolBox.MouseConfiguration mouseConfiguration = new AppletToolBox.MouseConfiguration();
+            Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration mouseConfiguration = new AppletToolBox.MouseConfiguration();
 
             // All nine entries are created first, so the result never has a null entry, including
             // the two with no source.

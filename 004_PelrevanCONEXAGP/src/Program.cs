@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+
+namespace Pelrevan.CONEXAGP
+{
+    public class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// The command line holds the instrument keys: the first one drives X and the second Y.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            frmMain form = new frmMain("CONEX-AGP", args);
+            form.EnableLog(true);
+            Application.Run(form);
+        }
+    }
+}

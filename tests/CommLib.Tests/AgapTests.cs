@@ -1,0 +1,200 @@
+using System;
+using System.Resources;
+using System.Threading;
+using System.Threading.Tasks;
+using Pelrevan.Common.Logging;
+using Pelrevan.ConexAGAPCmdLib;
+using Xunit;
+
+namespace Pelrevan.Tests
+{
+    /// <summary>
+    /// ConexAGAPCmds through VCPWrap and a pty to the controller stand-in, called as
+    /// DeviceInterface/AxisInterface of the CONEX-AGAP applet call it (address 1, axes U and V).
+    /// </summary>
+    public sealed class AgapTests : IDisposable
+    {
+        private readonly StandIn m_standIn = new StandIn("agap");
+        private readonly ConexAGAPCmds m_cmds = new ConexAGAPCmds(Wait.QuietLog());
+
+        public AgapTests()
+        {
+            Assert.Equal(0, m_cmds.OpenInstrument(m_standIn.Port));
+        }
+
+        public void Dispose()
+        {
+            m_cmds.CloseInstrument();
+            m_standIn.Dispose();
+        }
+
+        private string State()
+        {
+            string error, state;
+            Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
+            return state;
+        }
+
+        private double Position(string axis)
+        {
+            double position;
+            Assert.Equal(0, m_cmds.TP(1, axis, out position, out _));
+            return position;
+        }
+
+        private string LastError()
+        {
+            string error;
+            Assert.Equal(0, m_cmds.TE(1, out error, out _));
+            return error;
+        }
+
+        [Fact]
+        public void OpenIdentifiesTheControllerAndReadsItsStatus()
+        {
+            string version, error, state;
+            Assert.Equal(0, m_cmds.VE(1, out version, out _));
+            Assert.Contains("CONEX-AGAP", version);
+            Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
+            Assert.Equal("", error);
+            Assert.Equal("32", state);
+        }
+
+        [Fact]
+        public void MovesShowInThePolledPosition()
+        {
+            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.5, out _));
+            Assert.Equal(0, m_cmds.PR_Set(1, "V", -0.25, out _));
+            Assert.Equal("28", State());
+            Wait.Until(() => State() == "33");
+            Assert.Equal(0.5, Position("U"), 6);
+            Assert.Equal(-0.25, Position("V"), 6);
+        }
+
+        [Fact]
+        public void LimitsAreWrittenReadAndKeepMovesInside()
+        {
+            double left, right;
+            Assert.Equal(0, m_cmds.SL_Set(1, "U", -0.5, out _));
+            Assert.Equal(0, m_cmds.SR_Set(1, "U", 0.25, out _));
+            Assert.Equal(0, m_cmds.SL_Get(1, "U", out left, out _));
+            Assert.Equal(0, m_cmds.SR_Get(1, "U", out right, out _));
+            Assert.Equal(-0.5, left);
+            Assert.Equal(0.25, right);
+
+            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.5, out _));
+            Assert.NotEqual("@", LastError());
+            Assert.Equal("32", State());
+        }
+
+        [Fact]
+        public void StopEndsAMoveShort()
+        {
+            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.7, out _));
+            Thread.Sleep(100);
+            Assert.Equal(0, m_cmds.ST(1, out _));
+            Assert.Equal("33", State());
+            double stopped = Position("U");
+            Thread.Sleep(100);
+            Assert.Equal(stopped, Position("U"));
+            Assert.InRange(stopped, 0.01, 0.6);
+        }
+
+        [Fact]
+        public void DisableRefusesMovesUntilEnabled()
+        {
+            string motor;
+            Assert.Equal(0, m_cmds.MM_Set(1, 0, out _));
+            Assert.Equal("3C", State());
+            Assert.Equal(0, m_cmds.MM_Get(1, out motor, out _));
+            Assert.Equal("0", motor);
+            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.1, out _));
+            Assert.NotEqual("@", LastError());
+            Assert.Equal(0, m_cmds.MM_Set(1, 1, out _));
+            Assert.Equal("34", State());
+        }
+
+        [Fact]
+        public void JogRunsToTheLimitWhichTheStatusReports()
+        {
+            string error, state;
+            Assert.Equal(0, m_cmds.SR_Set(1, "V", 0.05, out _));
+            Assert.Equal(0, m_cmds.JA_Set(1, "V", 100, out _));
+            Assert.Equal("46", State());
+            Wait.Until(() => Position("V") == 0.05);
+            Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
+            Assert.Equal(Wait.Text(typeof(ConexAGAPCmds), "ControllerErrorC2") + ",", error);
+            Assert.Equal(0, m_cmds.JA_Set(1, "V", 0, out _));
+            Assert.Equal("35", State());
+        }
+
+        [Fact]
+        public void TerminalCommandsAnswerAndUnknownOnesAreRefused()
+        {
+            string response = string.Empty;
+            Assert.Equal(0, m_cmds.WriteToInstrument("1id?", ref response, 0));
+            Assert.StartsWith("1ID", response);
+            Assert.Equal(0, m_cmds.WriteToInstrument("1PW1", ref response, 0));
+            Assert.Equal("14", State());
+            Assert.Equal(0, m_cmds.WriteToInstrument("1ZT", ref response, 0));
+            Assert.Contains("1SLU-0.75", response);
+            Assert.Equal(1, m_cmds.WriteToInstrument("1QQ", ref response, 0));
+            Assert.Equal(Wait.Text(typeof(ConexAGAPCmds), "Error_004"), response);
+        }
+
+        [Fact]
+        public void ThreadsSharingTheLinkGetTheirOwnReplies()
+        {
+            Parallel.For(0, 60, i => Assert.True(i % 2 == 0 ? Position("U") == 0 : State() == "32"));
+        }
+
+        [Fact]
+        public void ALostLinkFailsInsteadOfThrowing()
+        {
+            string error, state;
+            m_standIn.Dispose();
+            Assert.Equal(ConexAGAPCmds.FAILURE, m_cmds.TS(1, out error, out state, out _));
+            Assert.Equal(0, m_cmds.CloseInstrument());
+            Assert.Equal(ConexAGAPCmds.FAILURE, m_cmds.ST(1, out _));
+            Assert.NotEqual(0, m_cmds.OpenInstrument("/tmp/conex-no-such-port"));
+        }
+    }
+
+    /// <summary>
+    /// Test helpers: polling and resource texts of the libraries.
+    /// </summary>
+    internal static class Wait
+    {
+        /// <summary>
+        /// Polls the condition for up to 5 s.
+        /// </summary>
+        public static void Until(Func<bool> condition)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(5);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < deadline, "condition not met within 5 s");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// A log that writes nothing.
+        /// </summary>
+        public static Log QuietLog()
+        {
+            LogManager.Instance.SetBaseProperty("CommLib.Tests", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
+            return LogManager.Instance.GetLog("CommLib.Tests");
+        }
+
+        /// <summary>
+        /// A resource text of a command library, as the library loads it.
+        /// </summary>
+        public static string Text(Type library, string key)
+        {
+            string text = new ResourceManager(library.Namespace + ".Properties.Resources", library.Assembly).GetString(key);
+            Assert.False(string.IsNullOrEmpty(text));
+            return text;
+        }
+    }
+}

@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
+using Pelrevan.Common.Logging;
+using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox.Controls;
+using Xunit;
+using AgapDevice = Pelrevan.CONEXAGAP.DeviceInterface;
+using AgpDevice = Pelrevan.CONEXAGP.DeviceInterface;
+
+namespace Pelrevan.Tests
+{
+    /// <summary>
+    /// Memorized positions, incremental and cyclic motion, driven through the programs' own devices
+    /// (CONEX-AGAP axes, CONEX-AGP device) against the controller stand-in.
+    /// </summary>
+    public class MotionControlsTests
+    {
+        /// <summary>
+        /// The applet form the devices report to, with a log that writes nothing.
+        /// </summary>
+        private sealed class MotionForm : AppletBaseForm
+        {
+            public MotionForm()
+            {
+                LogManager.Instance.SetBaseProperty("Controls.Motion", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
+                ConexLog = LogManager.Instance.GetLog("Controls.Motion");
+            }
+        }
+
+        private static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        private static void Show(Form form, params Control[] controls)
+        {
+            form.Controls.AddRange(controls);
+            form.Show();
+        }
+
+        private static string Text(double value)
+        {
+            return value.ToString(CultureInfo.CurrentCulture);
+        }
+
+        private static AgapDevice OpenAgap(MotionForm form, StandIn standIn)
+        {
+            AgapDevice device = new AgapDevice();
+            device.FormInterface = form;
+            device.PollingInterval = 50;
+            string error;
+            Assert.True(device.InitializeApplet(standIn.Port, out error));
+            device.StartPolling();
+            return device;
+        }
+
+        /// <summary>
+        /// Opens the CONEX-AGP device and homes it (position 0, ready).
+        /// </summary>
+        private static AgpDevice OpenAgp(MotionForm form, StandIn standIn)
+        {
+            AgpDevice device = new AgpDevice("X");
+            device.FormInterface = form;
+            device.PollingInterval = 50;
+            string error;
+            Assert.True(device.InitializeApplet(standIn.Port, out error));
+            device.StartPolling();
+            device.HomeSearch();
+            Assert.True(Pump(() => device.IsReady()));
+            return device;
+        }
+
+        [Fact]
+        public void MemorizedPositionsRoundTripThroughConfigurationStringAndKeepBufferDepth()
+        {
+            MemorizedPositionManager manager = new MemorizedPositionManager(2);
+            manager.MaxMemorizePosition = 2;
+            int changed = 0;
+            manager.Changed += () => changed++;
+            manager.AddPosition(new Dictionary<int, double> { { 0, 0.125 }, { 1, -0.5 } });
+            MemorizedPositionManager.MemorizePosition second = manager.AddPosition(new Dictionary<int, double> { { 0, 1.5 }, { 1, 2 } });
+            Assert.Equal(new[] { "P2", "1.5; 2" }, new[] { second.Name, second.PointStr });
+
+            MemorizedPositionManager loaded = new MemorizedPositionManager(2);
+            loaded.MaxMemorizePosition = 2;
+            loaded.Changed += () => changed += 10;
+            loaded.ConfigurationString = manager.ConfigurationString;
+            Assert.Equal(2, changed);
+            loaded.AddPosition(new Dictionary<int, double> { { 0, 3 }, { 1, 4 } });
+            Assert.Equal("P2=1.5; 2|P3=3; 4", loaded.ConfigurationString);
+            Assert.Equal(12, changed);
+        }
+
+        [Fact]
+        public void GoToMemorizedEntryMovesEachBoundAxisThere()
+        {
+            using (StandIn standIn = new StandIn("agap"))
+            using (MotionForm form = new MotionForm())
+            {
+                AgapDevice device = OpenAgap(form, standIn);
+                MemorizedPositionManager manager = new MemorizedPositionManager(2);
+                manager.initializeInterface(0, device.U);
+                manager.initializeInterface(1, device.V);
+                MemorizePositionListBox mainList = new MemorizePositionListBox();
+                MemorizePositionListBox trackingList = new MemorizePositionListBox();
+                Show(form, mainList, trackingList);
+                mainList.MemorizedPositionManager = manager;
+                trackingList.MemorizedPositionManager = manager;
+
+                manager.AddPosition(new Dictionary<int, double> { { 0, 0.2 }, { 1, -0.3 } });
+                manager.AddPosition(new Dictionary<int, double> { { 0, 0.5 }, { 1, 0.5 } });
+                Assert.Equal(2, Find<ComboBox>(mainList, "comboBoxPositions").Items.Count);
+                trackingList.SelectedIndex = 0;
+                Find<Button>(trackingList, "buttonGoTo").PerformClick();
+
+                Assert.True(Pump(() => device.U.CurrentPosition == 0.2 && device.V.CurrentPosition == -0.3));
+                device.StopApplet();
+            }
+        }
+
+        [Fact]
+        public void IncrementalStepsMoveTheAxisByTheStep()
+        {
+            using (StandIn standIn = new StandIn("agp"))
+            using (MotionForm form = new MotionForm())
+            {
+                AgpDevice device = OpenAgp(form, standIn);
+                IncrementalMotionGroupControl control = new IncrementalMotionGroupControl();
+                Show(form, control);
+                control.Device = device;
+                Find<TextBox>(control, "textBoxStep").Text = Text(0.25);
+
+                Find<Button>(control, "buttonNegativeStep").PerformClick();
+                Assert.True(Pump(() => device.CurrentPosition == -0.25));
+                Find<Button>(control, "buttonPositiveStep").PerformClick();
+                Find<Button>(control, "buttonPositiveStep").PerformClick();
+                Assert.True(Pump(() => device.CurrentPosition == 0.25));
+                device.StopApplet();
+            }
+        }
+
+        [Fact]
+        public void CyclicRunOfTwoCyclesGoesBackAndForthAndEndsAtSecondTarget()
+        {
+            using (StandIn standIn = new StandIn("agap"))
+            using (MotionForm form = new MotionForm())
+            {
+                AgapDevice device = OpenAgap(form, standIn);
+                List<double> positions = new List<double>();
+                device.U.PositionChanged += (axis, position, format) => { lock (positions) { positions.Add(position); } };
+                CyclicMotionGroupControl control = new CyclicMotionGroupControl();
+                Show(form, control);
+                control.Device = device.U;
+                Find<TextBox>(control, "textBoxTarget1").Text = Text(0.1);
+                Find<TextBox>(control, "textBoxTarget2").Text = Text(0.3);
+                Find<TextBox>(control, "textBoxNbCycles").Text = "2";
+
+                Button start = Find<Button>(control, "buttonStartCycle");
+                start.PerformClick();
+                Assert.False(start.Enabled);
+                Assert.True(Pump(() => start.Enabled && device.U.CurrentPosition == 0.3));
+                Assert.Equal(new[] { "2", Text(0.3) }, new[] { Find<TextBox>(control, "textBoxCurrentLoop").Text, Find<TextBox>(control, "textBoxCurrentTarget").Text });
+                lock (positions)
+                {
+                    // 0.1, 0.3, back to 0.1, then 0.3 again
+                    int firstTop = positions.IndexOf(0.3);
+                    Assert.True(firstTop > positions.IndexOf(0.1) && positions.LastIndexOf(0.1) > firstTop);
+                }
+                device.StopApplet();
+            }
+        }
+
+        [Fact]
+        public void StopCycleEndsARunningCycle()
+        {
+            using (StandIn standIn = new StandIn("agp"))
+            using (MotionForm form = new MotionForm())
+            {
+                AgpDevice device = OpenAgp(form, standIn);
+                CyclicMotionGroupControl control = new CyclicMotionGroupControl();
+                Show(form, control);
+                control.Device = device;
+                Find<TextBox>(control, "textBoxTarget1").Text = Text(-5);
+                Find<TextBox>(control, "textBoxTarget2").Text = Text(5);
+                Find<TextBox>(control, "textBoxNbCycles").Text = "100";
+                Button start = Find<Button>(control, "buttonStartCycle");
+                start.PerformClick();
+                Assert.True(Pump(() => device.IsMoving()));
+
+                // as MainControl stops the motion
+                device.StopMotion();
+                control.StopCycle();
+                Assert.True(Pump(() => start.Enabled));
+                Assert.Equal("1", Find<TextBox>(control, "textBoxCurrentLoop").Text);
+                device.StopApplet();
+            }
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace Pelrevan.Tests
+{
+    /// <summary>
+    /// Starts the controller stand-in (stubs/ConexStandIn/start.sh) on a pseudo-terminal of its own
+    /// and stops it again. Port is the pty path, i.e. the instrument key the libraries open. The
+    /// process that opens it needs the pty shim in LD_PRELOAD (tests/run sets it).
+    /// </summary>
+    public sealed class StandIn : IDisposable
+    {
+        #region Private Members
+
+        private static int m_count;
+        private Process m_process;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Starts a stand-in for the given model, "agap" or "agp", and waits until its port exists.
+        /// </summary>
+        public StandIn(string model)
+        {
+            Port = string.Format("/tmp/conex-{0}-{1}-{2}", model, Process.GetCurrentProcess().Id, Interlocked.Increment(ref m_count));
+            string script = FindScript();
+
+            // setsid makes the script the leader of a new process group, so Dispose can end socat
+            // and the stand-in together.
+            ProcessStartInfo info = new ProcessStartInfo("setsid", string.Format("bash \"{0}\" \"{1}\" {2}", script, Port, model));
+            info.UseShellExecute = false;
+            m_process = Process.Start(info);
+
+            DateTime deadline = DateTime.Now.AddSeconds(10);
+            while (!File.Exists(Port))
+            {
+                if (DateTime.Now > deadline || m_process.HasExited)
+                {
+                    Dispose();
+                    throw new InvalidOperationException("Controller stand-in did not start: " + script);
+                }
+                Thread.Sleep(50);
+            }
+        }
+
+        #endregion
+
+        #region Public members
+
+        /// <summary>
+        /// The pty path, used as the instrument key.
+        /// </summary>
+        public string Port { get; private set; }
+
+        /// <summary>
+        /// Ends the stand-in's process group.
+        /// </summary>
+        public void Dispose()
+        {
+            if (m_process != null)
+            {
+                kill(-m_process.Id, 15);
+                m_process.WaitForExit(5000);
+                m_process.Dispose();
+                m_process = null;
+            }
+        }
+
+        #endregion
+
+        #region Private functions
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int kill(int pid, int signal);
+
+        /// <summary>
+        /// Looks for stubs/ConexStandIn/start.sh above the test assembly's folder.
+        /// </summary>
+        private static string FindScript()
+        {
+            DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(typeof(StandIn).Assembly.Location));
+            while (dir != null)
+            {
+                string script = Path.Combine(dir.FullName, "stubs", "ConexStandIn", "start.sh");
+                if (File.Exists(script))
+                {
+                    return script;
+                }
+                dir = dir.Parent;
+            }
+            throw new FileNotFoundException("stubs/ConexStandIn/start.sh not found");
+        }
+
+        #endregion
+    }
+}

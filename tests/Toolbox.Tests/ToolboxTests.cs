@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Pelrevan.CONEXAGAP.AppletFormInterface;
+using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox;
+using Xunit;
+
+namespace Pelrevan.Tests
+{
+    public class ToolboxTests : IDisposable
+    {
+        private readonly bool m_checkCrossThreadCalls;
+
+        /// <summary>
+        /// Makes a control touched off its UI thread throw, as it does on .NET under a debugger.
+        /// </summary>
+        public ToolboxTests()
+        {
+            m_checkCrossThreadCalls = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+        }
+
+        public void Dispose()
+        {
+            Control.CheckForIllegalCrossThreadCalls = m_checkCrossThreadCalls;
+        }
+
+        /// <summary>
+        /// Runs the UI message loop of the test thread until done() holds or 5 s have passed.
+        /// </summary>
+        private static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        private static Bitmap Draw(Control control)
+        {
+            Bitmap bitmap = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
+            return bitmap;
+        }
+
+        [Fact]
+        public void StateLedSetFromPollingThreadTakesColoursModeToolTipAndBlinks()
+        {
+            using (StateLed led = new StateLed())
+            {
+                led.Size = new Size(28, 28);
+                IntPtr handle = led.Handle;
+                Task poll = Task.Run(() => led.SetLedState(Color.Red, Color.Black, Led.LedBlinkMode.OnOff, TimeSpan.FromMilliseconds(30), false, "Moving"));
+                Pump(() => poll.IsCompleted);
+                poll.Wait();
+
+                ToolTip toolTip = (ToolTip)typeof(StateLed).GetField("toolTipControllerStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(led);
+                Assert.Equal(new object[] { Color.Red, Color.Black, Led.LedBlinkMode.OnOff, TimeSpan.FromMilliseconds(30), false, "Moving" },
+                    new object[] { led.OnColor, led.OffColor, led.BlinkMode, led.BlinkInterval, led.Enabled, toolTip.GetToolTip(led) });
+
+                HashSet<int> shown = new HashSet<int>();
+                Pump(() => shown.Add(Draw(led).GetPixel(14, 14).ToArgb()) && shown.Count == 2);
+                Assert.Equal(new HashSet<int> { Color.Red.ToArgb(), Color.Black.ToArgb() }, shown);
+
+                led.SetLedState(Color.Red, Color.Lime, Led.LedBlinkMode.Off, TimeSpan.FromMilliseconds(30), true, "Ready");
+                Assert.Equal(Color.Lime.ToArgb(), Draw(led).GetPixel(14, 14).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void PositionTextBoxShowsPositionRaisedFromPollingThread()
+        {
+            using (PositionTextBox box = new PositionTextBox())
+            {
+                IntPtr handle = box.Handle;
+                Task poll = Task.Run(() => box.Device_PositionChanged(0, 12.5, "F4"));
+                Pump(() => poll.IsCompleted && box.Text != string.Empty);
+                poll.Wait();
+                Assert.Equal(12.5.ToString("F4"), box.Text);
+            }
+        }
+
+        [Fact]
+        public void SlidePointerFollowsValueWithinRange()
+        {
+            using (Slide slide = new Slide())
+            {
+                slide.Size = new Size(301, 44);
+                slide.PointerColor = Color.Red;
+                slide.Range = new Range(0, 100);
+                Func<double, double> pointerAt = value =>
+                {
+                    slide.Value = value;
+                    Bitmap bitmap = Draw(slide);
+                    double sum = 0;
+                    int count = 0;
+                    for (int x = 0; x < bitmap.Width; x++)
+                        for (int y = 0; y < bitmap.Height; y++)
+                            if (bitmap.GetPixel(x, y).ToArgb() == Color.Red.ToArgb())
+                            {
+                                sum += x;
+                                count++;
+                            }
+                    return sum / count;
+                };
+                double left = pointerAt(0), right = pointerAt(100);
+                Assert.True(right - left > 200);
+                Assert.InRange(pointerAt(25), left + (right - left) / 4 - 1, left + (right - left) / 4 + 1);
+                Assert.Equal(right, pointerAt(150));
+                Assert.Equal(left, pointerAt(-5));
+                slide.Range = new Range(-100, 100);
+                Assert.InRange(pointerAt(0), (left + right) / 2 - 1, (left + right) / 2 + 1);
+            }
+        }
+
+        [Fact]
+        public void GamePadDecodesReportsFromDriverIntoState()
+        {
+            string file = Path.GetTempFileName();
+            // Sticks, D-pad left + X, LB + Start; then sticks, D-pad released + X + Y, RB.
+            File.WriteAllLines(file, new string[] { "00 10 20 30 40 16 21 00", "00 80 7F 80 7F 98 02 00" });
+            Environment.SetEnvironmentVariable("USBHIDDRIVER_REPORTS", file);
+            List<IGamePad.stGamepadState> states = new List<IGamePad.stGamepadState>();
+            ManualResetEvent received = new ManualResetEvent(false);
+            IGamePad gamePad = new IGamePad();
+            gamePad.GamepadStateChanged += state =>
+            {
+                states.Add(state);
+                if (states.Count == 2)
+                    received.Set();
+            };
+            Assert.True(gamePad.ConnectGamePad("vid_046d", "pid_c219"));
+            gamePad.StartReading();
+            Assert.True(received.WaitOne(5000));
+            gamePad.StopReading();
+            File.Delete(file);
+
+            IGamePad.stGamepadState first = states[0], second = states[1];
+            Assert.Equal(new[] { 0x10, 0x20, 0x30, 0x40 }, new[] { first.Joystick1.X, first.Joystick1.Y, first.Joystick2.X, first.Joystick2.Y });
+            Assert.Equal(new[] { true, false, false, false }, new[] { first.Cross.Left, first.Cross.Right, first.Cross.Top, first.Cross.Bottom });
+            Assert.Equal(new[] { true, false, false, false, true, false, true, false }, new[] { first.X, first.Y, first.A, first.B, first.LB, first.RB, first.Start, first.Back });
+            Assert.Equal(new[] { 0x80, 0x7F }, new[] { second.Joystick1.X, second.Joystick1.Y });
+            Assert.False(second.Cross.Left);
+            Assert.Equal(new[] { true, true, false, true, false }, new[] { second.X, second.Y, second.LB, second.RB, second.Start });
+        }
+    }
+}
