@@ -1,17 +1,11 @@
 namespace Pelrevan.CONEXAGAP.AppletFormInterface
 {
     /// <summary>
-    /// Axis driven by the TrackingControl: the control activates tracking on entering, starts from
-    /// the current position, sends the mouse movement as relative moves and deactivates tracking
-    /// on leaving.
+    /// Axis driven by the TrackingControl: the control activates tracking on entering, sends the
+    /// mouse movement as relative moves and deactivates tracking on leaving.
     /// </summary>
     public interface ITrackingDeviceInterface
     {
-        /// <summary>
-        /// Last position read from the controller.
-        /// </summary>
-        double CurrentPosition { get; }
-
         /// <summary>
         /// Called when the tracking area enters tracking mode.
         /// </summary>

@@ -7,8 +7,8 @@ using Pelrevan.CONEXAGAP.AppletFormInterface;
 namespace Pelrevan.CONEXAGAP.AppletToolBox
 {
     /// <summary>
-    /// Draws the current positions of the X and Y axes as a point in an X/Y view that spans each
-    /// axis from its minimum to its maximum amplitude (the positions tracking reaches).
+    /// Draws the current positions of the X and Y axes as a point in an X/Y view centred on 0,
+    /// whose half-width and half-height are the amplitudes of the two axes.
     /// </summary>
     public partial class PositionViewControl : UserControl
     {
@@ -26,8 +26,7 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         /// </summary>
         private ChangedPositionHandler[] m_positionHandlers;
         private double[] m_position = new double[c_nbAxes];
-        private double[] m_minimumAmplitude = new double[] { -1.0, -1.0 };
-        private double[] m_maximumAmplitude = new double[] { 1.0, 1.0 };
+        private double[] m_amplitude = new double[] { 1.0, 1.0 };
         private bool[] m_directionPositive = new bool[] { true, true };
 
         #endregion
@@ -55,18 +54,17 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         #region Public Methods
 
         /// <summary>
-        /// Takes the tracking parameters: each axis of the view spans its minimum to its maximum
-        /// amplitude, and a direction that is not positive draws its axis reversed. The
-        /// sensibility and the incremental step only concern tracking and are not used here.
+        /// Takes the tracking parameters: each axis of the view spans the amplitude that the
+        /// sensibility gives within its minimum and maximum (1 gives the maximum), and a direction
+        /// that is not positive draws its axis reversed. The incremental step is not used here.
         /// </summary>
         public void SetParameters(double sensibility, double minimumAmplitudeX, double minimumAmplitudeY,
             double maximumAmplitudeX, double maximumAmplitudeY, double incrementalStep,
             bool xDirectionPositive, bool yDirectionPositive)
         {
-            m_minimumAmplitude[c_ndxX] = minimumAmplitudeX;
-            m_minimumAmplitude[c_ndxY] = minimumAmplitudeY;
-            m_maximumAmplitude[c_ndxX] = maximumAmplitudeX;
-            m_maximumAmplitude[c_ndxY] = maximumAmplitudeY;
+            sensibility = Math.Max(0.0, Math.Min(1.0, sensibility));
+            m_amplitude[c_ndxX] = minimumAmplitudeX + (maximumAmplitudeX - minimumAmplitudeX) * sensibility;
+            m_amplitude[c_ndxY] = minimumAmplitudeY + (maximumAmplitudeY - minimumAmplitudeY) * sensibility;
             m_directionPositive[c_ndxX] = xDirectionPositive;
             m_directionPositive[c_ndxY] = yDirectionPositive;
             Invalidate();
@@ -96,9 +94,9 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             e.Graphics.DrawLine(Pens.Gray, centreX, 0, centreX, ClientSize.Height);
             e.Graphics.DrawLine(Pens.Gray, 0, centreY, ClientSize.Width, centreY);
 
-            // Screen Y grows downwards, so the maximum Y is drawn at the top.
-            float x = (float)(ViewFraction(c_ndxX) * ClientSize.Width);
-            float y = (float)((1.0 - ViewFraction(c_ndxY)) * ClientSize.Height);
+            // Screen Y grows downwards, so a positive Y position is drawn above the centre.
+            float x = centreX + (float)(Sign(c_ndxX) * m_position[c_ndxX] / m_amplitude[c_ndxX] * centreX);
+            float y = centreY - (float)(Sign(c_ndxY) * m_position[c_ndxY] / m_amplitude[c_ndxY] * centreY);
             e.Graphics.FillEllipse(Brushes.Red, x - 4, y - 4, 8, 8);
         }
 
@@ -116,14 +114,9 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             SetPosition(c_ndxY, position);
         }
 
-        /// <summary>
-        /// Where the position stands between the minimum (0) and the maximum (1) of the axis,
-        /// counted from the other end when the direction is not positive.
-        /// </summary>
-        private double ViewFraction(int axis)
+        private double Sign(int axis)
         {
-            double fraction = (m_position[axis] - m_minimumAmplitude[axis]) / (m_maximumAmplitude[axis] - m_minimumAmplitude[axis]);
-            return m_directionPositive[axis] ? fraction : 1.0 - fraction;
+            return m_directionPositive[axis] ? 1.0 : -1.0;
         }
 
         private delegate void SetPositionCallback(int axis, double position);

@@ -10,8 +10,6 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
     /// Tracking area: the mouse positions the X and Y axes. The configured mouse actions enter and
     /// exit tracking, select an axis, raise or lower the sensibility and memorize the current
     /// position; while tracking, each mouse movement is sent as relative moves of the bound axes.
-    /// Each pixel moves an axis by the incremental step times the sensibility, and the axes are
-    /// kept between their minimum and maximum amplitudes (positions).
     /// </summary>
     public partial class TrackingControl : UserControl
     {
@@ -24,24 +22,19 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         /// Selection value meaning both axes follow the mouse.
         /// </summary>
         private const int c_bothAxes = -1;
-        /// <summary>
-        /// Each sensibility action doubles or halves the sensibility.
-        /// </summary>
-        private const double c_sensibilityFactor = 2.0;
 
         private IAppletBaseForm m_formInterface;
         private MouseConfiguration m_mouseConfiguration;
         private ITrackingDeviceInterface[] m_devices = new ITrackingDeviceInterface[c_nbAxes];
 
+        /// <summary>
+        /// Between 0 (minimum amplitudes) and 1 (maximum amplitudes).
+        /// </summary>
         private double m_sensibility;
         private double m_incrementalStep;
         private double[] m_minimumAmplitude = new double[c_nbAxes];
         private double[] m_maximumAmplitude = new double[c_nbAxes];
         private bool[] m_directionPositive = new bool[c_nbAxes];
-        /// <summary>
-        /// Position each axis has been sent to since tracking started.
-        /// </summary>
-        private double[] m_target = new double[c_nbAxes];
 
         private bool m_isTracking;
         private int m_selectedAxis = c_bothAxes;
@@ -84,9 +77,10 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         }
 
         /// <summary>
-        /// Sets the tracking parameters: the sensibility tracking starts with, the lowest and
-        /// highest positions tracking reaches on each axis, the move of one pixel at sensibility 1,
-        /// and the directions (one that is not positive reverses the moves of its axis).
+        /// Sets the tracking parameters. Crossing the whole area moves an axis by its amplitude,
+        /// which goes from the minimum (sensibility 0) to the maximum (sensibility 1); each
+        /// sensibility action changes the sensibility by incrementalStep. A direction that is not
+        /// positive reverses the moves of its axis.
         /// </summary>
         public void SetParameters(double startedSensibility, double minimumAmplitudeX, double minimumAmplitudeY,
             double maximumAmplitudeX, double maximumAmplitudeY, double incrementalStep,
@@ -161,8 +155,8 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
                 if (m_isTracking)
                 {
                     // Screen Y grows downwards, so moving the mouse up is a positive Y move.
-                    MoveAxis(c_ndxX, e.X - m_lastMousePosition.X);
-                    MoveAxis(c_ndxY, m_lastMousePosition.Y - e.Y);
+                    MoveAxis(c_ndxX, (e.X - m_lastMousePosition.X) / (double)ClientSize.Width);
+                    MoveAxis(c_ndxY, (m_lastMousePosition.Y - e.Y) / (double)ClientSize.Height);
                 }
             }
             catch (Exception ex)
@@ -199,9 +193,9 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
                 else if (IsAction(m_mouseConfiguration.SelectYaxis, e.Button, mouseEvent))
                     SelectAxis(c_ndxY);
                 else if (IsAction(m_mouseConfiguration.IncreaseSensibility, e.Button, mouseEvent))
-                    SetSensibility(m_sensibility * c_sensibilityFactor);
+                    SetSensibility(m_sensibility + m_incrementalStep);
                 else if (IsAction(m_mouseConfiguration.DecreaseSensibility, e.Button, mouseEvent))
-                    SetSensibility(m_sensibility / c_sensibilityFactor);
+                    SetSensibility(m_sensibility - m_incrementalStep);
 
                 if (IsAction(m_mouseConfiguration.MemorizeCurrentPosition, e.Button, mouseEvent) && MemorizeCurrentPosition != null)
                     MemorizeCurrentPosition();
@@ -227,27 +221,21 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         }
 
         /// <summary>
-        /// Enters or leaves tracking; entering starts from the given point and the current
-        /// positions, with both axes selected.
+        /// Enters or leaves tracking; entering starts from the given point with both axes selected.
         /// </summary>
         private void SetTracking(bool tracking, Point location)
         {
             m_isTracking = tracking;
             m_selectedAxis = c_bothAxes;
             m_lastMousePosition = location;
-            for (int axis = 0; axis < c_nbAxes; axis++)
+            foreach (ITrackingDeviceInterface device in m_devices)
             {
-                if (m_devices[axis] != null)
+                if (device != null)
                 {
                     if (tracking)
-                    {
-                        m_target[axis] = m_devices[axis].CurrentPosition;
-                        m_devices[axis].ActivateTrackingMode();
-                    }
+                        device.ActivateTrackingMode();
                     else
-                    {
-                        m_devices[axis].DesactivateTrackingMode();
-                    }
+                        device.DesactivateTrackingMode();
                 }
             }
             UpdateTrackingState();
@@ -264,25 +252,19 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
 
         private void SetSensibility(double sensibility)
         {
-            m_sensibility = sensibility;
+            m_sensibility = Math.Max(0.0, Math.Min(1.0, sensibility));
             UpdateTrackingState();
         }
 
         /// <summary>
-        /// Moves a bound, selected axis by the mouse movement in pixels, within its amplitudes; a
-        /// move that the amplitudes cut to nothing is not sent.
+        /// Moves a bound, selected axis by the given fraction of the area times its amplitude.
         /// </summary>
-        private void MoveAxis(int axis, int pixels)
+        private void MoveAxis(int axis, double fraction)
         {
-            if (pixels != 0 && m_devices[axis] != null && (m_selectedAxis == c_bothAxes || m_selectedAxis == axis))
+            if (fraction != 0 && m_devices[axis] != null && (m_selectedAxis == c_bothAxes || m_selectedAxis == axis))
             {
-                double target = m_target[axis] + pixels * m_incrementalStep * m_sensibility * (m_directionPositive[axis] ? 1.0 : -1.0);
-                target = Math.Max(m_minimumAmplitude[axis], Math.Min(m_maximumAmplitude[axis], target));
-                if (target != m_target[axis])
-                {
-                    m_devices[axis].MoveRelative(target - m_target[axis]);
-                    m_target[axis] = target;
-                }
+                double amplitude = m_minimumAmplitude[axis] + (m_maximumAmplitude[axis] - m_minimumAmplitude[axis]) * m_sensibility;
+                m_devices[axis].MoveRelative(fraction * amplitude * (m_directionPositive[axis] ? 1.0 : -1.0));
             }
         }
 
@@ -295,7 +277,7 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             else
             {
                 string axes = (m_selectedAxis == c_ndxX) ? "X" : (m_selectedAxis == c_ndxY) ? "Y" : "X Y";
-                labelTrackingState.Text = string.Format("Tracking on - axis {0} - sensibility {1}", axes, m_sensibility);
+                labelTrackingState.Text = string.Format("Tracking on - axis {0} - sensibility {1:0.##}", axes, m_sensibility);
             }
         }
 
