@@ -216,6 +216,14 @@ namespace Pelrevan.CONEXAGAP
         /// </summary>
         private void Device_ControllerStateChanged(int axis, string newError, int newState)
         {
+            // Raised on the polling thread: the status list and controls are updated on the
+            // form's thread, which has a handle even when this tab was never shown.
+            Form form = FindForm();
+            if (form != null && form.InvokeRequired)
+            {
+                form.BeginInvoke(new ChangedStateHandler(Device_ControllerStateChanged), axis, newError, newState);
+                return;
+            }
             try
             {
                 // The error text is read from the device, not from the newError argument.

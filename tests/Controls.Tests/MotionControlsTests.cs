@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Pelrevan.Common.Logging;
@@ -26,6 +27,7 @@ namespace Pelrevan.Tests
             public MotionForm()
             {
                 LogManager.Instance.SetBaseProperty("Controls.Motion", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
+                LogManager.Instance.SetBaseProperty("Controls.Motion", "logFilePath", Path.GetTempPath());
                 ConexLog = LogManager.Instance.GetLog("Controls.Motion");
             }
         }

@@ -38,9 +38,9 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             this.labelPositions.AutoSize = true;
             this.labelPositions.Location = new System.Drawing.Point(3, 5);
             this.labelPositions.Name = "labelPositions";
-            this.labelPositions.Size = new System.Drawing.Size(108, 13);
+            this.labelPositions.Size = new System.Drawing.Size(56, 13);
             this.labelPositions.TabIndex = 0;
-            this.labelPositions.Text = "Memorized positions :";
+            this.labelPositions.Text = "Positions :";
             // 
             // comboBoxPositions
             // 
@@ -48,9 +48,9 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             | System.Windows.Forms.AnchorStyles.Right)));
             this.comboBoxPositions.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxPositions.FormattingEnabled = true;
-            this.comboBoxPositions.Location = new System.Drawing.Point(113, 1);
+            this.comboBoxPositions.Location = new System.Drawing.Point(72, 1);
             this.comboBoxPositions.Name = "comboBoxPositions";
-            this.comboBoxPositions.Size = new System.Drawing.Size(259, 21);
+            this.comboBoxPositions.Size = new System.Drawing.Size(300, 21);
             this.comboBoxPositions.TabIndex = 1;
             // 
             // buttonGoTo
