@@ -1116,9 +1116,10 @@ namespace Pelrevan.CONEXAGAP
                 m_ConexInterface.CloseInstrument();
             }
             // The stopped flag and the status message are set even when nothing was open, so
-            // calling Disconnect twice is harmless to the flag.
+            // calling Disconnect twice is harmless to the flag. A lost link is found on the polling
+            // thread, so the message goes through the form's thread-safe status list update.
             m_CommunicationIsStopped = true;
-            ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(Properties.Resources.CommunicationIsStopped);
+            ((AppletToolBox.AppletBaseForm)m_formInterface).UpdateStatusListbox(Properties.Resources.CommunicationIsStopped);
             UpdateConnectionStatus();
         }
         #endregion

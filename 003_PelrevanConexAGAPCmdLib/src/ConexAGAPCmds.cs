@@ -16,8 +16,8 @@ namespace Pelrevan.ConexAGAPCmdLib
     /// <summary>
     /// Wraps one controller link (a VCPWrap) and turns each two-letter command into a typed get/set
     /// call. Every call returns SUCCESS (0) or FAILURE (-1) and puts a readable reason in
-    /// errstring. Calls are not serialized here, so sharing one instance across threads can
-    /// interleave queries.
+    /// errstring. Calls are not serialized here; VCPWrap keeps each query together with its
+    /// reply, so one instance can be shared across threads.
     /// </summary>
     public class ConexAGAPCmds
     {

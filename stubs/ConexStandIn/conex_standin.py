@@ -15,6 +15,7 @@ last command error letter (TE, with its text from TB) and the settings (ZT, quer
 
 import os
 import re
+import signal
 import sys
 import time
 
@@ -416,6 +417,7 @@ def main():
     if len(sys.argv) != 2 or sys.argv[1] not in MODELS:
         sys.stderr.write("usage: conex_standin.py agap|agp\n")
         return 2
+    signal.signal(signal.SIGTERM, lambda signum, frame: os._exit(0))
     controller = Controller(sys.argv[1])
     pending = b""
     while True:

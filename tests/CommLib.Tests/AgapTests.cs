@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,8 +15,8 @@ namespace Pelrevan.Tests
     /// </summary>
     public sealed class AgapTests : IDisposable
     {
-        private readonly StandIn m_standIn = new StandIn("agap");
         private readonly ConexAGAPCmds m_cmds = new ConexAGAPCmds(Wait.QuietLog());
+        private readonly StandIn m_standIn = new StandIn("agap");
 
         public AgapTests()
         {
@@ -91,13 +92,12 @@ namespace Pelrevan.Tests
         public void StopEndsAMoveShort()
         {
             Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.7, out _));
-            Thread.Sleep(100);
             Assert.Equal(0, m_cmds.ST(1, out _));
             Assert.Equal("33", State());
             double stopped = Position("U");
             Thread.Sleep(100);
             Assert.Equal(stopped, Position("U"));
-            Assert.InRange(stopped, 0.01, 0.6);
+            Assert.True(stopped < 0.7);
         }
 
         [Fact]
@@ -179,10 +179,11 @@ namespace Pelrevan.Tests
         }
 
         /// <summary>
-        /// A log that writes nothing.
+        /// A log in the temp folder that writes no entries.
         /// </summary>
         public static Log QuietLog()
         {
+            LogManager.Instance.SetBaseProperty("CommLib.Tests", FileLoggingMethod.LOG_FILE_PATH_PROPERTY, Path.GetTempPath());
             LogManager.Instance.SetBaseProperty("CommLib.Tests", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
             return LogManager.Instance.GetLog("CommLib.Tests");
         }

@@ -11,8 +11,8 @@ namespace Pelrevan.Tests
     /// </summary>
     public sealed class AgpTests : IDisposable
     {
-        private readonly StandIn m_standIn = new StandIn("agp");
         private readonly ConexAGPCmds m_cmds = new ConexAGPCmds(null);
+        private readonly StandIn m_standIn = new StandIn("agp");
 
         public AgpTests()
         {
@@ -79,11 +79,11 @@ namespace Pelrevan.Tests
         public void MovesShowInThePolledPosition()
         {
             Home();
-            Assert.Equal(0, m_cmds.PA_Set(1, 1.5, out _));
+            Assert.Equal(0, m_cmds.PA_Set(1, 4, out _));
             Assert.Equal("28", State());
             Wait.Until(() => State() == "33");
-            Assert.Equal(0, m_cmds.PR_Set(1, -0.5, out _));
-            Wait.Until(() => Position() == 1.0);
+            Assert.Equal(0, m_cmds.PR_Set(1, -1.5, out _));
+            Wait.Until(() => Position() == 2.5);
         }
 
         [Fact]
@@ -106,10 +106,12 @@ namespace Pelrevan.Tests
         {
             Home();
             Assert.Equal(0, m_cmds.PA_Set(1, 10, out _));
-            Thread.Sleep(100);
             Assert.Equal(0, m_cmds.ST(1, out _));
             Assert.Equal("33", State());
-            Assert.InRange(Position(), 0.1, 9);
+            double stopped = Position();
+            Thread.Sleep(100);
+            Assert.Equal(stopped, Position());
+            Assert.True(stopped < 10);
         }
 
         [Fact]

@@ -30,10 +30,13 @@ namespace Pelrevan.Tests
             Port = string.Format("/tmp/conex-{0}-{1}-{2}", model, Process.GetCurrentProcess().Id, Interlocked.Increment(ref m_count));
             string script = FindScript();
 
-            // setsid makes the script the leader of a new process group, so Dispose can end socat
-            // and the stand-in together.
-            ProcessStartInfo info = new ProcessStartInfo("setsid", string.Format("bash \"{0}\" \"{1}\" {2}", script, Port, model));
+            // setsid makes the watcher shell the leader of a new process group, so Dispose ends
+            // socat and the stand-in together. The shell also ends the group when its standard
+            // input closes, which happens too when this process dies without disposing.
+            ProcessStartInfo info = new ProcessStartInfo("setsid", string.Format(
+                "bash -c 'bash \"$0\" \"$1\" \"$2\" & read -r line; kill 0' \"{0}\" \"{1}\" {2}", script, Port, model));
             info.UseShellExecute = false;
+            info.RedirectStandardInput = true;
             m_process = Process.Start(info);
 
             DateTime deadline = DateTime.Now.AddSeconds(10);
@@ -64,7 +67,10 @@ namespace Pelrevan.Tests
         {
             if (m_process != null)
             {
-                kill(-m_process.Id, 15);
+                if (!m_process.HasExited)
+                {
+                    kill(-m_process.Id, 15);
+                }
                 m_process.WaitForExit(5000);
                 m_process.Dispose();
                 m_process = null;

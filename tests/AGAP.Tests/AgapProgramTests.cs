@@ -1,0 +1,231 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Pelrevan.CONEXAGAP;
+using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.Common.XmlViewer;
+using Xunit;
+
+namespace Pelrevan.Tests
+{
+    /// <summary>
+    /// The CONEX-AGAP program as Program starts it (instrument key and caption handed to
+    /// StartApplet, then shown), against the controller stand-in.
+    /// </summary>
+    public class AgapProgramTests : IDisposable
+    {
+        private readonly StandIn m_standIn = new StandIn("agap");
+        private frmMain m_form;
+
+        public void Dispose()
+        {
+            if (m_form != null)
+            {
+                m_form.Close();
+                m_form.Dispose();
+            }
+            m_standIn.Dispose();
+        }
+
+        /// <summary>
+        /// The per-applet copy of the shipped configuration, made again on each start.
+        /// </summary>
+        private static string Profile
+        {
+            get { return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(frmMain).Assembly.Location)), "Config", "Configuration_CONEX-AGAP.xml"); }
+        }
+
+        private void Start(string key)
+        {
+            File.Delete(Profile);
+            m_form = new frmMain();
+            m_form.StartApplet(new[] { "InstrumentKey", "Caption" }, new[] { key, "CONEX-AGAP" });
+            m_form.Show();
+            Application.DoEvents();
+        }
+
+        private static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        private T Find<T>(string name, Control parent = null) where T : Control
+        {
+            return (T)(parent ?? m_form).Controls.Find(name, true)[0];
+        }
+
+        private static void Raise(Control control, string handler, EventArgs e)
+        {
+            control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        private MainControl U
+        {
+            get { return Find<MainControl>("m_mainU"); }
+        }
+
+        /// <summary>
+        /// Moves both axes and waits until the controller reports them there.
+        /// </summary>
+        private DeviceInterface MoveTo(double u, double v)
+        {
+            DeviceInterface device = U.Device;
+            Assert.True(Pump(() => device.IsReady()));
+            device.U.MoveAbsolute(u);
+            device.V.MoveAbsolute(v);
+            Assert.True(Pump(() => device.U.CurrentPosition == u && device.V.CurrentPosition == v));
+            return device;
+        }
+
+        [Fact]
+        public void MainHandsKeyAndCaptionToTheFormAndRunsIt()
+        {
+            string[] args = { "InstrumentKey=" + m_standIn.Port, "Caption=CONEX-AGAP" };
+            Thread main = new Thread(() => typeof(frmMain).Assembly.EntryPoint.Invoke(null, new object[] { args }));
+            main.Start();
+            // Only Main's thread touches the windows here: this one waits without pumping.
+            Form form = null;
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while ((form == null || form.Controls.Find("labelStatusBar", true)[0].Text != "READY") && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+                form = Application.OpenForms.Cast<Form>().OfType<frmMain>().FirstOrDefault();
+            }
+            Assert.Equal("CONEX-AGAP", form.Text);
+            Assert.Equal("READY", form.Controls.Find("labelStatusBar", true)[0].Text);
+            form.BeginInvoke(new Action(form.Close));
+            Assert.True(main.Join(10000));
+        }
+
+        [Fact]
+        public void StartPollsBothAxesIntoMainTabsAndMirrors()
+        {
+            Start(m_standIn.Port);
+            Assert.Same(Find<TabPage>("tabPageMainX"), Find<TabControl>("tabControl").SelectedTab);
+            MoveTo(0.25, -0.5);
+            string[] boxes = { "textBoxPosition", "textBoxPositionX", "textBoxPositionX_Joystick", "textBoxPositionY", "textBoxPositionY_Joystick" };
+            string u = 0.25.ToString("F6"), v = (-0.5).ToString("F6");
+            string[] expected = { u, u, u, v, v };
+            Assert.True(Pump(() => boxes.Select(b => Find<TextBox>(b, b == "textBoxPosition" ? U : null).Text).SequenceEqual(expected)));
+            Assert.Equal(v, Find<TextBox>("textBoxPosition", Find<MainControl>("m_mainV")).Text);
+        }
+
+        [Fact]
+        public void InitializeButtonDisablesEnablesAndStopsAMove()
+        {
+            Start(m_standIn.Port);
+            Button button = Find<Button>("buttonInitialize", U);
+            foreach (string text in new[] { "Disable", "Enable" })
+            {
+                Assert.True(Pump(() => button.Text == text));
+                button.PerformClick();
+            }
+            Assert.True(Pump(() => button.Text == "Disable"));
+            U.Device.U.MoveAbsolute(0.7);
+            Assert.True(Pump(() => button.Text == "Stop"));
+            button.PerformClick();
+            Assert.True(Pump(() => U.Device.IsReady() && button.Text == "Disable"));
+            Assert.InRange(U.Device.U.CurrentPosition, 0.01, 0.65);
+        }
+
+        [Fact]
+        public void LimitBoxesTakeOnlyNumbersAndSetWritesBothLimits()
+        {
+            Start(m_standIn.Port);
+            KeyPressEventArgs letter = new KeyPressEventArgs('a'), minus = new KeyPressEventArgs('-');
+            Raise(Find<TextBox>("textBoxMinRun", U), "OnKeyPress", letter);
+            Raise(Find<TextBox>("textBoxMaxRun", U), "OnKeyPress", minus);
+            Assert.Equal(new[] { true, false }, new[] { letter.Handled, minus.Handled });
+
+            Assert.True(Pump(() => U.Device.IsReady()));
+            Find<TextBox>("textBoxMinRun", U).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<TextBox>("textBoxMaxRun", U).Text = 0.6.ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", U).PerformClick();
+            Assert.Equal(new[] { (-0.5).ToString("F4"), 0.6.ToString("F4") },
+                new[] { Find<TextBox>("textBoxCurrMinLimit", U).Text, Find<TextBox>("textBoxCurrMaxLimit", U).Text });
+            Assert.Equal(new[] { -0.5, 0.6 }, new[] { U.Device.U.GetLeftEndOfRun(), U.Device.U.GetRightEndOfRun() });
+        }
+
+        [Fact]
+        public void MemorizedPositionIsListedOnEveryTabAndConfigurationSaveAppliesAndKeepsSettings()
+        {
+            Start(m_standIn.Port);
+            DeviceInterface device = MoveTo(0.25, -0.5);
+            Find<Button>("buttonMemorizeCurrentPosition", U).PerformClick();
+            Assert.Single(Find<ComboBox>("comboBoxPositions", Find<MemorizePositionListBox>("memorizePositionListBox4")).Items.Cast<object>());
+
+            XmlGrid grid = Find<Panel>("panelSetUp").Controls.OfType<XmlGrid>().Single();
+            grid.XmlGridDocument.RootNode.XmlNode["InstrumentInformation"]["NbDigits"].InnerText = "3";
+            Find<TabControl>("tabControl").SelectedTab = Find<TabPage>("tabPageSetUp");
+            Find<Button>("buttonSetupSave").PerformClick();
+            device.U.MoveAbsolute(0.3);
+            Assert.True(Pump(() => Find<TextBox>("textBoxPositionX").Text == 0.3.ToString("F3")));
+            string saved = File.ReadAllText(Profile);
+            Assert.Contains("<NbDigits>3</NbDigits>", saved);
+            Assert.Contains("Positions=\"P1=0.25; -0.5\"", saved);
+        }
+
+        [Fact]
+        public void DiagnosticsSendsRecallsHistoryAndRunsTheCommandFile()
+        {
+            Start(m_standIn.Port);
+            Find<TabControl>("tabControl").SelectedTab = Find<TabPage>("tabPageDiagnostics");
+            TextBox command = Find<TextBox>("textBoxCommand");
+            command.Text = "1SLU?";
+            Find<Button>("buttonSend").PerformClick();
+            ListBox history = Find<ListBox>("listBoxCommandHistory");
+            history.SelectedIndex = 0;
+            Raise(history, "OnClick", EventArgs.Empty);
+            Assert.Equal("1SLU?", command.Text);
+
+            string script = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(frmMain).Assembly.Location)), "Scripts1", "Example.txt");
+            typeof(frmMain).GetMethod("ReadCommandFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_form, new object[] { script, U.Device });
+            string response = Find<RichTextBox>("richTextBoxResponse").Text;
+            foreach (string line in new[] { "<<1SLU-0.75", "<<1VE CONEX-AGAP 1.0.0", "<<1TS000032", "<<1TPV0" })
+            {
+                Assert.Contains(line, response);
+            }
+        }
+
+        [Fact]
+        public void AboutListsProgramAndController()
+        {
+            Start(m_standIn.Port);
+            string[] rows = Find<ListView>("listViewAbout").Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[1].Text).ToArray();
+            Assert.Contains("Assembly=CONEX-AGAP", rows);
+            Assert.Contains("Controller version=CONEX-AGAP 1.0.0", rows);
+            Assert.Contains("Instrument key=" + m_standIn.Port, rows);
+            Assert.StartsWith("CONEX-AGAP applet", Find<TextBox>("textBoxAboutHeader").Text);
+        }
+
+        [Fact]
+        public void WrongPortShowsTheFailureAndLeavesConfigurationOpen()
+        {
+            Start("/tmp/conex-no-such-port");
+            Assert.Equal("Device registration failed.", Find<Label>("labelStatusBar").Text);
+            Assert.Same(Find<TabPage>("tabPageSetUp"), Find<TabControl>("tabControl").SelectedTab);
+            Assert.False(Find<Button>("buttonInitialize", U).Enabled);
+        }
+
+        [Fact]
+        public void LostControllerStopsCommunicationAndTheProgramStaysUp()
+        {
+            Start(m_standIn.Port);
+            Assert.True(Pump(() => U.Device.IsReady()));
+            m_standIn.Dispose();
+            Assert.True(Pump(() => U.Device.IsCommunicationStopped));
+            Assert.True(Pump(() => Find<ListBox>("listBoxStatus").Items.Cast<string>().Any(s => s.EndsWith("Communication is stopped."))));
+            Assert.True(m_form.Visible);
+        }
+    }
+}
