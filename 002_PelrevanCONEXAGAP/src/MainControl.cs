@@ -345,7 +345,7 @@ namespace Pelrevan.CONEXAGAP
                 // SetDefaultValues or the blank set in configuration, does nothing on click.
                 if (buttonInitialize.Text == Resources.Action_StopMotion)
                 {
-                    m_Device.StopMotion();
+                    StopMotion();
                 }
                 else if (buttonInitialize.Text == Resources.Action_Disable)
                 {
