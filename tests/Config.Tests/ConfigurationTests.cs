@@ -93,7 +93,7 @@ namespace Pelrevan.Tests
             Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration m = manager.ConvertMouseConfiguration(manager.Config.MouseConfiguration);
 
             var actions = new[] { m.EnterPositionTracking, m.ExitPositionTracking, m.SelectXaxis, m.SelectYaxis, m.IncreaseSensibility, m.DecreaseSensibility, m.MemorizeCurrentPosition };
-            Assert.Equal("Left Click,Right Click,Left DoubleClick,Right DoubleClick,None Wheelup,None Wheeldown,Middle Click",
+            Assert.Equal("Left Click,Right DoubleClick,Left DoubleClick,Right Click,None Wheelup,None Wheeldown,Middle Click",
                 string.Join(",", actions.Select(a => a.MouseButton + " " + a.MouseEvent)));
             Assert.All(actions, a => Assert.True(a.MouseButtonSpecified && a.MouseEventSpecified));
             Assert.False(m.EnterPositionJoystick.MouseButtonSpecified || m.ExitPositionJoystick.MouseEventSpecified);

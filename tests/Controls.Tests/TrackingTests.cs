@@ -21,6 +21,7 @@ namespace Pelrevan.Tests
             public TrackingForm()
             {
                 LogManager.Instance.SetBaseProperty("Controls.Tracking", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
+                LogManager.Instance.SetBaseProperty("Controls.Tracking", "logFilePath", Path.GetTempPath());
                 ConexLog = LogManager.Instance.GetLog("Controls.Tracking");
             }
         }

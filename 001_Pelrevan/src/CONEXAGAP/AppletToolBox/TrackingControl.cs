@@ -22,6 +22,7 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         /// Selection value meaning both axes follow the mouse.
         /// </summary>
         private const int c_bothAxes = -1;
+        private const int WM_CONTEXTMENU = 0x007B;
 
         private IAppletBaseForm m_formInterface;
         private MouseConfiguration m_mouseConfiguration;
@@ -107,6 +108,16 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         #endregion
 
         #region Mouse Events
+
+        /// <summary>
+        /// The right button may be a configured action, so the form's context menu is not opened
+        /// from the tracking area: it would take the second click of a double-click.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg != WM_CONTEXTMENU)
+                base.WndProc(ref m);
+        }
 
         protected override void OnMouseEnter(EventArgs e)
         {
