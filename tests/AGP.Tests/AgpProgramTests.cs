@@ -9,6 +9,7 @@ using Pelrevan.CONEXAGAP.AppletToolBox;
 using Pelrevan.CONEXAGP;
 using Pelrevan.Common.XmlViewer;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 
 namespace Pelrevan.Tests
 {
@@ -54,25 +55,9 @@ namespace Pelrevan.Tests
             Application.DoEvents();
         }
 
-        private static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return done();
-        }
-
         private T Find<T>(string name, Control parent = null) where T : Control
         {
             return (T)(parent ?? m_form).Controls.Find(name, true)[0];
-        }
-
-        private static void Raise(Control control, string handler, EventArgs e)
-        {
-            control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
         }
 
         private void Click(string tab, string button, Control parent = null)

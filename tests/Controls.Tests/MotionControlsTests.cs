@@ -8,6 +8,7 @@ using Pelrevan.Common.Logging;
 using Pelrevan.CONEXAGAP.AppletToolBox;
 using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox.Controls;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 using AgapDevice = Pelrevan.CONEXAGAP.DeviceInterface;
 using AgpDevice = Pelrevan.CONEXAGP.DeviceInterface;
 
@@ -30,17 +31,6 @@ namespace Pelrevan.Tests
                 LogManager.Instance.SetBaseProperty("Controls.Motion", "logFilePath", Path.GetTempPath());
                 ConexLog = LogManager.Instance.GetLog("Controls.Motion");
             }
-        }
-
-        private static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            return done();
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
