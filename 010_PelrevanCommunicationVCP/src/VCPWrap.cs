@@ -31,17 +31,6 @@ namespace Pelrevan.Communication.VCP
 
         #endregion
 
-        #region Constructors
-
-        /// <summary>
-        /// Creates a closed link.
-        /// </summary>
-        public VCPWrap()
-        {
-        }
-
-        #endregion
-
         #region Public functions
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void InitializeButtonDisablesEnablesAndStopsAMove()
+        public void InitializeButtonDisablesEnablesAndStopsACycle()
         {
             Start(m_x.Port, m_y.Port);
             MainControl x = Home("X");
@@ -112,11 +112,16 @@ namespace Pelrevan.Tests
                 button.PerformClick();
             }
             Assert.True(Pump(() => button.Text == "Disable"));
-            x.Device.MoveAbsolute(10);
+            Find<TextBox>("textBoxTarget1", x).Text = "10";
+            Find<TextBox>("textBoxTarget2", x).Text = "0";
+            Find<TextBox>("textBoxNbCycles", x).Text = "100";
+            Button start = Find<Button>("buttonStartCycle", x);
+            start.PerformClick();
             Assert.True(Pump(() => button.Text == "Stop"));
             button.PerformClick();
-            Assert.True(Pump(() => x.Device.IsReady() && button.Text == "Disable"));
+            Assert.True(Pump(() => x.Device.IsReady() && button.Text == "Disable" && start.Enabled));
             Assert.InRange(x.Device.CurrentPosition, 0.1, 9);
+            Assert.Equal("1", Find<TextBox>("textBoxCurrentLoop", x).Text);
         }
 
         [Fact]

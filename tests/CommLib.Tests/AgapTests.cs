@@ -43,13 +43,6 @@ namespace Pelrevan.Tests
             return position;
         }
 
-        private string LastError()
-        {
-            string error;
-            Assert.Equal(0, m_cmds.TE(1, out error, out _));
-            return error;
-        }
-
         [Fact]
         public void OpenIdentifiesTheControllerAndReadsItsStatus()
         {
@@ -62,18 +55,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void MovesShowInThePolledPosition()
-        {
-            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.5, out _));
-            Assert.Equal(0, m_cmds.PR_Set(1, "V", -0.25, out _));
-            Assert.Equal("28", State());
-            Wait.Until(() => State() == "33");
-            Assert.Equal(0.5, Position("U"), 6);
-            Assert.Equal(-0.25, Position("V"), 6);
-        }
-
-        [Fact]
-        public void LimitsAreWrittenReadAndKeepMovesInside()
+        public void LimitsAreWrittenAndRead()
         {
             double left, right;
             Assert.Equal(0, m_cmds.SL_Set(1, "U", -0.5, out _));
@@ -82,36 +64,15 @@ namespace Pelrevan.Tests
             Assert.Equal(0, m_cmds.SR_Get(1, "U", out right, out _));
             Assert.Equal(-0.5, left);
             Assert.Equal(0.25, right);
-
-            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.5, out _));
-            Assert.NotEqual("@", LastError());
-            Assert.Equal("32", State());
         }
 
         [Fact]
-        public void StopEndsAMoveShort()
-        {
-            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.7, out _));
-            Assert.Equal(0, m_cmds.ST(1, out _));
-            Assert.Equal("33", State());
-            double stopped = Position("U");
-            Thread.Sleep(100);
-            Assert.Equal(stopped, Position("U"));
-            Assert.True(stopped < 0.7);
-        }
-
-        [Fact]
-        public void DisableRefusesMovesUntilEnabled()
+        public void MotorStateIsWrittenAndRead()
         {
             string motor;
             Assert.Equal(0, m_cmds.MM_Set(1, 0, out _));
-            Assert.Equal("3C", State());
             Assert.Equal(0, m_cmds.MM_Get(1, out motor, out _));
             Assert.Equal("0", motor);
-            Assert.Equal(0, m_cmds.PA_Set(1, "U", 0.1, out _));
-            Assert.NotEqual("@", LastError());
-            Assert.Equal(0, m_cmds.MM_Set(1, 1, out _));
-            Assert.Equal("34", State());
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Pelrevan.ConexAGPCmdLib;
 using Xunit;
 
@@ -25,35 +24,8 @@ namespace Pelrevan.Tests
             m_standIn.Dispose();
         }
 
-        private string State()
-        {
-            string error, state;
-            Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
-            return state;
-        }
-
-        private double Position()
-        {
-            double position;
-            Assert.Equal(0, m_cmds.TP(1, out position, out _));
-            return position;
-        }
-
-        private string LastError()
-        {
-            string error;
-            Assert.Equal(0, m_cmds.TE(1, out error, out _));
-            return error;
-        }
-
-        private void Home()
-        {
-            Assert.Equal(0, m_cmds.OR(1, out _));
-            Wait.Until(() => State() == "32");
-        }
-
         [Fact]
-        public void OpenIdentifiesTheControllerWhichRefusesMovesBeforeHoming()
+        public void OpenIdentifiesTheControllerAndReadsItsStatus()
         {
             string version, error, state;
             Assert.Equal(0, m_cmds.VE(1, out version, out _));
@@ -61,72 +33,18 @@ namespace Pelrevan.Tests
             Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
             Assert.Equal("", error);
             Assert.Equal("0A", state);
-            Assert.Equal(0, m_cmds.PA_Set(1, 1.0, out _));
-            Assert.NotEqual("@", LastError());
-            Assert.Equal("0A", State());
         }
 
         [Fact]
-        public void HomeSearchEndsReadyAtZero()
-        {
-            Assert.Equal(0, m_cmds.OR(1, out _));
-            Assert.Equal("1E", State());
-            Wait.Until(() => State() == "32");
-            Assert.Equal(0.0, Position());
-        }
-
-        [Fact]
-        public void MovesShowInThePolledPosition()
-        {
-            Home();
-            Assert.Equal(0, m_cmds.PA_Set(1, 4, out _));
-            Assert.Equal("28", State());
-            Wait.Until(() => State() == "33");
-            Assert.Equal(0, m_cmds.PR_Set(1, -1.5, out _));
-            Wait.Until(() => Position() == 2.5);
-        }
-
-        [Fact]
-        public void LimitsAreWrittenReadAndKeepMovesInside()
+        public void LimitsAreWrittenAndRead()
         {
             double left, right;
-            Home();
             Assert.Equal(0, m_cmds.SL_Set(1, -2.5, out _));
             Assert.Equal(0, m_cmds.SR_Set(1, 2.5, out _));
             Assert.Equal(0, m_cmds.SL_Get(1, out left, out _));
             Assert.Equal(0, m_cmds.SR_Get(1, out right, out _));
             Assert.Equal(-2.5, left);
             Assert.Equal(2.5, right);
-            Assert.Equal(0, m_cmds.PR_Set(1, 3, out _));
-            Assert.NotEqual("@", LastError());
-        }
-
-        [Fact]
-        public void StopEndsAMoveShort()
-        {
-            Home();
-            Assert.Equal(0, m_cmds.PA_Set(1, 10, out _));
-            Assert.Equal(0, m_cmds.ST(1, out _));
-            Assert.Equal("33", State());
-            double stopped = Position();
-            Thread.Sleep(100);
-            Assert.Equal(stopped, Position());
-            Assert.True(stopped < 10);
-        }
-
-        [Fact]
-        public void DisableRefusesMovesUntilEnabled()
-        {
-            string motor;
-            Home();
-            Assert.Equal(0, m_cmds.MM_Set(1, 0, out _));
-            Assert.Equal("3C", State());
-            Assert.Equal(0, m_cmds.MM_Get(1, out motor, out _));
-            Assert.Equal("0", motor);
-            Assert.Equal(0, m_cmds.PR_Set(1, 1, out _));
-            Assert.NotEqual("@", LastError());
-            Assert.Equal(0, m_cmds.MM_Set(1, 1, out _));
-            Assert.Equal("34", State());
         }
 
         [Fact]

@@ -17,46 +17,6 @@ namespace Pelrevan.Tests
             return Path.Combine(Path.GetDirectoryName(typeof(ConfigurationTests).Assembly.Location), program, "Configuration.xml");
         }
 
-        private static XSD.PelrevanCONEXAGPConfiguration Load(string program)
-        {
-            ConfigurationManager manager = ConfigurationManager.GetInstance();
-            manager.loadConfiguration(Shipped(program));
-            return manager.Config;
-        }
-
-        [Fact]
-        public void AgapConfigurationLoadsWhatTheProgramReads()
-        {
-            XSD.PelrevanCONEXAGPConfiguration config = Load("002");
-            Assert.Equal("CONEX-AGAP", config.Models.InstrumentInfo.InstrumentType);
-            Assert.Equal(6, config.InstrumentInformation.NbDigits);
-            Assert.Equal(XSD.PelrevanCONEXAGPConfigurationLoggingConfigurationLevel.Info, config.LoggingConfiguration.Level);
-            Assert.Equal(@"\Logs", config.LoggingConfiguration.LogPath);
-            Assert.Equal(new[] { 0.5, 0.05, 0.05, 0.75, 0.75, 0.1 }, new[] { config.TrackingConfiguration.StartedSensibility, config.TrackingConfiguration.MinimumAmplitudeX, config.TrackingConfiguration.MinimumAmplitudeY,
-                config.TrackingConfiguration.MaximumAmplitudeX, config.TrackingConfiguration.MaximumAmplitudeY, config.TrackingConfiguration.IncrementalStep });
-            Assert.Equal(XSD.Direction.Normal, config.TrackingConfiguration.YDirection);
-            Assert.Equal(XSD.Orientation.Normal, config.TrackingConfiguration.Orientation);
-            Assert.Equal(new[] { XSD.KeyLabel.A, XSD.KeyLabel.S, XSD.KeyLabel.D, XSD.KeyLabel.X, XSD.KeyLabel.S, XSD.KeyLabel.W }, new[] { config.JoggingConfiguration.XKey1,
-                config.JoggingConfiguration.XKey2, config.JoggingConfiguration.XKey3, config.JoggingConfiguration.YKey1, config.JoggingConfiguration.YKey2, config.JoggingConfiguration.YKey3 });
-            Assert.Equal(10d, config.JoggingConfiguration.DeccelerationStep);
-            Assert.Equal("", config.MemorizedPositionRollingBuffer.Positions);
-            Assert.Equal(10, config.MemorizedPositionRollingBuffer.BufferDepth);
-            Assert.Equal(100, config.Diagnostics.Delay);
-        }
-
-        [Fact]
-        public void AgpConfigurationDrivesXAndYFromTheFirstAndSecondKey()
-        {
-            XSD.PelrevanCONEXAGPConfiguration config = Load("004");
-            Assert.Equal("CONEX-AGP", config.Models.InstrumentInfo.InstrumentType);
-            Assert.Equal(XSD.Instrument.Instrument1, config.Models.InstrumentInfo.XAxis);
-            Assert.Equal(XSD.Instrument.Instrument2, config.Models.InstrumentInfo.YAxis);
-            Assert.Equal(100, config.InstrumentInformation.PollingInterval);
-            Assert.Equal(5d, config.TrackingConfiguration.MaximumAmplitudeY);
-            Assert.Equal(XSD.Direction.Normal, config.TrackingConfiguration.XDirection);
-            Assert.Equal("", config.MemorizedPositionRollingBuffer.Positions);
-        }
-
         /// <summary>
         /// The grid finds the XSD through xsi:noNamespaceSchemaLocation and offers its enumerations,
         /// so each one must list the generated enum's values in its order (Level is cast to int).

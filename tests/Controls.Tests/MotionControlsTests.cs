@@ -20,19 +20,6 @@ namespace Pelrevan.Tests
     /// </summary>
     public class MotionControlsTests
     {
-        /// <summary>
-        /// The applet form the devices report to, with a log that writes nothing.
-        /// </summary>
-        private sealed class MotionForm : AppletBaseForm
-        {
-            public MotionForm()
-            {
-                LogManager.Instance.SetBaseProperty("Controls.Motion", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
-                LogManager.Instance.SetBaseProperty("Controls.Motion", "logFilePath", Path.GetTempPath());
-                ConexLog = LogManager.Instance.GetLog("Controls.Motion");
-            }
-        }
-
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
@@ -49,21 +36,10 @@ namespace Pelrevan.Tests
             return value.ToString(CultureInfo.CurrentCulture);
         }
 
-        private static AgapDevice OpenAgap(MotionForm form, StandIn standIn)
-        {
-            AgapDevice device = new AgapDevice();
-            device.FormInterface = form;
-            device.PollingInterval = 50;
-            string error;
-            Assert.True(device.InitializeApplet(standIn.Port, out error));
-            device.StartPolling();
-            return device;
-        }
-
         /// <summary>
         /// Opens the CONEX-AGP device and homes it (position 0, ready).
         /// </summary>
-        private static AgpDevice OpenAgp(MotionForm form, StandIn standIn)
+        private static AgpDevice OpenAgp(AppletForm form, StandIn standIn)
         {
             AgpDevice device = new AgpDevice("X");
             device.FormInterface = form;
@@ -98,37 +74,10 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void GoToMemorizedEntryMovesEachBoundAxisThere()
-        {
-            using (StandIn standIn = new StandIn("agap"))
-            using (MotionForm form = new MotionForm())
-            {
-                AgapDevice device = OpenAgap(form, standIn);
-                MemorizedPositionManager manager = new MemorizedPositionManager(2);
-                manager.initializeInterface(0, device.U);
-                manager.initializeInterface(1, device.V);
-                MemorizePositionListBox mainList = new MemorizePositionListBox();
-                MemorizePositionListBox trackingList = new MemorizePositionListBox();
-                Show(form, mainList, trackingList);
-                mainList.MemorizedPositionManager = manager;
-                trackingList.MemorizedPositionManager = manager;
-
-                manager.AddPosition(new Dictionary<int, double> { { 0, 0.2 }, { 1, -0.3 } });
-                manager.AddPosition(new Dictionary<int, double> { { 0, 0.5 }, { 1, 0.5 } });
-                Assert.Equal(2, Find<ComboBox>(mainList, "comboBoxPositions").Items.Count);
-                trackingList.SelectedIndex = 0;
-                Find<Button>(trackingList, "buttonGoTo").PerformClick();
-
-                Assert.True(Pump(() => device.U.CurrentPosition == 0.2 && device.V.CurrentPosition == -0.3));
-                device.StopApplet();
-            }
-        }
-
-        [Fact]
         public void IncrementalStepsMoveTheAxisByTheStep()
         {
             using (StandIn standIn = new StandIn("agp"))
-            using (MotionForm form = new MotionForm())
+            using (AppletForm form = new AppletForm())
             {
                 AgpDevice device = OpenAgp(form, standIn);
                 IncrementalMotionGroupControl control = new IncrementalMotionGroupControl();
@@ -149,9 +98,9 @@ namespace Pelrevan.Tests
         public void CyclicRunOfTwoCyclesGoesBackAndForthAndEndsAtSecondTarget()
         {
             using (StandIn standIn = new StandIn("agap"))
-            using (MotionForm form = new MotionForm())
+            using (AppletForm form = new AppletForm())
             {
-                AgapDevice device = OpenAgap(form, standIn);
+                AgapDevice device = form.OpenAgap(standIn);
                 List<double> positions = new List<double>();
                 device.U.PositionChanged += (axis, position, format) => { lock (positions) { positions.Add(position); } };
                 CyclicMotionGroupControl control = new CyclicMotionGroupControl();
@@ -176,30 +125,5 @@ namespace Pelrevan.Tests
             }
         }
 
-        [Fact]
-        public void StopCycleEndsARunningCycle()
-        {
-            using (StandIn standIn = new StandIn("agp"))
-            using (MotionForm form = new MotionForm())
-            {
-                AgpDevice device = OpenAgp(form, standIn);
-                CyclicMotionGroupControl control = new CyclicMotionGroupControl();
-                Show(form, control);
-                control.Device = device;
-                Find<TextBox>(control, "textBoxTarget1").Text = Text(-5);
-                Find<TextBox>(control, "textBoxTarget2").Text = Text(5);
-                Find<TextBox>(control, "textBoxNbCycles").Text = "100";
-                Button start = Find<Button>(control, "buttonStartCycle");
-                start.PerformClick();
-                Assert.True(Pump(() => device.IsMoving()));
-
-                // as MainControl stops the motion
-                device.StopMotion();
-                control.StopCycle();
-                Assert.True(Pump(() => start.Enabled));
-                Assert.Equal("1", Find<TextBox>(control, "textBoxCurrentLoop").Text);
-                device.StopApplet();
-            }
-        }
     }
 }

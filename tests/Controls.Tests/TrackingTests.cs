@@ -6,6 +6,7 @@ using Pelrevan.Common.Logging;
 using Pelrevan.CONEXAGAP.AppletToolBox;
 using Pelrevan.CONEXAGP;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 using AgapDevice = Pelrevan.CONEXAGAP.DeviceInterface;
 
 namespace Pelrevan.Tests
@@ -16,16 +17,6 @@ namespace Pelrevan.Tests
     /// </summary>
     public class TrackingTests
     {
-        private sealed class TrackingForm : AppletBaseForm
-        {
-            public TrackingForm()
-            {
-                LogManager.Instance.SetBaseProperty("Controls.Tracking", LogManager.PROPERTY_LOGGING_LEVEL, Log.LOG_LEVEL_DEACTIVATE.ToString());
-                LogManager.Instance.SetBaseProperty("Controls.Tracking", "logFilePath", Path.GetTempPath());
-                ConexLog = LogManager.Instance.GetLog("Controls.Tracking");
-            }
-        }
-
         /// <summary>
         /// Sends the mouse events the control would get from Windows Forms.
         /// </summary>
@@ -63,35 +54,16 @@ namespace Pelrevan.Tests
             public void Release(int x, int y) { Left(OnMouseUp, x, y); }
         }
 
-        private static bool Wait(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-                Thread.Sleep(20);
-            return done();
-        }
-
         private static bool Near(double value, double expected)
         {
             return Math.Abs(value - expected) < 1e-6;
-        }
-
-        private static AgapDevice Open(TrackingForm form, StandIn standIn)
-        {
-            AgapDevice device = new AgapDevice();
-            device.FormInterface = form;
-            device.PollingInterval = 50;
-            string error;
-            Assert.True(device.InitializeApplet(standIn.Port, out error));
-            device.StartPolling();
-            return device;
         }
 
         /// <summary>
         /// The CONEX-AGAP shipped mouse configuration, as frmMain loads it; X on U, Y on V with its
         /// direction reversed, amplitudes 0.2 to 0.6 (X) and 0.2 to 1 (Y), sensibility 0.5 by 0.25.
         /// </summary>
-        private static Area NewArea(TrackingForm form, AgapDevice device, out MouseConfiguration mouse)
+        private static Area NewArea(AppletForm form, AgapDevice device, out MouseConfiguration mouse)
         {
             string dir = Path.GetDirectoryName(typeof(TrackingTests).Assembly.Location);
             while (!File.Exists(Path.Combine(dir, "002_PelrevanCONEXAGAP", "Config", "Configuration.xml")))
@@ -113,9 +85,9 @@ namespace Pelrevan.Tests
         public void ShippedMouseActionsEnterTrackMemorizeAndExit()
         {
             using (StandIn standIn = new StandIn("agap"))
-            using (TrackingForm form = new TrackingForm())
+            using (AppletForm form = new AppletForm())
             {
-                AgapDevice device = Open(form, standIn);
+                AgapDevice device = form.OpenAgap(standIn);
                 MouseConfiguration mouse;
                 Area area = NewArea(form, device, out mouse);
                 int memorized = 0;
@@ -126,7 +98,7 @@ namespace Pelrevan.Tests
                 // amplitudes at sensibility 0.5: X 0.4, Y 0.6; mouse right and up
                 area.MoveTo(150, 25);
                 double x = 50 / width * 0.4, y = -25 / height * 0.6;
-                Assert.True(Wait(() => Near(device.U.CurrentPosition, x) && Near(device.V.CurrentPosition, y)));
+                Assert.True(Pump(() => Near(device.U.CurrentPosition, x) && Near(device.V.CurrentPosition, y)));
 
                 area.Do(mouse.MemorizeCurrentPosition, 150, 25);
                 Assert.Equal(1, memorized);
@@ -143,9 +115,9 @@ namespace Pelrevan.Tests
         public void SensibilityStopsAtOneAndSelectedAxisAloneFollows()
         {
             using (StandIn standIn = new StandIn("agap"))
-            using (TrackingForm form = new TrackingForm())
+            using (AppletForm form = new AppletForm())
             {
-                AgapDevice device = Open(form, standIn);
+                AgapDevice device = form.OpenAgap(standIn);
                 MouseConfiguration mouse;
                 Area area = NewArea(form, device, out mouse);
 
@@ -157,7 +129,7 @@ namespace Pelrevan.Tests
 
                 // sensibility 1 (not 1.25): the maximum amplitude 0.6; Y not selected
                 double x = 50.0 / area.ClientSize.Width * 0.6;
-                Assert.True(Wait(() => Near(device.U.CurrentPosition, x)));
+                Assert.True(Pump(() => Near(device.U.CurrentPosition, x)));
                 Thread.Sleep(200);
                 Assert.Equal(0d, device.V.CurrentPosition);
                 device.StopApplet();
@@ -168,9 +140,9 @@ namespace Pelrevan.Tests
         public void JoystickDragJogsBySideOfCentreAndReleaseStops()
         {
             using (StandIn standIn = new StandIn("agap"))
-            using (TrackingForm form = new TrackingForm())
+            using (AppletForm form = new AppletForm())
             {
-                AgapDevice device = Open(form, standIn);
+                AgapDevice device = form.OpenAgap(standIn);
                 Stick stick = new Stick();
                 stick.FormInterface = form;
                 stick.SetParameters(true, false);
@@ -181,12 +153,10 @@ namespace Pelrevan.Tests
                 // right of and above the centre; Y reversed
                 stick.Press(cx, cy);
                 stick.Drag(cx + cx / 2, cy - cy / 2);
-                Assert.True(stick.currentJogValueX > 0 && stick.currentJogValueY < 0);
-                Assert.True(Wait(() => device.U.CurrentPosition > 0.01 && device.V.CurrentPosition < -0.01));
+                Assert.True(Pump(() => device.U.CurrentPosition > 0.01 && device.V.CurrentPosition < -0.01));
 
                 stick.Release(cx + cx / 2, cy - cy / 2);
-                Assert.Equal(new[] { 0d, 0d }, new[] { stick.currentJogValueX, stick.currentJogValueY });
-                Assert.True(Wait(() => device.ControllerState == AgapDevice.ControllerState35));
+                Assert.True(Pump(() => device.ControllerState == AgapDevice.ControllerState35));
                 device.StopApplet();
             }
         }

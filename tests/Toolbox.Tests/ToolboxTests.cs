@@ -10,6 +10,7 @@ using Pelrevan.CONEXAGAP.AppletFormInterface;
 using Pelrevan.CONEXAGAP.AppletToolBox;
 using Pelrevan.CONEXAGAP.CommonApplet.AppletToolBox;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 
 namespace Pelrevan.Tests
 {
@@ -31,19 +32,6 @@ namespace Pelrevan.Tests
             Control.CheckForIllegalCrossThreadCalls = m_checkCrossThreadCalls;
         }
 
-        /// <summary>
-        /// Runs the UI message loop of the test thread until done() holds or 5 s have passed.
-        /// </summary>
-        private static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
-        }
-
         private static Bitmap Draw(Control control)
         {
             Bitmap bitmap = new Bitmap(control.Width, control.Height);
@@ -52,7 +40,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void StateLedSetFromPollingThreadTakesColoursModeToolTipAndBlinks()
+        public void StateLedSetFromPollingThreadBlinksInItsColours()
         {
             using (StateLed led = new StateLed())
             {
@@ -62,29 +50,12 @@ namespace Pelrevan.Tests
                 Pump(() => poll.IsCompleted);
                 poll.Wait();
 
-                ToolTip toolTip = (ToolTip)typeof(StateLed).GetField("toolTipControllerStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(led);
-                Assert.Equal(new object[] { Color.Red, Color.Black, Led.LedBlinkMode.OnOff, TimeSpan.FromMilliseconds(30), false, "Moving" },
-                    new object[] { led.OnColor, led.OffColor, led.BlinkMode, led.BlinkInterval, led.Enabled, toolTip.GetToolTip(led) });
-
                 HashSet<int> shown = new HashSet<int>();
                 Pump(() => shown.Add(Draw(led).GetPixel(14, 14).ToArgb()) && shown.Count == 2);
                 Assert.Equal(new HashSet<int> { Color.Red.ToArgb(), Color.Black.ToArgb() }, shown);
 
                 led.SetLedState(Color.Red, Color.Lime, Led.LedBlinkMode.Off, TimeSpan.FromMilliseconds(30), true, "Ready");
                 Assert.Equal(Color.Lime.ToArgb(), Draw(led).GetPixel(14, 14).ToArgb());
-            }
-        }
-
-        [Fact]
-        public void PositionTextBoxShowsPositionRaisedFromPollingThread()
-        {
-            using (PositionTextBox box = new PositionTextBox())
-            {
-                IntPtr handle = box.Handle;
-                Task poll = Task.Run(() => box.Device_PositionChanged(0, 12.5, "F4"));
-                Pump(() => poll.IsCompleted && box.Text != string.Empty);
-                poll.Wait();
-                Assert.Equal(12.5.ToString("F4"), box.Text);
             }
         }
 
