@@ -268,14 +268,11 @@ namespace Pelrevan.CONEXAGAP
                         m_ConexDevice.PollingInterval = m_configManager.Config.InstrumentInformation.PollingInterval;
                     }
 
-                    if (m_ConexDevice.NbDigits != m_configManager.Config.InstrumentInformation.NbDigits)
+                    // A value from 0 to 15 (below c_NbDigitsMax = 16) is always applied, 0 included.
+                    // An out-of-range value keeps the device's current setting.
+                    if (m_configManager.Config.InstrumentInformation.NbDigits >= 0 && m_configManager.Config.InstrumentInformation.NbDigits < c_NbDigitsMax)
                     {
-                        // Only 0 to 15 digits are accepted (below c_NbDigitsMax = 16). An
-                        // out-of-range value keeps the device's current setting.
-                        if (m_configManager.Config.InstrumentInformation.NbDigits >= 0 && m_configManager.Config.InstrumentInformation.NbDigits < c_NbDigitsMax)
-                        {
-                            m_ConexDevice.NbDigits = m_configManager.Config.InstrumentInformation.NbDigits;
-                        }
+                        m_ConexDevice.NbDigits = m_configManager.Config.InstrumentInformation.NbDigits;
                     }
                     // The buffer depth is set before the positions string is assigned, and set
                     // again at the end of this method.
@@ -666,12 +663,10 @@ namespace Pelrevan.CONEXAGAP
             // The grid writes the XML file first. The file is then read back so the new settings,
             // orientation included, take effect without a restart.
             m_xmlGridsetup.BtnSave_Click();
-            // The logging level is applied from the configuration as it stands before the file is
-            // read back.
+            ReadXMLConfigurationFile();
             Pelrevan.Common.Logging.LogManager.Instance.SetBaseProperty(ConexLog, "loggingLevel", ((int)m_configManager.Config.LoggingConfiguration.Level).ToString());
             StatusBarText = Resources.Config_Save;
             ConexLog.Info(LogSource, Resources.Config_Save + Resources.Load_Config);
-            ReadXMLConfigurationFile();
             InitializeWithOrientation();
         }
         #endregion

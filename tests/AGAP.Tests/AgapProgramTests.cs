@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Pelrevan.CONEXAGAP;
 using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.Common.Logging;
 using Pelrevan.Common.XmlViewer;
 using Xunit;
 using static Pelrevan.Tests.Ui;
@@ -151,8 +152,10 @@ namespace Pelrevan.Tests
 
             XmlGrid grid = Find<Panel>("panelSetUp").Controls.OfType<XmlGrid>().Single();
             grid.XmlGridDocument.RootNode.XmlNode["InstrumentInformation"]["NbDigits"].InnerText = "3";
+            grid.XmlGridDocument.RootNode.XmlNode["LoggingConfiguration"]["Level"].InnerText = "Warning";
             Find<TabControl>("tabControl").SelectedTab = Find<TabPage>("tabPageSetUp");
             Find<Button>("buttonSetupSave").PerformClick();
+            Assert.Equal(Log.LOG_LEVEL_WARNING, m_form.ConexLog.LoggingLevel);
             device.U.MoveAbsolute(0.3);
             Assert.True(Pump(() => Find<TextBox>("textBoxPositionX").Text == 0.3.ToString("F3")));
             string saved = File.ReadAllText(Profile);
