@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -161,6 +162,25 @@ namespace Pelrevan.Tests
             string saved = File.ReadAllText(Profile);
             Assert.Contains("<NbDigits>3</NbDigits>", saved);
             Assert.Contains("Positions=\"P1=0.25; -0.5\"", saved);
+        }
+
+        [Fact]
+        public void HidingStatusBoxOrBarKeepsTheTabsAndShowingRestoresTheLayout()
+        {
+            Start(m_standIn.Port);
+            Control tabs = Find<TabControl>("tabControl"), box = Find<ListBox>("listBoxStatus"), bar = Find<Label>("labelStatusBar");
+            Func<Rectangle[]> layout = () => new[] { tabs.Bounds, box.Bounds, bar.Bounds };
+            Rectangle[] start = layout();
+            ToolStripItemCollection items = m_form.ContextMenuStrip.Items;
+            items["MenuItemHideStatusBox"].PerformClick();
+            Assert.Equal(start[0], tabs.Bounds);
+            Assert.Equal(start[2].Top - start[1].Height, bar.Top);
+            items["MenuItemHideStatusBox"].PerformClick();
+            Assert.Equal(start, layout());
+            items["MenuItemHideStatusBar"].PerformClick();
+            Assert.Equal(new[] { start[0], start[1] }, new[] { tabs.Bounds, box.Bounds });
+            items["MenuItemHideStatusBar"].PerformClick();
+            Assert.Equal(start, layout());
         }
 
         [Fact]

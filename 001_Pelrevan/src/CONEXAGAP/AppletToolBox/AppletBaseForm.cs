@@ -221,8 +221,8 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         private void MenuItemHideStatusBox_Click(object sender, EventArgs e)
         {
             // CheckOnClick flips Checked before Click fires, so false means the item was just
-            // unchecked. The height is read first because it is the amount the form and status bar
-            // shift by.
+            // unchecked. The form shrinks or grows by the box's height; the status bar, anchored to
+            // the bottom, follows it and the tab control is sized back so it keeps its height.
             int deltaHeight = listBoxStatus.Height;
             if (MenuItemHideStatusBox.Checked == false)
             {
@@ -230,7 +230,7 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
                 buttonClearListBox.Visible = false;
 
                 this.Height -= deltaHeight;
-                labelStatusBar.Top -= deltaHeight;
+                tabControl.Height += deltaHeight;
             }
             else
             {
@@ -238,13 +238,14 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
                 buttonClearListBox.Visible = true;
 
                 this.Height += deltaHeight;
-                labelStatusBar.Top += deltaHeight;
+                tabControl.Height -= deltaHeight;
             }
         }
 
         private void MenuItemHideStatusBar_Click(object sender, EventArgs e)
         {
-            // Checked has already been flipped, as for the status box item.
+            // Checked has already been flipped, as for the status box item. Once the form has been
+            // resized, the tab control, status box and clear button are put back where they were.
             int deltaHeight = labelStatusBar.Height;
             if (MenuItemHideStatusBar.Checked == false)
             {
@@ -255,7 +256,11 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
             {
                 labelStatusBar.Visible = true;
                 this.Height += deltaHeight;
+                deltaHeight = -deltaHeight;
             }
+            tabControl.Height += deltaHeight;
+            listBoxStatus.Top += deltaHeight;
+            buttonClearListBox.Top += deltaHeight;
         }
 
         private void AppletBaseForm_Load(object sender, EventArgs e)
