@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Pelrevan.CONEXAGAP;
 using Pelrevan.CONEXAGAP.AppletToolBox;
+using Pelrevan.Common.Logging;
 using Pelrevan.Common.XmlViewer;
 using Xunit;
 using static Pelrevan.Tests.Ui;
@@ -151,13 +153,34 @@ namespace Pelrevan.Tests
 
             XmlGrid grid = Find<Panel>("panelSetUp").Controls.OfType<XmlGrid>().Single();
             grid.XmlGridDocument.RootNode.XmlNode["InstrumentInformation"]["NbDigits"].InnerText = "3";
+            grid.XmlGridDocument.RootNode.XmlNode["LoggingConfiguration"]["Level"].InnerText = "Warning";
             Find<TabControl>("tabControl").SelectedTab = Find<TabPage>("tabPageSetUp");
             Find<Button>("buttonSetupSave").PerformClick();
+            Assert.Equal(Log.LOG_LEVEL_WARNING, m_form.ConexLog.LoggingLevel);
             device.U.MoveAbsolute(0.3);
             Assert.True(Pump(() => Find<TextBox>("textBoxPositionX").Text == 0.3.ToString("F3")));
             string saved = File.ReadAllText(Profile);
             Assert.Contains("<NbDigits>3</NbDigits>", saved);
             Assert.Contains("Positions=\"P1=0.25; -0.5\"", saved);
+        }
+
+        [Fact]
+        public void HidingStatusBoxOrBarKeepsTheTabsAndShowingRestoresTheLayout()
+        {
+            Start(m_standIn.Port);
+            Control tabs = Find<TabControl>("tabControl"), box = Find<ListBox>("listBoxStatus"), bar = Find<Label>("labelStatusBar");
+            Func<Rectangle[]> layout = () => new[] { tabs.Bounds, box.Bounds, bar.Bounds };
+            Rectangle[] start = layout();
+            ToolStripItemCollection items = m_form.ContextMenuStrip.Items;
+            items["MenuItemHideStatusBox"].PerformClick();
+            Assert.Equal(start[0], tabs.Bounds);
+            Assert.Equal(start[2].Top - start[1].Height, bar.Top);
+            items["MenuItemHideStatusBox"].PerformClick();
+            Assert.Equal(start, layout());
+            items["MenuItemHideStatusBar"].PerformClick();
+            Assert.Equal(new[] { start[0], start[1] }, new[] { tabs.Bounds, box.Bounds });
+            items["MenuItemHideStatusBar"].PerformClick();
+            Assert.Equal(start, layout());
         }
 
         [Fact]
