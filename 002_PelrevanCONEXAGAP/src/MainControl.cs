@@ -409,26 +409,41 @@ namespace Pelrevan.CONEXAGAP
         private void SetValues()
         {
             // A limit is written only when its box is non-blank and differs from the displayed
-            // current limit as text; entering "5" against "5.0000" still counts as a change. The
+            // current limit as text; entering "5" against "5.0000" still counts as a change. Text
+            // that is no number ("-", "1-2") is not sent and shows the limit's failure text. The
             // box is cleared only on success, so a rejected value stays for correction.
             if (textBoxMinRun.Text.Trim() != string.Empty && textBoxMinRun.Text.Trim() != textBoxCurrMinLimit.Text.Trim())
             {
-                double conexValue = Convert.ToDouble(textBoxMinRun.Text.Trim(), System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
-                m_Device.m_Axis[m_index].SetLeftEndOfRun(conexValue);
-                if (m_Device.CheckErrorInCommand(Resources.Error_MinRunLimit_Set, Resources.MinRunLimit_Set_Success, Resources.SetValues, Resources.Cmd_SL))
+                double conexValue;
+                if (!double.TryParse(textBoxMinRun.Text.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out conexValue))
                 {
-                    // Set Value Done
-                    textBoxMinRun.Text = string.Empty;
+                    m_formInterface.InsertTextInStatusListBox(Resources.Error_MinRunLimit_Set);
+                }
+                else
+                {
+                    m_Device.m_Axis[m_index].SetLeftEndOfRun(conexValue);
+                    if (m_Device.CheckErrorInCommand(Resources.Error_MinRunLimit_Set, Resources.MinRunLimit_Set_Success, Resources.SetValues, Resources.Cmd_SL))
+                    {
+                        // Set Value Done
+                        textBoxMinRun.Text = string.Empty;
+                    }
                 }
             }
             if (textBoxMaxRun.Text.Trim() != string.Empty && textBoxMaxRun.Text.Trim() != textBoxCurrMaxLimit.Text.Trim())
             {
-                double conexValue = Convert.ToDouble(textBoxMaxRun.Text.Trim(), System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
-                m_Device.m_Axis[m_index].SetRightEndOfRun(conexValue);
-                if (m_Device.CheckErrorInCommand(Resources.Error_MaxRunLimit_Set, Resources.MaxRunLimit_Set_Success, Resources.SetValues, Resources.Cmd_SR))
+                double conexValue;
+                if (!double.TryParse(textBoxMaxRun.Text.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out conexValue))
                 {
-                    // Set Value Done
-                    textBoxMaxRun.Text = string.Empty;
+                    m_formInterface.InsertTextInStatusListBox(Resources.Error_MaxRunLimit_Set);
+                }
+                else
+                {
+                    m_Device.m_Axis[m_index].SetRightEndOfRun(conexValue);
+                    if (m_Device.CheckErrorInCommand(Resources.Error_MaxRunLimit_Set, Resources.MaxRunLimit_Set_Success, Resources.SetValues, Resources.Cmd_SR))
+                    {
+                        // Set Value Done
+                        textBoxMaxRun.Text = string.Empty;
+                    }
                 }
             }
         }

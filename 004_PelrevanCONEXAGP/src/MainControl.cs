@@ -480,8 +480,9 @@ namespace Pelrevan.CONEXAGP
 
         /// <summary>
         /// A limit is sent only when the typed text differs from the displayed current limit as
-        /// strings. Typing "5" against a shown "5.0000" still sends it. Each input box is cleared
-        /// only when CheckErrorInCommand returns true, so a failed value stays for correction.
+        /// strings. Typing "5" against a shown "5.0000" still sends it. Text that is no number ("-",
+        /// "1-2") is not sent and shows the limit's failure text. Each input box is cleared only
+        /// when CheckErrorInCommand returns true, so a failed value stays for correction.
         /// </summary>
         private void SetValues()
         {
@@ -493,27 +494,37 @@ namespace Pelrevan.CONEXAGP
             {
                 if (textBoxMinRun.Text.Trim() != textBoxCurrMinLimit.Text.Trim())
                 {
-                    // Text the key filter lets through, such as "-" alone or "1-2", still fails
-                    // here with a FormatException.
-                    dblLeftRunLimit = Convert.ToDouble(textBoxMinRun.Text.Trim(), System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
-                    m_Device.SetLeftEndOfRun(dblLeftRunLimit);
+                    if (!double.TryParse(textBoxMinRun.Text.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out dblLeftRunLimit))
+                    {
+                        m_formInterface.InsertTextInStatusListBox(Properties.Resources.Error_MinRunLimit_Set);
+                    }
+                    else
+                    {
+                        m_Device.SetLeftEndOfRun(dblLeftRunLimit);
 
-					if (m_Device.CheckErrorInCommand(Properties.Resources.Error_MinRunLimit_Set, Properties.Resources.MinRunLimit_Set_Success, Properties.Resources.SetValues, Properties.Resources.SL))
-					{
-						textBoxMinRun.Text = string.Empty;
-					}
+						if (m_Device.CheckErrorInCommand(Properties.Resources.Error_MinRunLimit_Set, Properties.Resources.MinRunLimit_Set_Success, Properties.Resources.SetValues, Properties.Resources.SL))
+						{
+							textBoxMinRun.Text = string.Empty;
+						}
+                    }
                 }
             }
             if ( textBoxMaxRun.Text.Trim() != string.Empty )
             {
                 if (textBoxMaxRun.Text.Trim() != textBoxCurrMaxLimit.Text.Trim())
                 {
-                    dblRightRunLimit = Convert.ToDouble(textBoxMaxRun.Text.Trim(), System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
-                    m_Device.SetRightEndOfRun(dblRightRunLimit);
-					if (m_Device.CheckErrorInCommand(Properties.Resources.Error_MaxRunLimit_Set, Properties.Resources.MaxRunLimit_Set_Success, Properties.Resources.SetValues, Properties.Resources.SR))
-					{
-						textBoxMaxRun.Text = string.Empty;
-					}
+                    if (!double.TryParse(textBoxMaxRun.Text.Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture.NumberFormat, out dblRightRunLimit))
+                    {
+                        m_formInterface.InsertTextInStatusListBox(Properties.Resources.Error_MaxRunLimit_Set);
+                    }
+                    else
+                    {
+                        m_Device.SetRightEndOfRun(dblRightRunLimit);
+						if (m_Device.CheckErrorInCommand(Properties.Resources.Error_MaxRunLimit_Set, Properties.Resources.MaxRunLimit_Set_Success, Properties.Resources.SetValues, Properties.Resources.SR))
+						{
+							textBoxMaxRun.Text = string.Empty;
+						}
+                    }
                 }
             }
             

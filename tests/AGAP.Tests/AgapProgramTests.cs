@@ -132,9 +132,16 @@ namespace Pelrevan.Tests
             Raise(Find<TextBox>("textBoxMaxRun", U), "OnKeyPress", minus);
             Assert.Equal(new[] { true, false }, new[] { letter.Handled, minus.Handled });
 
+            // "-" is no number: not sent, kept, reported; the other box is still written and polling goes on.
             Assert.True(Pump(() => U.Device.IsReady()));
-            Find<TextBox>("textBoxMinRun", U).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<TextBox>("textBoxMinRun", U).Text = "-";
             Find<TextBox>("textBoxMaxRun", U).Text = 0.6.ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", U).PerformClick();
+            Assert.Equal("-", Find<TextBox>("textBoxMinRun", U).Text);
+            Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith("Error setting the minimum end of run."));
+            U.Device.U.MoveAbsolute(0.25);
+            Assert.True(Pump(() => Find<TextBox>("textBoxPosition", U).Text == 0.25.ToString("F6") && U.Device.IsReady()));
+            Find<TextBox>("textBoxMinRun", U).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
             Find<Button>("buttonSetValues", U).PerformClick();
             Assert.Equal(new[] { (-0.5).ToString("F4"), 0.6.ToString("F4") },
                 new[] { Find<TextBox>("textBoxCurrMinLimit", U).Text, Find<TextBox>("textBoxCurrMaxLimit", U).Text });

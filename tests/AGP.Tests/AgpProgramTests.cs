@@ -129,12 +129,19 @@ namespace Pelrevan.Tests
             Raise(Find<TextBox>("textBoxMinRun", y), "OnKeyPress", minus);
             Assert.Equal(new[] { true, false }, new[] { letter.Handled, minus.Handled });
 
-            Find<TextBox>("textBoxMinRun", y).Text = (-2.5).ToString(CultureInfo.CurrentCulture);
+            // "-" is no number: not sent, kept, reported; the other box is still written and polling goes on.
+            Find<TextBox>("textBoxMinRun", y).Text = "-";
             Find<TextBox>("textBoxMaxRun", y).Text = "3";
             Find<Button>("buttonSetValues", y).PerformClick();
-            Assert.Equal(new[] { (-2.5).ToString("F4"), 3.ToString("F4") },
+            Assert.Equal("-", Find<TextBox>("textBoxMinRun", y).Text);
+            Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith("Error setting the minimum end of run."));
+            y.Device.MoveAbsolute(1);
+            Assert.True(Pump(() => Find<TextBox>("textBoxPosition", y).Text == 1.ToString("F6") && y.Device.IsReady()));
+            Find<TextBox>("textBoxMinRun", y).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", y).PerformClick();
+            Assert.Equal(new[] { (-0.5).ToString("F4"), 3.ToString("F4") },
                 new[] { Find<TextBox>("textBoxCurrMinLimit", y).Text, Find<TextBox>("textBoxCurrMaxLimit", y).Text });
-            Assert.Equal(new[] { -2.5, 3 }, new[] { y.Device.GetLeftEndOfRun(), y.Device.GetRightEndOfRun() });
+            Assert.Equal(new[] { -0.5, 3 }, new[] { y.Device.GetLeftEndOfRun(), y.Device.GetRightEndOfRun() });
         }
 
         [Fact]
