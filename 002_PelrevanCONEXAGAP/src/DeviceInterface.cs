@@ -714,9 +714,9 @@ namespace Pelrevan.CONEXAGAP
                     if (!IsQuerySuccess(queryResult))
                     {
                         UpdateErrorMessage(System.Reflection.MethodBase.GetCurrentMethod().Name, Properties.Resources.Error_InCommandExecution, strErrString);
-                        // On a failed query the link has already been closed by IsQuerySuccess.
-                        // The text returned here is normally empty, so Connect treats it as an
-                        // initialization failure.
+                        // IsQuerySuccess does not close the link while Connect has communication
+                        // marked stopped. The text returned here is normally empty, so Connect
+                        // treats it as an initialization failure and closes the link.
                         return strTemp;
                     }
                     // An empty reply leaves the stored version unchanged. The raw reply is still
@@ -1056,6 +1056,8 @@ namespace Pelrevan.CONEXAGAP
                         if (string.IsNullOrEmpty(strControllerVersion))
                         {
                             ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(string.Format("({0}: {1}) {2}", ShortName, InstrumentKey, Properties.Resources.Communication_Initialization_Fail));
+                            // Disconnect does not close while communication is marked stopped.
+                            m_ConexInterface.CloseInstrument();
                             Disconnect();
                         }
                         else

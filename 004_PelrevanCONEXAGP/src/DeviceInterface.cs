@@ -578,8 +578,8 @@ namespace Pelrevan.CONEXAGP
         }
 
         /// <summary>
-        /// Reads the version string. An empty result tells Connect that communication failed, and a
-        /// failed query also disconnects through IsQuerySuccess.
+        /// Reads the version string. An empty result tells Connect that communication failed, and
+        /// Connect closes the port; IsQuerySuccess does not while Connect has communication stopped.
         /// </summary>
         public string GetControllerVersion()
         {
@@ -1180,7 +1180,8 @@ namespace Pelrevan.CONEXAGP
                 if (string.IsNullOrEmpty(controllerVersion))
                 {
                     ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(String.Format(@"({0}: {1}) {2}", ShortName, InstrumentKey, Resources.Communication_Initialization_Fail));
-                    // close instrument
+                    // close instrument; Disconnect does not close while communication is marked stopped
+                    m_ConexInterface.CloseInstrument();
                     Disconnect();
                     bOutput = false;
                 }

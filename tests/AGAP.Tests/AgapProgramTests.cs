@@ -210,6 +210,17 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void SilentPortShowsTheFailureAndIsClosed()
+        {
+            using (StandIn silent = new StandIn("silent"))
+            {
+                Start(silent.Port);
+                Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith(silent.Port + ") Communication initialization failed."));
+                Assert.False(silent.IsOpenHere);
+            }
+        }
+
+        [Fact]
         public void LostControllerStopsCommunicationAndTheProgramStaysUp()
         {
             Start(m_standIn.Port);

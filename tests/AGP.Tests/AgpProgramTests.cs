@@ -229,6 +229,17 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void SilentPortShowsTheFailureAndIsClosed()
+        {
+            using (StandIn silent = new StandIn("silent"))
+            {
+                Start(silent.Port, m_y.Port);
+                Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith(silent.Port + ") Communication initialization failed."));
+                Assert.False(silent.IsOpenHere);
+            }
+        }
+
+        [Fact]
         public void LostControllerStopsItsAxisOnlyAndTheProgramStaysUp()
         {
             Start(m_x.Port, m_y.Port);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -23,7 +24,8 @@ namespace Pelrevan.Tests
         #region Constructors
 
         /// <summary>
-        /// Starts a stand-in for the given model, "agap" or "agp", and waits until its port exists.
+        /// Starts a stand-in for the given model, "agap" or "agp", or for "silent" a pty on which
+        /// nothing answers, and waits until its port exists.
         /// </summary>
         public StandIn(string model)
         {
@@ -33,8 +35,9 @@ namespace Pelrevan.Tests
             // setsid makes the watcher shell the leader of a new process group, so Dispose ends
             // socat and the stand-in together. The shell also ends the group when its standard
             // input closes, which happens too when this process dies without disposing.
+            string run = model == "silent" ? "socat PTY,link=\"$1\",raw,echo=0 \"EXEC:sleep 600\" 2>/dev/null" : "bash \"$0\" \"$1\" \"$2\"";
             ProcessStartInfo info = new ProcessStartInfo("setsid", string.Format(
-                "bash -c 'bash \"$0\" \"$1\" \"$2\" & read -r line; kill 0' \"{0}\" \"{1}\" {2}", script, Port, model));
+                "bash -c '{3} & read -r line; kill 0' \"{0}\" \"{1}\" {2}", script, Port, model, run));
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
             m_process = Process.Start(info);
@@ -61,6 +64,14 @@ namespace Pelrevan.Tests
         public string Port { get; private set; }
 
         /// <summary>
+        /// True while this process has the pty open.
+        /// </summary>
+        public bool IsOpenHere
+        {
+            get { return Directory.GetFiles("/proc/self/fd").Any(fd => ReadLink(fd) == ReadLink(Port)); }
+        }
+
+        /// <summary>
         /// Ends the stand-in's process group.
         /// </summary>
         public void Dispose()
@@ -83,6 +94,16 @@ namespace Pelrevan.Tests
 
         [DllImport("libc", SetLastError = true)]
         private static extern int kill(int pid, int signal);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int readlink(string path, byte[] buffer, int size);
+
+        private static string ReadLink(string path)
+        {
+            byte[] buffer = new byte[256];
+            int length = readlink(path, buffer, buffer.Length);
+            return length < 0 ? null : System.Text.Encoding.UTF8.GetString(buffer, 0, length);
+        }
 
         /// <summary>
         /// Looks for stubs/ConexStandIn/start.sh above the test assembly's folder.
