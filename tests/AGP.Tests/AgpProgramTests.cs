@@ -134,12 +134,19 @@ namespace Pelrevan.Tests
             Raise(Find<TextBox>("textBoxMinRun", y), "OnKeyPress", minus);
             Assert.Equal(new[] { true, false }, new[] { letter.Handled, minus.Handled });
 
-            Find<TextBox>("textBoxMinRun", y).Text = (-2.5).ToString(CultureInfo.CurrentCulture);
+            // "-" is no number: not sent, kept, reported; the other box is still written and polling goes on.
+            Find<TextBox>("textBoxMinRun", y).Text = "-";
             Find<TextBox>("textBoxMaxRun", y).Text = "3";
             Find<Button>("buttonSetValues", y).PerformClick();
-            Assert.Equal(new[] { (-2.5).ToString("F4"), 3.ToString("F4") },
+            Assert.Equal("-", Find<TextBox>("textBoxMinRun", y).Text);
+            Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith("Error setting the minimum end of run."));
+            y.Device.MoveAbsolute(1);
+            Assert.True(Pump(() => Find<TextBox>("textBoxPosition", y).Text == 1.ToString("F6") && y.Device.IsReady()));
+            Find<TextBox>("textBoxMinRun", y).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", y).PerformClick();
+            Assert.Equal(new[] { (-0.5).ToString("F4"), 3.ToString("F4") },
                 new[] { Find<TextBox>("textBoxCurrMinLimit", y).Text, Find<TextBox>("textBoxCurrMaxLimit", y).Text });
-            Assert.Equal(new[] { -2.5, 3 }, new[] { y.Device.GetLeftEndOfRun(), y.Device.GetRightEndOfRun() });
+            Assert.Equal(new[] { -0.5, 3 }, new[] { y.Device.GetLeftEndOfRun(), y.Device.GetRightEndOfRun() });
         }
 
         [Fact]
@@ -224,6 +231,17 @@ namespace Pelrevan.Tests
             Assert.Equal("Device registration failed.", Find<Label>("labelStatusBar").Text);
             Assert.Equal(new[] { "Configuration", "About" }, Find<TabControl>("tabControl").TabPages.Cast<TabPage>().Select(t => t.Text));
             Assert.Same(Find<TabPage>("tabPageSetUp"), Find<TabControl>("tabControl").SelectedTab);
+        }
+
+        [Fact]
+        public void SilentPortShowsTheFailureAndIsClosed()
+        {
+            using (StandIn silent = new StandIn("silent"))
+            {
+                Start(silent.Port, m_y.Port);
+                Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith(silent.Port + ") Communication initialization failed."));
+                Assert.False(silent.IsOpenHere);
+            }
         }
 
         [Fact]
