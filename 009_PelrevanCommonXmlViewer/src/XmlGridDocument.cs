@@ -74,9 +74,11 @@ namespace Pelrevan.Common.XmlViewer
 					xsdRelative = cfg.Value.Split(' ')[1];
 				}
 				else {	// knowledgeBase config files do not contain namespace and schemaLocation
-					// Throws NullReferenceException when neither attribute exists; the finally
-					// block still builds the root.
-					xsdRelative = _xmlDoc.DocumentElement.Attributes.GetNamedItem("xsi:noNamespaceSchemaLocation").Value;
+					// When neither attribute exists, the catch below tells the user and the document
+					// is shown unvalidated.
+					XmlNode location = _xmlDoc.DocumentElement.Attributes.GetNamedItem("xsi:noNamespaceSchemaLocation");
+					if (location == null) throw new XmlSchemaException("Xml file :" + fileName + " names no schema (xsi:noNamespaceSchemaLocation)");
+					xsdRelative = location.Value;
 				}
 
 				Uri xsdUri = new Uri(xsdRelative, UriKind.RelativeOrAbsolute);
@@ -136,15 +138,19 @@ namespace Pelrevan.Common.XmlViewer
 
 				if (null != _validationErrors)
 				{
-					// Thrown to the caller after the root is built, so the document stays viewable
-					// even when it is invalid.
+					// Shown by the catch below; the document is kept, so it stays viewable and
+					// savable even when it is invalid.
 					throw new XmlSchemaValidationException("Xml file :" + fileName + " not validated due to: " + _validationErrors);
 				}
 			}
+			catch (Exception exc)
+			{
+				MessageBox.Show(exc.Message, "Schema Validation Check", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
 			finally // if exception is observed!
 			{
-				// Always runs, so the grid gets a root even after a schema error; after a load
-				// failure the document is null and this throws.
+				// Always runs (a load failure has returned before), so the grid gets a root even
+				// after a schema error.
 				_xmlRoot = new XmlGridNode(_xmlDoc.DocumentElement);
 			}
 		}
@@ -156,7 +162,8 @@ namespace Pelrevan.Common.XmlViewer
 
 		public void Save() 
 		{
-			_xmlDoc.Save(_fileName);
+			// Nothing to save when the file did not load.
+			if (_xmlDoc != null) _xmlDoc.Save(_fileName);
 		}
 
 		public XmlGridNode RootNode 

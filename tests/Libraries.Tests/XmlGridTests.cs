@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
@@ -16,15 +18,7 @@ namespace Pelrevan.Tests
         [Fact]
         public void GridEditsValidatesAndSavesSettingsFile()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "Settings.xsd"),
-                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Settings\"><xs:complexType><xs:sequence>" +
-                "<xs:element name=\"Level\"><xs:simpleType><xs:restriction base=\"xs:int\"><xs:maxInclusive value=\"6\"/></xs:restriction>" +
-                "</xs:simpleType></xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>");
-            string file = Path.Combine(folder, "Settings.xml");
-            File.WriteAllText(file, "<Settings xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " +
-                "xsi:noNamespaceSchemaLocation=\"Settings.xsd\"><Level>3</Level></Settings>");
+            string file = WriteSettings(Named + "<Level>3</Level></Settings>");
 
             XmlGrid grid = new XmlGrid(file);
             XmlGridNode root = grid.XmlGridDocument.RootNode;
@@ -32,25 +26,80 @@ namespace Pelrevan.Tests
             level.SetValue(root, "5");
             Assert.Equal("5", level.GetValue(root));
 
-            // The refusal shows a message box; the timer closes it from inside its modal loop.
-            Timer closer = new Timer { Interval = 200 };
-            closer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    form.BeginInvoke(new MethodInvoker(form.Close));
-                }
-            };
-            closer.Start();
-            level.SetValue(root, "9");
-            closer.Dispose();
+            Assert.Equal(new[] { "Value not validated!" }, Dismissed(() => level.SetValue(root, "9")));
             Assert.Equal("5", level.GetValue(root));
 
             grid.BtnSave_Click();
             XmlDocument saved = new XmlDocument();
             saved.Load(file);
-            Directory.Delete(folder, true);
+            Directory.Delete(Path.GetDirectoryName(file), true);
             Assert.Equal("5", saved.DocumentElement["Level"].InnerText);
+        }
+
+        /// <summary>
+        /// A profile the schema refuses (an unknown element) or that names no schema is shown with
+        /// its error in a message box, and saves; a file that does not load leaves nothing to save.
+        /// </summary>
+        [Fact]
+        public void GridShowsAndSavesAFileItCannotValidate()
+        {
+            foreach (string content in new[] { Named + "<Level>3</Level><Note>old profile</Note></Settings>",
+                "<Settings><Level>3</Level></Settings>" })
+            {
+                string file = WriteSettings(content);
+                XmlGrid grid = null;
+                Assert.Equal(new[] { "Schema Validation Check" }, Dismissed(() => grid = new XmlGrid(file)));
+                grid.XmlGridDocument.RootNode.XmlNode["Level"].InnerText = "5";
+                grid.BtnSave_Click();
+                Assert.Contains("<Level>5</Level>", File.ReadAllText(file));
+
+                File.WriteAllText(file, "<Settings>");
+                Dismissed(() => grid = new XmlGrid(file));
+                grid.BtnSave_Click();
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
+
+        private const string Named = "<Settings xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " +
+            "xsi:noNamespaceSchemaLocation=\"Settings.xsd\">";
+
+        /// <summary>
+        /// Writes Settings.xsd and a Settings.xml with the given content into a new folder; returns
+        /// the XML file's path.
+        /// </summary>
+        private static string WriteSettings(string content)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Settings.xsd"),
+                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Settings\"><xs:complexType><xs:sequence>" +
+                "<xs:element name=\"Level\"><xs:simpleType><xs:restriction base=\"xs:int\"><xs:maxInclusive value=\"6\"/></xs:restriction>" +
+                "</xs:simpleType></xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>");
+            string file = Path.Combine(folder, "Settings.xml");
+            File.WriteAllText(file, content);
+            return file;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer closes, from inside their modal loop, the message boxes it
+        /// shows; returns their captions.
+        /// </summary>
+        private static List<string> Dismissed(Action action)
+        {
+            List<string> captions = new List<string>();
+            Timer closer = new Timer { Interval = 200 };
+            closer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    captions.Add(form.Text);
+                    form.BeginInvoke(new MethodInvoker(form.Close));
+                }
+            };
+            closer.Start();
+            action();
+            closer.Dispose();
+            return captions;
         }
     }
 }
