@@ -208,9 +208,9 @@ namespace Pelrevan.ConexAGAPCmdLib
                 }
                 else
                 {
-                    // The Query return code is ignored. Success is judged only from the reply text
-                    // that follows.
-                    m_COM.Query(command, ref sb);
+                    // A failed query returns 1 below with the reply read so far; otherwise success is
+                    // judged from the reply text.
+                    int ret = m_COM.Query(command, ref sb);
                     if (command.Contains(QMark))
                     {
                         int idxQuestionMark = command.IndexOf(QMark);
@@ -223,6 +223,10 @@ namespace Pelrevan.ConexAGAPCmdLib
                         }
                     }
                     response = sb.ToString();
+                    if (ret != SUCCESS)
+                    {
+                        return 1;
+                    }
                 }
 
                 // ZT replies with a list of parameters that does not echo the command, so it is

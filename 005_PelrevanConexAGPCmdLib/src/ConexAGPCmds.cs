@@ -214,8 +214,8 @@ namespace Pelrevan.ConexAGPCmdLib
                 {
                     int iCMDQuery = 0;
 
-                    // The transport result is ignored. Success is decided only from the echo found
-                    // in the reply.
+                    // A failed query returns 1 with the reply read so far; otherwise success is
+                    // decided from the echo found in the reply.
                     iCMDQuery = m_COM.Query(command, ref strResponse);
 
                     if (command.Contains(QMark))
@@ -231,7 +231,11 @@ namespace Pelrevan.ConexAGPCmdLib
 
                     // ZT replies are accepted without an echo check. Every other query needs the
                     // reply to contain the command with the text from "?" onward removed.
-                    if ((command.Contains(CMD_ZT)))
+                    if (iCMDQuery != SUCCESS)
+                    {
+                        return 1;
+                    }
+                    else if ((command.Contains(CMD_ZT)))
                     {
                         return SUCCESS;
                     }

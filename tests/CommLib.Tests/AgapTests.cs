@@ -129,7 +129,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void TerminalCommandsAnswerAndUnknownOnesAreRefused()
+        public void TerminalCommandsAnswerAndUnknownOrUnansweredOnesAreRefused()
         {
             string response = string.Empty;
             Assert.Equal(0, m_cmds.WriteToInstrument("1id?", ref response, 0));
@@ -140,6 +140,10 @@ namespace Pelrevan.Tests
             Assert.Contains("1SLU-0.75", response);
             Assert.Equal(1, m_cmds.WriteToInstrument("1QQ", ref response, 0));
             Assert.Equal(Wait.Text(typeof(ConexAGAPCmds), "Error_004"), response);
+            // ZT, taken without an echo check, fails once the controller and its port are gone.
+            m_standIn.Dispose();
+            Wait.Until(() => !File.Exists(m_standIn.Port));
+            Assert.Equal(1, m_cmds.WriteToInstrument("1ZT", ref response, 0));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using Pelrevan.ConexAGPCmdLib;
 using Xunit;
@@ -130,7 +131,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void TerminalCommandsAnswerAndUnknownOnesAreRefused()
+        public void TerminalCommandsAnswerAndUnknownOrUnansweredOnesAreRefused()
         {
             string response = string.Empty;
             Assert.Equal(0, m_cmds.WriteToInstrument("1ht?", ref response, 0));
@@ -139,6 +140,10 @@ namespace Pelrevan.Tests
             Assert.StartsWith("1TBH ", response);
             Assert.Equal(1, m_cmds.WriteToInstrument("1QQ", ref response, 0));
             Assert.Equal(Wait.Text(typeof(ConexAGPCmds), "Error_004"), response);
+            // ZT, taken without an echo check, fails once the controller and its port are gone.
+            m_standIn.Dispose();
+            Wait.Until(() => !File.Exists(m_standIn.Port));
+            Assert.Equal(1, m_cmds.WriteToInstrument("1ZT", ref response, 0));
         }
     }
 }
