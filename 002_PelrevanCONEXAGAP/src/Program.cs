@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Pelrevan.Common.Logging;
 
 namespace Pelrevan.CONEXAGAP
 {
@@ -18,6 +19,7 @@ namespace Pelrevan.CONEXAGAP
             frmMain form = new frmMain();
             form.StartApplet(args.Select(a => a.Split('=')[0]).ToArray(), args.Select(a => a.Substring(a.IndexOf('=') + 1)).ToArray());
             Application.Run(form);
+            LogManager.Instance.Shutdown();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Pelrevan.Common.Logging;
 
 namespace Pelrevan.CONEXAGP
 {
@@ -17,6 +18,7 @@ namespace Pelrevan.CONEXAGP
             frmMain form = new frmMain("CONEX-AGP", args);
             form.EnableLog(true);
             Application.Run(form);
+            LogManager.Instance.Shutdown();
         }
     }
 }
