@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Pelrevan.Common.Logging;
 
@@ -15,8 +16,9 @@ namespace Pelrevan.CONEXAGP
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            frmMain form = new frmMain("CONEX-AGP", args);
+            frmMain form = new frmMain();
             form.EnableLog(true);
+            form.StartApplet(new[] { "Caption" }.Concat(args.Select(a => "InstrumentKey")).ToArray(), new[] { "CONEX-AGP" }.Concat(args).ToArray());
             Application.Run(form);
             LogManager.Instance.Shutdown();
         }

@@ -156,7 +156,7 @@ namespace Pelrevan.CONEXAGP
             InitializeComponent();
 
             // This runs before StartApplet, so it loads the unprofiled file. m_configManager must
-            // be set here because line 164 reads its memorized positions.
+            // be set here because EnableLog, called before StartApplet, reads its log settings.
             ReadXMLConfigurationFile();
 
             // fournit l'interface du formulaire aux périphériques
@@ -189,9 +189,6 @@ namespace Pelrevan.CONEXAGP
             memorizePositionListBox2.MemorizedPositionManager = m_memorizedPositionManager;
             memorizePositionListBox3.MemorizedPositionManager = m_memorizedPositionManager;
             m_memorizedPositionManager.Changed += memorizedPositionManager_Changed;
-            // This is set after Changed is hooked, so any change event it raises is written back
-            // into the setup grid.
-            m_memorizedPositionManager.ConfigurationString = m_configManager.Config.MemorizedPositionRollingBuffer.Positions;
         }
 
         /// <summary>
@@ -801,8 +798,9 @@ namespace Pelrevan.CONEXAGP
 
         /// <summary>
         /// Loads the file at m_configurationXMLFullPath, copying the template first if it is
-        /// missing. It then pushes polling, digits, mouse, tracking and buffer settings to the
-        /// devices and controls. Only directory and I/O errors are caught and logged.
+        /// missing. It then pushes polling, digits, mouse, tracking and buffer settings and the
+        /// memorized positions to the devices and controls. Only directory and I/O errors are
+        /// caught and logged.
         /// </summary>
         private void ReadXMLConfigurationFile()
         {
@@ -854,6 +852,7 @@ namespace Pelrevan.CONEXAGP
 
 
                     m_memorizedPositionManager.MaxMemorizePosition = m_configManager.Config.MemorizedPositionRollingBuffer.BufferDepth;
+                    m_memorizedPositionManager.ConfigurationString = m_configManager.Config.MemorizedPositionRollingBuffer.Positions;
                 }
             }
             catch (System.IO.DirectoryNotFoundException theException)
@@ -913,8 +912,6 @@ namespace Pelrevan.CONEXAGP
                     }
 
                     m_memorizedPositionManager.MaxMemorizePosition = m_configManager.Config.MemorizedPositionRollingBuffer.BufferDepth;
-                    // Reassigned from the saved file so the manager matches what was just written.
-                    m_memorizedPositionManager.ConfigurationString = m_configManager.Config.MemorizedPositionRollingBuffer.Positions;
 
                     //Load the configuration for mouse
                     m_trackingControl.LoadMouseConfiguration(m_configManager.ConvertMouseConfiguration(m_configManager.Config.MouseConfiguration));

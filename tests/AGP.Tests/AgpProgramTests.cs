@@ -14,8 +14,8 @@ using static Pelrevan.Tests.Ui;
 namespace Pelrevan.Tests
 {
     /// <summary>
-    /// The CONEX-AGP program as Program starts it (caption, the two instrument keys, log on),
-    /// against two controller stand-ins: the first key drives X, the second Y.
+    /// The CONEX-AGP program as Program starts it (log on, then caption and the two instrument
+    /// keys), against two controller stand-ins: the first key drives X, the second Y.
     /// </summary>
     public class AgpProgramTests : IDisposable
     {
@@ -46,11 +46,23 @@ namespace Pelrevan.Tests
             return Path.Combine(ConfigDir, "Configuration_" + key.Replace('/', '_') + ".xml");
         }
 
+        /// <summary>
+        /// The text of a file that the program may still be writing.
+        /// </summary>
+        private static string ReadShared(string path)
+        {
+            using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
         private void Start(string xKey, string yKey)
         {
             m_xKey = xKey;
-            m_form = new frmMain("CONEX-AGP", xKey, yKey);
+            m_form = new frmMain();
             m_form.EnableLog(true);
+            m_form.StartApplet(new[] { "Caption", "InstrumentKey", "InstrumentKey" }, new[] { "CONEX-AGP", xKey, yKey });
             m_form.Show();
             Application.DoEvents();
         }
@@ -86,6 +98,8 @@ namespace Pelrevan.Tests
         public void StartLeavesBothNotReferencedInitializeHomesThemAndFilesAreWritten()
         {
             DateTime started = DateTime.Now.AddSeconds(-1);
+            string log = Path.Combine(ConfigDir, "Logs", "CONEX-AGP.log");
+            File.Delete(log);
             Start(m_x.Port, m_y.Port);
             foreach (string axis in new[] { "X", "Y" })
             {
@@ -97,7 +111,7 @@ namespace Pelrevan.Tests
             Assert.Equal(m_y.Port, Main("Y").Device.InstrumentKey);
             Assert.True(File.Exists(Profile(m_x.Port)));
             Assert.True(File.GetLastWriteTime(Path.Combine(ConfigDir, "diagnostics.log")) > started);
-            Assert.True(File.GetLastWriteTime(Path.Combine(ConfigDir, "Logs", "CONEX-AGP.log")) > started);
+            Assert.True(Pump(() => ReadShared(log).Contains("Communication initialized.")));
         }
 
         [Fact]
@@ -138,7 +152,7 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void MemorizedPositionGoesBackAndConfigurationSaveAppliesSettingsAndKeepsIt()
+        public void MemorizedPositionGoesBackAndConfigurationSaveAppliesSettingsAndKeepsItOverARestart()
         {
             Start(m_x.Port, m_y.Port);
             MainControl x = Home("X"), y = Home("Y");
@@ -160,6 +174,15 @@ namespace Pelrevan.Tests
             Assert.True(Pump(() => Find<TextBox>("textBoxPosition", y).Text == (-1).ToString("F3")));
             Assert.Single(Find<ComboBox>("comboBoxPositions", list).Items.Cast<object>());
             Assert.Contains("Positions=\"P1=1; -1\"", File.ReadAllText(Profile(m_x.Port)));
+
+            Click("tabPageMainX", "buttonMemorizeCurrentPosition", x);
+            m_form.Close();
+            Start(m_x.Port, m_y.Port);
+            list = Find<MemorizePositionListBox>("memorizePositionListBox3");
+            Assert.Equal(new[] { "P1 (1; -1)", "P2 (1; -1)" }, Find<ComboBox>("comboBoxPositions", list).Items.Cast<object>().Select(p => p.ToString()));
+            Click("tabPageMainX", "buttonMemorizeCurrentPosition", Main("X"));
+            m_form.Close();
+            Assert.Contains("Positions=\"P1=1; -1|P2=1; -1|P3=", File.ReadAllText(Profile(m_x.Port)));
         }
 
         [Fact]
