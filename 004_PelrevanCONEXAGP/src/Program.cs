@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using Pelrevan.Common.Logging;
 
 namespace Pelrevan.CONEXAGP
 {
@@ -14,9 +16,11 @@ namespace Pelrevan.CONEXAGP
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            frmMain form = new frmMain("CONEX-AGP", args);
+            frmMain form = new frmMain();
             form.EnableLog(true);
+            form.StartApplet(new[] { "Caption" }.Concat(args.Select(a => "InstrumentKey")).ToArray(), new[] { "CONEX-AGP" }.Concat(args).ToArray());
             Application.Run(form);
+            LogManager.Instance.Shutdown();
         }
     }
 }
