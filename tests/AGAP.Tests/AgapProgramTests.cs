@@ -75,23 +75,13 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
-        public void MainHandsKeyAndCaptionToTheFormAndRunsIt()
+        public void MainHandsKeyAndCaptionToTheFormRunsItAndShutsTheLogDown()
         {
             string[] args = { "InstrumentKey=" + m_standIn.Port, "Caption=CONEX-AGAP" };
-            Thread main = new Thread(() => typeof(frmMain).Assembly.EntryPoint.Invoke(null, new object[] { args }));
-            main.Start();
-            // Only Main's thread touches the windows here: this one waits without pumping.
-            Form form = null;
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while ((form == null || form.Controls.Find("labelStatusBar", true)[0].Text != "READY") && DateTime.Now < end)
-            {
-                Thread.Sleep(50);
-                form = Application.OpenForms.Cast<Form>().OfType<frmMain>().FirstOrDefault();
-            }
+            Form form = RunMain(typeof(frmMain), args, f => f.Controls.Find("labelStatusBar", true)[0].Text == "READY");
             Assert.Equal("CONEX-AGAP", form.Text);
-            Assert.Equal("READY", form.Controls.Find("labelStatusBar", true)[0].Text);
-            form.BeginInvoke(new Action(form.Close));
-            Assert.True(main.Join(10000));
+            string log = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(frmMain).Assembly.Location)), "Logs", "CONEX-AGAP.log");
+            Assert.EndsWith("[Log CONEX-AGAP closed]]></LogMessage>", File.ReadAllText(log).TrimEnd());
         }
 
         [Fact]

@@ -46,17 +46,6 @@ namespace Pelrevan.Tests
             return Path.Combine(ConfigDir, "Configuration_" + key.Replace('/', '_') + ".xml");
         }
 
-        /// <summary>
-        /// The text of a file that the program may still be writing.
-        /// </summary>
-        private static string ReadShared(string path)
-        {
-            using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-            {
-                return reader.ReadToEnd();
-            }
-        }
-
         private void Start(string xKey, string yKey)
         {
             m_xKey = xKey;
@@ -98,8 +87,6 @@ namespace Pelrevan.Tests
         public void StartLeavesBothNotReferencedInitializeHomesThemAndFilesAreWritten()
         {
             DateTime started = DateTime.Now.AddSeconds(-1);
-            string log = Path.Combine(ConfigDir, "Logs", "CONEX-AGP.log");
-            File.Delete(log);
             Start(m_x.Port, m_y.Port);
             foreach (string axis in new[] { "X", "Y" })
             {
@@ -111,7 +98,17 @@ namespace Pelrevan.Tests
             Assert.Equal(m_y.Port, Main("Y").Device.InstrumentKey);
             Assert.True(File.Exists(Profile(m_x.Port)));
             Assert.True(File.GetLastWriteTime(Path.Combine(ConfigDir, "diagnostics.log")) > started);
-            Assert.True(Pump(() => ReadShared(log).Contains("Communication initialized.")));
+        }
+
+        [Fact]
+        public void MainLogsTheStartOfBothControllersAndShutsTheLogDown()
+        {
+            Form form = RunMain(typeof(frmMain), new[] { m_x.Port, m_y.Port }, f => f.Controls.Find("labelStatusBar", true)[0].Text != string.Empty);
+            File.Delete(Profile(m_x.Port));
+            Assert.Equal("CONEX-AGP", form.Text);
+            string log = File.ReadAllText(Path.Combine(ConfigDir, "Logs", "CONEX-AGP.log"));
+            Assert.Contains("Communication initialized.", log);
+            Assert.EndsWith("[Log CONEX-AGP closed]]></LogMessage>", log.TrimEnd());
         }
 
         [Fact]
@@ -274,7 +271,7 @@ namespace Pelrevan.Tests
             Assert.True(Pump(() => Main("Y").Device.IsNotReferenced()));
             m_y.Dispose();
             Assert.True(Pump(() => Main("Y").Device.IsCommunicationStopped));
-            Assert.Contains(Find<ListBox>("listBoxStatus").Items.Cast<string>(), s => s.EndsWith("Communication is stopped."));
+            Assert.True(Pump(() => Find<ListBox>("listBoxStatus").Items.Cast<string>().Any(s => s.EndsWith("Communication is stopped."))));
             Assert.True(m_form.Visible && Main("X").Device.IsOpened);
         }
     }
