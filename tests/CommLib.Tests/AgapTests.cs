@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.Resources;
-using System.Threading;
 using System.Threading.Tasks;
 using Pelrevan.Common.Logging;
 using Pelrevan.ConexAGAPCmdLib;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 
 namespace Pelrevan.Tests
 {
@@ -82,7 +82,7 @@ namespace Pelrevan.Tests
             Assert.Equal(0, m_cmds.SR_Set(1, "V", 0.05, out _));
             Assert.Equal(0, m_cmds.JA_Set(1, "V", 100, out _));
             Assert.Equal("46", State());
-            Wait.Until(() => Position("V") == 0.05);
+            Assert.True(Pump(() => Position("V") == 0.05));
             Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
             Assert.Equal(Wait.Text(typeof(ConexAGAPCmds), "ControllerErrorC2") + ",", error);
             Assert.Equal(0, m_cmds.JA_Set(1, "V", 0, out _));
@@ -103,7 +103,7 @@ namespace Pelrevan.Tests
             Assert.Equal(Wait.Text(typeof(ConexAGAPCmds), "Error_004"), response);
             // ZT, taken without an echo check, fails once the controller and its port are gone.
             m_standIn.Dispose();
-            Wait.Until(() => !File.Exists(m_standIn.Port));
+            Assert.True(Pump(() => !File.Exists(m_standIn.Port)));
             Assert.Equal(1, m_cmds.WriteToInstrument("1ZT", ref response, 0));
         }
 
@@ -126,23 +126,10 @@ namespace Pelrevan.Tests
     }
 
     /// <summary>
-    /// Test helpers: polling and resource texts of the libraries.
+    /// Test helpers: a quiet log and resource texts of the libraries.
     /// </summary>
     internal static class Wait
     {
-        /// <summary>
-        /// Polls the condition for up to 5 s.
-        /// </summary>
-        public static void Until(Func<bool> condition)
-        {
-            DateTime deadline = DateTime.Now.AddSeconds(5);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < deadline, "condition not met within 5 s");
-                Thread.Sleep(50);
-            }
-        }
-
         /// <summary>
         /// A log in the temp folder that writes no entries.
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Pelrevan.ConexAGPCmdLib;
 using Xunit;
+using static Pelrevan.Tests.Ui;
 
 namespace Pelrevan.Tests
 {
@@ -60,7 +61,7 @@ namespace Pelrevan.Tests
             Assert.Equal(Wait.Text(typeof(ConexAGPCmds), "Error_004"), response);
             // ZT, taken without an echo check, fails once the controller and its port are gone.
             m_standIn.Dispose();
-            Wait.Until(() => !File.Exists(m_standIn.Port));
+            Assert.True(Pump(() => !File.Exists(m_standIn.Port)));
             Assert.Equal(1, m_cmds.WriteToInstrument("1ZT", ref response, 0));
         }
     }
