@@ -20,16 +20,18 @@ namespace Pelrevan.Tests
         {
             string file = WriteSettings(Named + "<Level>3</Level></Settings>");
 
-            XmlGrid grid = new XmlGrid(file);
-            XmlGridNode root = grid.XmlGridDocument.RootNode;
-            PropertyDescriptor level = TypeDescriptor.GetProperties(root)["Level"];
-            level.SetValue(root, "5");
-            Assert.Equal("5", level.GetValue(root));
+            using (XmlGrid grid = new XmlGrid(file))
+            {
+                XmlGridNode root = grid.XmlGridDocument.RootNode;
+                PropertyDescriptor level = TypeDescriptor.GetProperties(root)["Level"];
+                level.SetValue(root, "5");
+                Assert.Equal("5", level.GetValue(root));
 
-            Assert.Equal(new[] { "Value not validated!" }, Dismissed(() => level.SetValue(root, "9")));
-            Assert.Equal("5", level.GetValue(root));
+                Assert.Equal(new[] { "Value not validated!" }, Dismissed(() => level.SetValue(root, "9")));
+                Assert.Equal("5", level.GetValue(root));
 
-            grid.BtnSave_Click();
+                grid.BtnSave_Click();
+            }
             XmlDocument saved = new XmlDocument();
             saved.Load(file);
             Directory.Delete(Path.GetDirectoryName(file), true);
@@ -51,11 +53,13 @@ namespace Pelrevan.Tests
                 Assert.Equal(new[] { "Schema Validation Check" }, Dismissed(() => grid = new XmlGrid(file)));
                 grid.XmlGridDocument.RootNode.XmlNode["Level"].InnerText = "5";
                 grid.BtnSave_Click();
+                grid.Dispose();
                 Assert.Contains("<Level>5</Level>", File.ReadAllText(file));
 
                 File.WriteAllText(file, "<Settings>");
                 Dismissed(() => grid = new XmlGrid(file));
                 grid.BtnSave_Click();
+                grid.Dispose();
                 Directory.Delete(Path.GetDirectoryName(file), true);
             }
         }

@@ -40,6 +40,9 @@ namespace Pelrevan.Tests
                 "bash -c '{3} & read -r line; kill 0' \"{0}\" \"{1}\" {2}", script, Port, model, run));
             info.UseShellExecute = false;
             info.RedirectStandardInput = true;
+            // A link of this name may be left by an earlier run whose pid came round again: the
+            // wait below must see the one this stand-in makes.
+            File.Delete(Port);
             m_process = Process.Start(info);
 
             DateTime deadline = DateTime.Now.AddSeconds(10);
