@@ -892,6 +892,37 @@ namespace Pelrevan.CONEXAGP
                     {
                         ConexLog.Info(LogSource, Properties.Resources.Config_Save + Properties.Resources.Load_Config);
                     }
+                    if (m_ConexDeviceX.PollingInterval != m_configManager.Config.InstrumentInformation.PollingInterval)
+                    {
+                        m_ConexDeviceX.PollingInterval = m_configManager.Config.InstrumentInformation.PollingInterval;
+                    }
+                    if (m_ConexDeviceY.PollingInterval != m_configManager.Config.InstrumentInformation.PollingInterval)
+                    {
+                        m_ConexDeviceY.PollingInterval = m_configManager.Config.InstrumentInformation.PollingInterval;
+                    }
+                    if (m_ConexDeviceX.NbDigits != m_configManager.Config.InstrumentInformation.NbDigits && (m_configManager.Config.InstrumentInformation.NbDigits >= 0) && (m_configManager.Config.InstrumentInformation.NbDigits < NB_DIGITS_MAX))
+                    {
+                        m_ConexDeviceX.NbDigits = m_configManager.Config.InstrumentInformation.NbDigits;
+                    }
+                    if (m_ConexDeviceY.NbDigits != m_configManager.Config.InstrumentInformation.NbDigits && (m_configManager.Config.InstrumentInformation.NbDigits >= 0) && (m_configManager.Config.InstrumentInformation.NbDigits < NB_DIGITS_MAX))
+                    {
+                        m_ConexDeviceY.NbDigits = m_configManager.Config.InstrumentInformation.NbDigits;
+                    }
+
+                    m_memorizedPositionManager.MaxMemorizePosition = m_configManager.Config.MemorizedPositionRollingBuffer.BufferDepth;
+
+                    //Load the configuration for mouse
+                    m_trackingControl.LoadMouseConfiguration(m_configManager.ConvertMouseConfiguration(m_configManager.Config.MouseConfiguration));
+                    m_trackingControl.SetParameters(
+           m_configManager.Config.TrackingConfiguration.StartedSensibility,
+           m_configManager.Config.TrackingConfiguration.MinimumAmplitudeX,
+           m_configManager.Config.TrackingConfiguration.MinimumAmplitudeY,
+           m_configManager.Config.TrackingConfiguration.MaximumAmplitudeX,
+           m_configManager.Config.TrackingConfiguration.MaximumAmplitudeY,
+           m_configManager.Config.TrackingConfiguration.IncrementalStep,
+           (m_configManager.Config.TrackingConfiguration.XDirection == XSD.Direction.Normal),
+           (m_configManager.Config.TrackingConfiguration.YDirection == XSD.Direction.Normal));
+
                 }
             }
             catch
