@@ -96,8 +96,8 @@ namespace Pelrevan.Tests
         public void GamePadDecodesReportsFromDriverIntoState()
         {
             string file = Path.GetTempFileName();
-            // Sticks, D-pad left + X, LB + Start; then sticks, D-pad released + X + Y, RB.
-            File.WriteAllLines(file, new string[] { "00 10 20 30 40 16 21 00", "00 80 7F 80 7F 98 02 00" });
+            // Sticks, D-pad left + X, LB + Start; D-pad right; then sticks, D-pad released + X + Y, RB.
+            File.WriteAllLines(file, new string[] { "00 10 20 30 40 16 21 00", "00 10 20 30 40 12 21 00", "00 80 7F 80 7F 98 02 00" });
             Environment.SetEnvironmentVariable("USBHIDDRIVER_REPORTS", file);
             List<IGamePad.stGamepadState> states = new List<IGamePad.stGamepadState>();
             ManualResetEvent received = new ManualResetEvent(false);
@@ -105,7 +105,7 @@ namespace Pelrevan.Tests
             gamePad.GamepadStateChanged += state =>
             {
                 states.Add(state);
-                if (states.Count == 2)
+                if (states.Count == 3)
                     received.Set();
             };
             Assert.True(gamePad.ConnectGamePad("vid_046d", "pid_c219"));
@@ -114,13 +114,24 @@ namespace Pelrevan.Tests
             gamePad.StopReading();
             File.Delete(file);
 
-            IGamePad.stGamepadState first = states[0], second = states[1];
+            IGamePad.stGamepadState first = states[0], right = states[1], second = states[2];
             Assert.Equal(new[] { 0x10, 0x20, 0x30, 0x40 }, new[] { first.Joystick1.X, first.Joystick1.Y, first.Joystick2.X, first.Joystick2.Y });
             Assert.Equal(new[] { true, false, false, false }, new[] { first.Cross.Left, first.Cross.Right, first.Cross.Top, first.Cross.Bottom });
+            Assert.Equal(new[] { false, true, false, false }, new[] { right.Cross.Left, right.Cross.Right, right.Cross.Top, right.Cross.Bottom });
             Assert.Equal(new[] { true, false, false, false, true, false, true, false }, new[] { first.X, first.Y, first.A, first.B, first.LB, first.RB, first.Start, first.Back });
             Assert.Equal(new[] { 0x80, 0x7F }, new[] { second.Joystick1.X, second.Joystick1.Y });
             Assert.False(second.Cross.Left);
             Assert.Equal(new[] { true, true, false, true, false }, new[] { second.X, second.Y, second.LB, second.RB, second.Start });
+        }
+
+        [Fact]
+        public void GamePadBufferEventWithOnlyNullEntriesEmptiesTheQueue()
+        {
+            IGamePad gamePad = new IGamePad();
+            USBHIDDRIVER.USBInterface.m_usbBuffer.Add(null);
+            // The driver's buffer event, as the driver raises it.
+            typeof(IGamePad).GetMethod("myEventCacher", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gamePad, new object[] { null, EventArgs.Empty });
+            Assert.Empty(USBHIDDRIVER.USBInterface.m_usbBuffer);
         }
     }
 }

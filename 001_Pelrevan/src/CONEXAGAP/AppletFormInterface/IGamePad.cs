@@ -228,8 +228,9 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
                 byte[] buf = null;
                 int i = 0;
                 // Null entries at the head are removed one by one. Index i stays 0, so the check
-                // always looks at the new head after each removal.
-                while (true)
+                // always looks at the new head after each removal; a queue of nulls only is
+                // emptied and nothing is parsed.
+                while (USBInterface.m_usbBuffer.Count > 0)
                 {
                     if (USBInterface.m_usbBuffer[i] != null)
                     {
@@ -243,6 +244,10 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
                             USBInterface.m_usbBuffer.RemoveAt(0);
                         }
                     }
+                }
+                if (buf == null)
+                {
+                    return;
                 }
                 Parser(buf);
                 // The report is removed only after Parser returns, so it stays at the head while
@@ -290,7 +295,8 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
                             break;
                         // Bits 1 to 3 of this byte give the D-pad direction and bits 4 to 7 the X,
                         // A, B and Y buttons. Bit 3 set means the pad is released and all four
-                        // directions are cleared.
+                        // directions are cleared; otherwise the direction read replaces the one
+                        // held before.
                         case CROSS_X_Y_A_B:
 
                             arrBit = ConvertByteToBitArray(ncmd);
@@ -306,13 +312,13 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
                                 m_gamepadState.Cross.Right = false;
                             }
                             else if (arrBit[CROSS_INDEX1] && arrBit[CROSS_INDEX2])
-                                m_gamepadState.Cross.Left = true;
+                                m_gamepadState.Cross = new stCross { Left = true };
                             else if (arrBit[CROSS_INDEX1])
-                                m_gamepadState.Cross.Right = true;
+                                m_gamepadState.Cross = new stCross { Right = true };
                             else if (arrBit[CROSS_INDEX2])
-                                m_gamepadState.Cross.Bottom = true;
+                                m_gamepadState.Cross = new stCross { Bottom = true };
                             else
-                                m_gamepadState.Cross.Top = true;
+                                m_gamepadState.Cross = new stCross { Top = true };
 
                             break;
                         case LB_LT_RB_RT_START_BACK:
