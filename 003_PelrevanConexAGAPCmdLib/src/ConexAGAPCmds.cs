@@ -2266,9 +2266,10 @@ namespace Pelrevan.ConexAGAPCmdLib
             {
                 return true;
             }
-            // Plain RS is accepted only in short forms such as "1RS" (length 3). Longer text with
-            // "RS" can still pass through the later checks, such as RS##.
-            if (command.Contains(CMD_RS) && command.Length < 4)
+            // Plain RS is accepted only in short forms, a one- or two-digit address and RS such as
+            // "1RS" or "10RS". Longer text with "RS" can still pass through the later checks, such
+            // as RS##.
+            if (command.Contains(CMD_RS) && command.Length < 5)
             {
                 return true;
             }
