@@ -76,6 +76,17 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void CoefficientIsReadPastTheEchoThatHoldsItsDigit()
+        {
+            // The reply "1KY12.5" holds the address digit in its echo "1KY1".
+            double coefficient;
+            Assert.Equal(0, m_cmds.PW_Set(1, 1, out _));
+            Assert.Equal(0, m_cmds.KY_Set(1, "1", 2.5, out _));
+            Assert.Equal(0, m_cmds.KY_Get(1, "1", out coefficient, out _));
+            Assert.Equal(2.5, coefficient);
+        }
+
+        [Fact]
         public void JogRunsToTheLimitWhichTheStatusReports()
         {
             string error, state;
