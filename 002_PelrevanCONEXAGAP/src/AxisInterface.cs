@@ -228,8 +228,8 @@ namespace Pelrevan.CONEXAGAP
             if (m_ConexInterface != null && IsOpened)
             {
                 String error = String.Empty;
-                // The target goes to the controller unchanged, without adding ReferencePosition.
-                Int32 res = m_ConexInterface.PA_Set(m_controllerAddress, m_axisName, targetPosition, out error);
+                // The target is relative, as the positions read back: ReferencePosition is added.
+                Int32 res = m_ConexInterface.PA_Set(m_controllerAddress, m_axisName, targetPosition + m_referencePosition, out error);
                 ManageResult(res, error, Resources.Cmd_PR,
                     Resources.Move_Success, Resources.Error_Incremental_Move);
             }
@@ -296,9 +296,9 @@ namespace Pelrevan.CONEXAGAP
             try
             {
                 String err_String = String.Empty;
-		    	// min is written as given, without adding ReferencePosition back, unlike the
-		    	// subtraction applied when reading.
-		    	Int32 result = m_ConexInterface.SL_Set(m_controllerAddress, m_axisName, min, out err_String);
+		    	// min is relative: ReferencePosition is added back, undoing the subtraction
+		    	// applied when reading.
+		    	Int32 result = m_ConexInterface.SL_Set(m_controllerAddress, m_axisName, min + m_referencePosition, out err_String);
                 if (!IsQuerySuccess(result))
                 {
                     m_DevInterface.UpdateErrorMessage("SetLeftEndOfRun", Resources.Error_InCommandExecution, err_String);
@@ -341,8 +341,8 @@ namespace Pelrevan.CONEXAGAP
             try
             {
                 String err_String = String.Empty;
-		    	// max is written as given, without adding ReferencePosition back.
-		    	Int32 result = m_ConexInterface.SR_Set(m_controllerAddress, m_axisName, max, out err_String);
+		    	// max is relative: ReferencePosition is added back.
+		    	Int32 result = m_ConexInterface.SR_Set(m_controllerAddress, m_axisName, max + m_referencePosition, out err_String);
                 if (!IsQuerySuccess(result))
                 {
                     m_DevInterface.UpdateErrorMessage("SetRightEndOfRun", Resources.Error_InCommandExecution, err_String);

@@ -141,6 +141,21 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void WithAReferencePositionLimitsSetReadBackAsTypedAndAnAbsoluteMoveEndsAtItsTarget()
+        {
+            Start(m_standIn.Port);
+            AxisInterface axis = U.Device.U;
+            Assert.True(Pump(() => U.Device.IsReady()));
+            axis.ReferencePosition = 0.25;
+            Find<TextBox>("textBoxMinRun", U).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<TextBox>("textBoxMaxRun", U).Text = 0.5.ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", U).PerformClick();
+            Assert.Equal(new[] { -0.5, 0.5 }, new[] { axis.GetLeftEndOfRun(), axis.GetRightEndOfRun() });
+            axis.MoveAbsolute(0.25);
+            Assert.True(Pump(() => axis.CurrentPosition == 0.25 && U.Device.IsReady()));
+        }
+
+        [Fact]
         public void MemorizedPositionIsListedOnEveryTabAndConfigurationSaveAppliesAndKeepsSettings()
         {
             Start(m_standIn.Port);
