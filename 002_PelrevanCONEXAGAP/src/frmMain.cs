@@ -1175,7 +1175,9 @@ namespace Pelrevan.CONEXAGAP
             ResetJogMode(c_ndxY);
 
             // A new background thread is created every time the Jog tab is selected. IsBackground
-            // keeps it from holding the process open on exit.
+            // keeps it from holding the process open on exit. The flag is set here, not in the
+            // thread, so a StopJogMode that comes before the thread runs still ends it.
+            m_isJogMode = true;
             m_threadJogging = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(JogThread));
             if (m_threadJogging != null)
             {
@@ -1198,11 +1200,9 @@ namespace Pelrevan.CONEXAGAP
 
         private void JogThread(object obj)
         {
-            // The loop runs until StopJogMode clears m_isJogMode. It then exits after at most one
-            // m_JogTempo sleep.
-            m_isJogMode = true;
-
-            while (m_isJogMode)
+            // The loop runs until StopJogMode clears m_isJogMode or a newer jog thread replaces
+            // this one. It then exits after at most one m_JogTempo sleep.
+            while (m_isJogMode && m_threadJogging == System.Threading.Thread.CurrentThread)
             {
                 Jogging();
                 // One pass every m_JogTempo ms (200). Acceleration therefore adds one step per 200

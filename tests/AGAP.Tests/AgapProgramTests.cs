@@ -218,6 +218,27 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void StoppedJogModeEndsItsThreadAndAStartWithinATickLeavesOnlyTheNewOne()
+        {
+            Start(m_standIn.Port);
+            FieldInfo field = typeof(frmMain).GetField("m_threadJogging", BindingFlags.Instance | BindingFlags.NonPublic);
+            m_form.StartJogMode();
+            Thread first = (Thread)field.GetValue(m_form);
+            m_form.StopJogMode();
+            Assert.True(Pump(() => !first.IsAlive));
+            m_form.StartJogMode();
+            Thread second = (Thread)field.GetValue(m_form);
+            Thread.Sleep(50);
+            m_form.StopJogMode();
+            m_form.StartJogMode();
+            Assert.True(Pump(() => !second.IsAlive));
+            Thread third = (Thread)field.GetValue(m_form);
+            Assert.True(third.IsAlive);
+            m_form.StopJogMode();
+            Assert.True(Pump(() => !third.IsAlive));
+        }
+
+        [Fact]
         public void AboutListsProgramAndController()
         {
             Start(m_standIn.Port);
