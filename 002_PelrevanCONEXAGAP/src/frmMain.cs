@@ -1408,11 +1408,15 @@ namespace Pelrevan.CONEXAGAP
         private void tabControl_KeyUp(object sender, KeyEventArgs e)
         {
             // Key release is handled no matter who owns jogging, so releasing a key always clears
-            // its flags.
+            // its flags. Once both axes are idle the keyboard gives up ownership, so the gamepad
+            // can take over on its next tick.
             if (tabControl.SelectedTab == tabPageJog)
             {
                 keyUP(c_ndxX, e);
                 keyUP(c_ndxY, e);
+
+                if (m_jogMotionDirection[c_ndxX] == JOG_NO_MOTION && m_jogMotionDirection[c_ndxY] == JOG_NO_MOTION)
+                    m_bKeyboardInUse = false;
             }
         }
 
