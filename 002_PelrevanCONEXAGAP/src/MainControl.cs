@@ -45,8 +45,8 @@ namespace Pelrevan.CONEXAGAP
                 {
                     m_Device.ControllerStateChanged -= Device_ControllerStateChanged;
                     // Handlers are detached from the axis at the current m_index, so the index
-                    // must still name the axis they were attached to; initializeInterface sets
-                    // m_index before assigning Device.
+                    // must still name the axis they were attached to; initializeInterface detaches
+                    // them before it sets the new m_index.
                     m_Device.m_Axis[m_index].LimitChanged -= Device_LimitChanged;
                     m_Device.m_Axis[m_index].PositionChanged -= Device_PositionChanged;
                     // The position box has its own subscription, and it must be removed here just
@@ -131,6 +131,7 @@ namespace Pelrevan.CONEXAGAP
         }
         public void initializeInterface(int numAxis, DeviceInterface dev, bool bCommOK)
         {
+            Device = null;
             m_index = numAxis;
             Device = dev;
             if ((dev == null) || (!dev.IsOpened) || (!bCommOK))
