@@ -230,8 +230,8 @@ namespace Pelrevan.CONEXAGAP
                 String error = String.Empty;
                 // The target is relative, as the positions read back: ReferencePosition is added.
                 Int32 res = m_ConexInterface.PA_Set(m_controllerAddress, m_axisName, targetPosition + m_referencePosition, out error);
-                ManageResult(res, error, Resources.Cmd_PR,
-                    Resources.Move_Success, Resources.Error_Incremental_Move);
+                ManageResult(res, error, Resources.Cmd_PA,
+                    Resources.Move_Success, Resources.Error_Absolute_Move);
             }
         }
         public void MoveRelative(double step)

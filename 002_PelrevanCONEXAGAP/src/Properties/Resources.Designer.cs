@@ -95,6 +95,12 @@ namespace Pelrevan.CONEXAGAP.Properties {
             }
         }
         
+        internal static string Cmd_PA {
+            get {
+                return ResourceManager.GetString("Cmd_PA", resourceCulture);
+            }
+        }
+        
         internal static string Cmd_PR {
             get {
                 return ResourceManager.GetString("Cmd_PR", resourceCulture);
@@ -182,6 +188,12 @@ namespace Pelrevan.CONEXAGAP.Properties {
         internal static string DisableToReady {
             get {
                 return ResourceManager.GetString("DisableToReady", resourceCulture);
+            }
+        }
+        
+        internal static string Error_Absolute_Move {
+            get {
+                return ResourceManager.GetString("Error_Absolute_Move", resourceCulture);
             }
         }
         
