@@ -141,6 +141,21 @@ namespace Pelrevan.Tests
         }
 
         [Fact]
+        public void WithAReferencePositionLimitsSetReadBackAsTypedAndAnAbsoluteMoveEndsAtItsTarget()
+        {
+            Start(m_standIn.Port);
+            AxisInterface axis = U.Device.U;
+            Assert.True(Pump(() => U.Device.IsReady()));
+            axis.ReferencePosition = 0.25;
+            Find<TextBox>("textBoxMinRun", U).Text = (-0.5).ToString(CultureInfo.CurrentCulture);
+            Find<TextBox>("textBoxMaxRun", U).Text = 0.5.ToString(CultureInfo.CurrentCulture);
+            Find<Button>("buttonSetValues", U).PerformClick();
+            Assert.Equal(new[] { -0.5, 0.5 }, new[] { axis.GetLeftEndOfRun(), axis.GetRightEndOfRun() });
+            axis.MoveAbsolute(0.25);
+            Assert.True(Pump(() => axis.CurrentPosition == 0.25 && U.Device.IsReady()));
+        }
+
+        [Fact]
         public void MemorizedPositionIsListedOnEveryTabAndConfigurationSaveAppliesAndKeepsSettings()
         {
             Start(m_standIn.Port);
@@ -200,6 +215,27 @@ namespace Pelrevan.Tests
             {
                 Assert.Contains(line, response);
             }
+        }
+
+        [Fact]
+        public void StoppedJogModeEndsItsThreadAndAStartWithinATickLeavesOnlyTheNewOne()
+        {
+            Start(m_standIn.Port);
+            FieldInfo field = typeof(frmMain).GetField("m_threadJogging", BindingFlags.Instance | BindingFlags.NonPublic);
+            m_form.StartJogMode();
+            Thread first = (Thread)field.GetValue(m_form);
+            m_form.StopJogMode();
+            Assert.True(Pump(() => !first.IsAlive));
+            m_form.StartJogMode();
+            Thread second = (Thread)field.GetValue(m_form);
+            Thread.Sleep(50);
+            m_form.StopJogMode();
+            m_form.StartJogMode();
+            Assert.True(Pump(() => !second.IsAlive));
+            Thread third = (Thread)field.GetValue(m_form);
+            Assert.True(third.IsAlive);
+            m_form.StopJogMode();
+            Assert.True(Pump(() => !third.IsAlive));
         }
 
         [Fact]
