@@ -41,10 +41,16 @@ namespace Pelrevan.CONEXAGP
         {
             m_configSerializer = new XmlSerializer(typeof(XSD.PelrevanCONEXAGPConfiguration));
             TextReader tr = new StreamReader(fileName);
-            // m_config is assigned only after Deserialize returns, so if the file cannot be
-            // parsed, the previously loaded configuration stays in place.
-            m_config = (XSD.PelrevanCONEXAGPConfiguration)m_configSerializer.Deserialize(tr);
-            tr.Close();
+            try
+            {
+                // m_config is assigned only after Deserialize returns, so if the file cannot be
+                // parsed, the previously loaded configuration stays in place.
+                m_config = (XSD.PelrevanCONEXAGPConfiguration)m_configSerializer.Deserialize(tr);
+            }
+            finally
+            {
+                tr.Close();
+            }
         }
 
         public Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration ConvertMouseConfiguration(XSD.MouseConfiguration obj)
