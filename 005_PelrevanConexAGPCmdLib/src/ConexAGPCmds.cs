@@ -2017,7 +2017,7 @@ namespace Pelrevan.ConexAGPCmdLib
             {
                 return true;
             }
-            else if ((command.Contains(CMD_RS) && command.Length < 4))
+            else if ((command.Contains(CMD_RS) && command.Length < 5))
             {
                 return true;
             }
