@@ -29,12 +29,15 @@ namespace Pelrevan.Tests
         [Fact]
         public void OpenIdentifiesTheControllerAndReadsItsStatus()
         {
-            string version, error, state;
+            string version, error, state, enabled;
             Assert.Equal(0, m_cmds.VE(1, out version, out _));
             Assert.Contains("CONEX-AGP", version);
             Assert.Equal(0, m_cmds.TS(1, out error, out state, out _));
             Assert.Equal("", error);
             Assert.Equal("0A", state);
+            // "1MM1": the value follows the whole echo, not the first "M".
+            Assert.Equal(0, m_cmds.MM_Get(1, out enabled, out _));
+            Assert.Equal("1", enabled);
         }
 
         [Fact]
