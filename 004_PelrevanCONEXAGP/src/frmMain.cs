@@ -873,7 +873,8 @@ namespace Pelrevan.CONEXAGP
 
         /// <summary>
         /// Saves the grid to the profile file, then applies changed settings to the running devices
-        /// without reopening them. Every error is swallowed.
+        /// without reopening them. An error, such as a profile that cannot be written, is shown in
+        /// the status list and logged.
         /// </summary>
         private void SaveXMLConfiguration()
         {
@@ -925,8 +926,13 @@ namespace Pelrevan.CONEXAGP
 
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                InsertTextInStatusListBox(exception.Message);
+                if (ConexLog != null)
+                {
+                    ConexLog.Error(LogSource, "Exception occured in SaveXMLConfiguration. Message = " + exception.Message);
+                }
             }
         }
 
