@@ -1391,6 +1391,10 @@ namespace Pelrevan.CONEXAGP
             {
                 tabControl.SelectTab(tabPageMainX);
             }
+            else if (appletTab.Contains(tabPageMainY.Text))
+            {
+                tabControl.SelectTab(tabPageMainY);
+            }
             else if (appletTab.Contains(Properties.Resources.Setup))
             {
                 tabControl.SelectTab(tabPageSetUp);
