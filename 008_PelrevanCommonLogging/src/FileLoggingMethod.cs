@@ -100,14 +100,15 @@ namespace Pelrevan.Common.Logging
 					{
 						lock (System.Console.Error)
 						{
-							// The entry is echoed to stderr so it is not lost, then the error is
-							// rethrown. LogWriter.Run reports the exception and moves on to the
-							// next entry.
+							// The error and the entry are echoed to stderr so the entry is not
+							// lost. The error is not rethrown: OpenForLog writes its first lines
+							// on the caller's thread, and the log must still be handed out.
+							System.Console.Error.WriteLine(DateTime.Now.ToString() + ": " + x.Message);
 							System.Console.Error.WriteLine(xmlLogEntry);
 						}
 					}
 					catch (Exception) {}
-					throw x;
+					return;
 				}
 			}
 			
@@ -483,8 +484,11 @@ namespace Pelrevan.Common.Logging
 						}
 						catch{}
 						// After a failed open, writes go to stderr. DeviceClosed is now false, so
-						// no further open is attempted until the log is closed.
+						// no further open is attempted until the log is closed. The open day and
+						// length restart as for an opened file, so the next entries do not roll over.
 						this.m_PrintStream = System.Console.Error;
+						m_LogFileLength = 0;
+						this.m_LogOpenedDay = (DateTime.Now.Ticks / FileLoggingMethod.TICKS_PER_DAY);
 						throw e;
 					}
 				}

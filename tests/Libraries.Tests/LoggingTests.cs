@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Pelrevan.Common.Logging;
 using Xunit;
@@ -38,6 +39,39 @@ namespace Pelrevan.Tests
             Assert.Contains("severity=\"Warning\"><![CDATA[warning line]]>", text);
             Assert.Contains("critical line", text);
             Assert.Contains("always line", text);
+        }
+
+        /// <summary>
+        /// A log folder that cannot be created (its parent is a file), as in a configured LogPath
+        /// that cannot be made: the log is still handed out and every entry goes to stderr.
+        /// </summary>
+        [Fact]
+        public void LogWhoseFileCannotBeOpenedWritesEveryEntryToStderr()
+        {
+            string file = Path.GetTempFileName();
+            LogManager manager = LogManager.Instance;
+            manager.SetBaseProperty("loggingMechanism", typeof(SingleFileLoggingMethod).FullName);
+            manager.SetBaseProperty("instanceName", "LoggingTests");
+            manager.SetBaseProperty("logFilePath", file + "/Logs/");
+            TextWriter stderr = Console.Error;
+            StringWriter captured = new StringWriter();
+            Console.SetError(captured);
+            try
+            {
+                Log log = manager.GetLog("LibrariesTestLog");
+                log.Info("Test", "first line");
+                log.Info("Test", "second line");
+                log.Shutdown();
+            }
+            finally
+            {
+                Console.SetError(stderr);
+                File.Delete(file);
+            }
+
+            string text = captured.ToString();
+            Assert.Contains("<![CDATA[first line]]></LogMessage>", text);
+            Assert.Contains("<![CDATA[second line]]></LogMessage>", text);
         }
     }
 }
