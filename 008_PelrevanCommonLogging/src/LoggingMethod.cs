@@ -138,10 +138,10 @@ namespace Pelrevan.Common.Logging
 							{
 								lock (m_Queue.SyncRoot)
 								{
-									// Rechecked under the lock so that a Cancel issued just before
-									// this point does not leave the thread waiting with no further
-									// pulse coming.
-									if (!m_Cancelled)
+									// Rechecked under the lock so that a Cancel or an entry added
+									// just before this point does not leave the thread waiting with
+									// no further pulse coming.
+									if (!m_Cancelled && m_Queue.Count == 0)
 										Monitor.Wait(m_Queue.SyncRoot);
 								}
 							}
