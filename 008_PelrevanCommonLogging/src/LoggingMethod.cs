@@ -424,10 +424,11 @@ namespace Pelrevan.Common.Logging
 		{
 			// Unlike CloseForLog, this does not Join or Purge, so entries still queued may never
 			// be written. m_Logs is nulled, so a later OpenForLog or CloseForLog on this instance
-			// throws.
+			// throws. There is no writer before the first OpenForLog or after the last CloseForLog.
 			m_Logs.Clear();
 			m_Logs = null;
-			m_LogWriter.Cancel();
+			if (m_LogWriter != null)
+				m_LogWriter.Cancel();
 			m_LogWriter = null;
 			CloseLoggingStream();
 		}
