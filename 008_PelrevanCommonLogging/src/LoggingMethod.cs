@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Collections;
+using System.Security;
 
 
 namespace Pelrevan.Common.Logging
@@ -452,11 +453,11 @@ namespace Pelrevan.Common.Logging
 			DateTime dt = entry.LogDate;
 
 			// Produces, for example: <LogMessage time="2024-05-01 13:04:05.123" source="S"
-			// logname="L" thread="T" severity="Info"><![CDATA[text]]></LogMessage>. The text is
-			// not escaped, so a "]]>" inside it ends the CDATA section early.
+			// logname="L" thread="T" severity="Info"><![CDATA[text]]></LogMessage>. The names are
+			// escaped, and a "]]>" inside the text is split across two CDATA sections.
 			string xmlLogEntry = "<LogMessage time=\"" + dt.ToString(m_StandardDateFormat) + " " + dt.ToString(m_TimeFormat) + "\" source=\"" +
-				source + "\" logname=\"" + entry.Log.Name + "\" thread=\"" + entry.ThreadName + "\" severity=\"" + m_LogLevel[entry.LogLevel] +
-				"\"><![CDATA[" + entry.LogString + "]]></LogMessage>";
+				SecurityElement.Escape(source) + "\" logname=\"" + SecurityElement.Escape(entry.Log.Name) + "\" thread=\"" + SecurityElement.Escape(entry.ThreadName) + "\" severity=\"" + m_LogLevel[entry.LogLevel] +
+				"\"><![CDATA[" + entry.LogString?.Replace("]]>", "]]]]><![CDATA[>") + "]]></LogMessage>";
 
 			WriteToDevice(entry.Log, xmlLogEntry);
 		}
