@@ -40,6 +40,7 @@ namespace Pelrevan.Common.Logging
 		protected NameValueCollection _baseProperties;
 		
 		protected static LogManager _singleton = null;
+		private static readonly object _singletonLock = new object();
 
 		static LogManager() 
 		{
@@ -81,10 +82,13 @@ namespace Pelrevan.Common.Logging
 		{
 			get	
 			{
-				// Created lazily and without any lock.
-				if (_singleton == null)
+				// Created lazily, under a lock so that two first callers get the same manager.
+				lock (_singletonLock)
 				{
-					_singleton = new LogManager();
+					if (_singleton == null)
+					{
+						_singleton = new LogManager();
+					}
 				}
 				return _singleton;
 			}
