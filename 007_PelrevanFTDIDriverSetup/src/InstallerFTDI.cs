@@ -37,8 +37,11 @@ namespace Pelrevan.FTDIDriverSetup
                 Arguments = "/quiet /i FTDIDriverSetup.msi"
             };
 
-            var process = new Process { StartInfo = startInfo };
-            process.Start();
+            // Disposing the Process object releases its handle; the setup it started keeps running.
+            using (var process = new Process { StartInfo = startInfo })
+            {
+                process.Start();
+            }
         }
     }
 }
