@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Collections;
+using System.Security;
 
 
 namespace Pelrevan.Common.Logging
@@ -138,10 +139,10 @@ namespace Pelrevan.Common.Logging
 							{
 								lock (m_Queue.SyncRoot)
 								{
-									// Rechecked under the lock so that a Cancel issued just before
-									// this point does not leave the thread waiting with no further
-									// pulse coming.
-									if (!m_Cancelled)
+									// Rechecked under the lock so that a Cancel or an entry added
+									// just before this point does not leave the thread waiting with
+									// no further pulse coming.
+									if (!m_Cancelled && m_Queue.Count == 0)
 										Monitor.Wait(m_Queue.SyncRoot);
 								}
 							}
@@ -424,10 +425,11 @@ namespace Pelrevan.Common.Logging
 		{
 			// Unlike CloseForLog, this does not Join or Purge, so entries still queued may never
 			// be written. m_Logs is nulled, so a later OpenForLog or CloseForLog on this instance
-			// throws.
+			// throws. There is no writer before the first OpenForLog or after the last CloseForLog.
 			m_Logs.Clear();
 			m_Logs = null;
-			m_LogWriter.Cancel();
+			if (m_LogWriter != null)
+				m_LogWriter.Cancel();
 			m_LogWriter = null;
 			CloseLoggingStream();
 		}
@@ -451,11 +453,11 @@ namespace Pelrevan.Common.Logging
 			DateTime dt = entry.LogDate;
 
 			// Produces, for example: <LogMessage time="2024-05-01 13:04:05.123" source="S"
-			// logname="L" thread="T" severity="Info"><![CDATA[text]]></LogMessage>. The text is
-			// not escaped, so a "]]>" inside it ends the CDATA section early.
+			// logname="L" thread="T" severity="Info"><![CDATA[text]]></LogMessage>. The names are
+			// escaped, and a "]]>" inside the text is split across two CDATA sections.
 			string xmlLogEntry = "<LogMessage time=\"" + dt.ToString(m_StandardDateFormat) + " " + dt.ToString(m_TimeFormat) + "\" source=\"" +
-				source + "\" logname=\"" + entry.Log.Name + "\" thread=\"" + entry.ThreadName + "\" severity=\"" + m_LogLevel[entry.LogLevel] +
-				"\"><![CDATA[" + entry.LogString + "]]></LogMessage>";
+				SecurityElement.Escape(source) + "\" logname=\"" + SecurityElement.Escape(entry.Log.Name) + "\" thread=\"" + SecurityElement.Escape(entry.ThreadName) + "\" severity=\"" + m_LogLevel[entry.LogLevel] +
+				"\"><![CDATA[" + entry.LogString?.Replace("]]>", "]]]]><![CDATA[>") + "]]></LogMessage>";
 
 			WriteToDevice(entry.Log, xmlLogEntry);
 		}
