@@ -28,7 +28,7 @@ namespace Pelrevan.Common.XmlViewer
 	public class XmlGridNode : ICustomTypeDescriptor
 	{
 		/// <summary>
-		/// Shared by all instances. Each modification flips it, so two edits bring it back to true.
+		/// Shared by all instances. Any modification sets it to false.
 		/// </summary>
 		public static bool updateSave = true;
 		public delegate void ModiffiedEventHandler(object sender, ModiffiedEvent e);
@@ -77,9 +77,9 @@ namespace Pelrevan.Common.XmlViewer
 			{
 				if (XmlNode.NodeType == XmlNodeType.Text)
 					return true ;
-				// Only Text nodes return early. For other nodes without attributes, such as
-				// comments, Attributes is null.
-				return ((_childNodes.Count == 0) && (XmlNode.Attributes.Count == 0)) ;
+				// Only Text nodes return early. Comment and whitespace nodes count as text, as in
+				// IsLeaf, because their Attributes is null.
+				return ((_childNodes.Count == 0) && ((XmlNode.Attributes == null) || (XmlNode.Attributes.Count == 0))) ;
 			}
 		}
 		
@@ -223,27 +223,13 @@ namespace Pelrevan.Common.XmlViewer
 		
 		private void simpleNodePropertyDescr_ModiffiedEv(object sender, ModiffiedEvent ev)
 		{
-			// Flips the shared static flag, as propertyDescr_ModiffiedEv does.
-			if (updateSave)
-			{
-				updateSave = false;
-			}
-			else
-			{
-				updateSave = true;
-			}
+			// Clears the shared static flag, as propertyDescr_ModiffiedEv does.
+			updateSave = false;
 		}
 
 		private void propertyDescr_ModiffiedEv(object sender, ModiffiedEvent ev)
 		{
-			if (updateSave)
-			{
-				updateSave = false;
-			}
-			else
-			{
-				updateSave = true;
-			}
+			updateSave = false;
 		}
 
 		public Type ComponentType

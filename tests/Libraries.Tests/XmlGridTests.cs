@@ -13,7 +13,8 @@ namespace Pelrevan.Tests
     {
         /// <summary>
         /// Loads a settings file that names its schema into XmlGrid as the applets do, edits a value
-        /// through the grid's root node, tries a value the schema refuses, and saves.
+        /// through the grid's root node (each edit marks the document changed), tries a value the
+        /// schema refuses, and saves.
         /// </summary>
         [Fact]
         public void GridEditsValidatesAndSavesSettingsFile()
@@ -24,7 +25,10 @@ namespace Pelrevan.Tests
             {
                 XmlGridNode root = grid.XmlGridDocument.RootNode;
                 PropertyDescriptor level = TypeDescriptor.GetProperties(root)["Level"];
+                level.SetValue(root, "4");
+                Assert.False(XmlGridNode.updateSave);
                 level.SetValue(root, "5");
+                Assert.False(XmlGridNode.updateSave);
                 Assert.Equal("5", level.GetValue(root));
 
                 Assert.Equal(new[] { "Value not validated!" }, Dismissed(() => level.SetValue(root, "9")));
