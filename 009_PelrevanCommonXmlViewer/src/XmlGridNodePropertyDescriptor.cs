@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Windows.Forms;
@@ -56,7 +57,7 @@ namespace Pelrevan.Common.XmlViewer
 			get 
 			{
 				// Builds the grid help text from the element name, its schema type name and every
-				// documentation text of its annotation.
+				// documentation text of its annotation; appinfo items are passed over.
 				XmlNodeDescription d = new XmlNodeDescription(DisplayName);
 				XmlSchemaElement schemaElement = _node.SchemaElement;
 				if (schemaElement != null && schemaElement.ElementSchemaType != null)
@@ -65,13 +66,13 @@ namespace Pelrevan.Common.XmlViewer
 					if (schemaElement.Annotation != null)
 					{
 						string docs = null;
-						foreach (XmlSchemaDocumentation doc in schemaElement.Annotation.Items)
+						foreach (XmlSchemaDocumentation doc in schemaElement.Annotation.Items.OfType<XmlSchemaDocumentation>())
 						{
 							foreach (XmlNode documentationNode in doc.Markup)
 							{
 								// Each documentation text starts on a new line, so the joined text
 								// always begins with a line break.
-								docs = docs + "\n" + documentationNode.Value.Trim();
+								docs = docs + "\n" + documentationNode.InnerText.Trim();
 							}
 						}
 						d.Documentation = docs;
@@ -175,16 +176,10 @@ namespace Pelrevan.Common.XmlViewer
 			// Convert.ToDecimal throws on a value that cannot be read as a number.
 			decimal val = Convert.ToDecimal(value);
 
-			// A bound is applied only when the value lies inside it, so a value of 150 with a
-			// maximum of 100 keeps the control's own maximum.
-			if (val <= _maxVal)
-			{
-				dem.Maximum = _maxVal;
-			}
-			if (val >= _minVal)
-			{
-				dem.Minimum = _minVal;
-			}
+			// A bound that the value lies outside of is moved to the value, so a value of 150 with
+			// a maximum of 100 gets a maximum of 150 and is shown as it is.
+			dem.Maximum = Math.Max(_maxVal, val);
+			dem.Minimum = Math.Min(_minVal, val);
 
 			// Setting a value outside the control's current range throws, so the bounds above must
 			// be set first.
@@ -193,7 +188,11 @@ namespace Pelrevan.Common.XmlViewer
 			// Use the edSvc to show our forms control as the drop down.
 			edSvc.DropDownControl(dem);
 
-			return dem.Value; // The edited int value
+			// The edited value goes back as text, as the grid reads it, so that the grid converts
+			// it to the property's type.
+			string edited = dem.Value.ToString();
+			dem.Dispose();
+			return edited;
 		}
 	}
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using System.Xml;
 using Pelrevan.Common.XmlViewer;
 using Xunit;
@@ -68,21 +70,61 @@ namespace Pelrevan.Tests
             }
         }
 
+        /// <summary>
+        /// The grid's numeric editor opens on a value above the schema's maximum (a file the schema
+        /// refuses is shown) and gives the value back as text, as the grid reads and converts it.
+        /// </summary>
+        [Fact]
+        public void GridEditorOpensOnAValueOutsideTheSchemaRange()
+        {
+            string file = WriteSettings(Named + "<Level>150</Level></Settings>");
+            XmlGrid grid = null;
+            Dismissed(() => grid = new XmlGrid(file));
+            XmlGridNode root = grid.XmlGridDocument.RootNode;
+            PropertyDescriptor level = TypeDescriptor.GetProperties(root)["Level"];
+            UITypeEditor editor = (UITypeEditor) level.GetEditor(typeof(UITypeEditor));
+            Assert.Equal("150", editor.EditValue(null, new DropDownService(), level.GetValue(root)));
+            grid.Dispose();
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        /// <summary>
+        /// An element whose annotation holds an appinfo beside its documentation is described with
+        /// that documentation; a comment in the file is a node like the others.
+        /// </summary>
+        [Fact]
+        public void GridDescribesAnnotatedElementOfACommentedFile()
+        {
+            string file = WriteSettings(Named + "<!-- tuned --><Axis><Level>3</Level></Axis></Settings>",
+                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Settings\"><xs:complexType><xs:sequence>" +
+                "<xs:element name=\"Axis\"><xs:annotation><xs:appinfo>grid</xs:appinfo><xs:documentation>Axis settings.</xs:documentation>" +
+                "</xs:annotation><xs:complexType><xs:sequence><xs:element name=\"Level\" type=\"xs:int\"/></xs:sequence></xs:complexType>" +
+                "</xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>");
+            using (XmlGrid grid = new XmlGrid(file))
+            {
+                XmlGridNode root = grid.XmlGridDocument.RootNode;
+                Assert.Contains("Axis settings.", TypeDescriptor.GetProperties(root)["Axis"].Description);
+                Assert.True(root.ChildNodes[0].IsText);
+            }
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
         private const string Named = "<Settings xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " +
             "xsi:noNamespaceSchemaLocation=\"Settings.xsd\">";
 
+        private const string Schema = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Settings\"><xs:complexType><xs:sequence>" +
+            "<xs:element name=\"Level\"><xs:simpleType><xs:restriction base=\"xs:int\"><xs:maxInclusive value=\"6\"/></xs:restriction>" +
+            "</xs:simpleType></xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>";
+
         /// <summary>
-        /// Writes Settings.xsd and a Settings.xml with the given content into a new folder; returns
-        /// the XML file's path.
+        /// Writes Settings.xsd (by default Schema) and a Settings.xml with the given content into a
+        /// new folder; returns the XML file's path.
         /// </summary>
-        private static string WriteSettings(string content)
+        private static string WriteSettings(string content, string schema = Schema)
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "Settings.xsd"),
-                "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Settings\"><xs:complexType><xs:sequence>" +
-                "<xs:element name=\"Level\"><xs:simpleType><xs:restriction base=\"xs:int\"><xs:maxInclusive value=\"6\"/></xs:restriction>" +
-                "</xs:simpleType></xs:element></xs:sequence></xs:complexType></xs:element></xs:schema>");
+            File.WriteAllText(Path.Combine(folder, "Settings.xsd"), schema);
             string file = Path.Combine(folder, "Settings.xml");
             File.WriteAllText(file, content);
             return file;
@@ -108,6 +150,17 @@ namespace Pelrevan.Tests
             action();
             closer.Dispose();
             return captions;
+        }
+
+        /// <summary>
+        /// The grid's drop-down service as an editor gets it; the drop-down closes at once.
+        /// </summary>
+        private class DropDownService : IServiceProvider, IWindowsFormsEditorService
+        {
+            public object GetService(Type serviceType) { return this; }
+            public void DropDownControl(Control control) { }
+            public void CloseDropDown() { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.OK; }
         }
     }
 }
