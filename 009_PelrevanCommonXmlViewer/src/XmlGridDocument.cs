@@ -69,9 +69,9 @@ namespace Pelrevan.Common.XmlViewer
 				String xsdRelative; // relative file name (path) of XSD file
 				if (cfg != null)
 				{
-					// schemaLocation holds pairs of namespace and location; the second item is the
-					// first schema's location.
-					xsdRelative = cfg.Value.Split(' ')[1];
+					// schemaLocation holds pairs of namespace and location, apart by any white space;
+					// the second item is the first schema's location.
+					xsdRelative = cfg.Value.Split((char[]) null, StringSplitOptions.RemoveEmptyEntries)[1];
 				}
 				else {	// knowledgeBase config files do not contain namespace and schemaLocation
 					// When neither attribute exists, the catch below tells the user and the document
@@ -90,7 +90,7 @@ namespace Pelrevan.Common.XmlViewer
 					String oldCwd = Directory.GetCurrentDirectory();	//save current dir
 					// Relative schema paths resolve against the XML file's folder, so the working
 					// directory is switched and then restored.
-					Directory.SetCurrentDirectory(Path.GetDirectoryName(fileName));
+					Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
 
 					xsdRelative = Path.GetFullPath(xsdRelative);
 
@@ -157,7 +157,8 @@ namespace Pelrevan.Common.XmlViewer
 
 		public void SaveToFile(string fileName) 
 		{
-			_xmlDoc.Save(fileName);
+			// Nothing to save when the file did not load.
+			if (_xmlDoc != null) _xmlDoc.Save(fileName);
 		}
 
 		public void Save() 

@@ -71,6 +71,23 @@ namespace Pelrevan.Tests
         }
 
         /// <summary>
+        /// A file that names its schema's namespace and location apart by a line break is validated
+        /// against that schema.
+        /// </summary>
+        [Fact]
+        public void GridFindsTheSchemaOfANamespacedFile()
+        {
+            string file = WriteSettings("<Settings xmlns=\"urn:settings\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " +
+                "xsi:schemaLocation=\"urn:settings\n    Settings.xsd\"><Level>3</Level></Settings>",
+                Schema.Replace("<xs:schema ", "<xs:schema targetNamespace=\"urn:settings\" elementFormDefault=\"qualified\" "));
+            XmlGrid grid = null;
+            Assert.Empty(Dismissed(() => grid = new XmlGrid(file)));
+            Assert.Equal(typeof(int), TypeDescriptor.GetProperties(grid.XmlGridDocument.RootNode)["Level"].PropertyType);
+            grid.Dispose();
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        /// <summary>
         /// The grid's numeric editor opens on a value above the schema's maximum (a file the schema
         /// refuses is shown) and gives the value back as text, as the grid reads and converts it.
         /// </summary>
