@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 
@@ -22,16 +24,15 @@ namespace Pelrevan.Common.XmlViewer
 		/// Creates an XmlNode from a given XmlSchemaElement.
 		/// </summary>
 		/// <param name="ownerDoc">The document this XmlNode is created from.</param>
-		/// <param name="parentNode">The parental XmlNode (used to get necessary namespaces and qualifiers.)</param>
+		/// <param name="parentNode">The parental XmlNode (its namespace is not used; the prototype's is.)</param>
 		/// <param name="nodePrototype">The XmlSchemaElement which defines the xml element to create.</param>
 		/// <returns>The created XmlNode.</returns>
 		/// <seealso cref="BuildAttribute"/>
 		public static XmlNode BuildNode(XmlDocument ownerDoc, XmlNode parentNode, XmlSchemaElement nodePrototype)
 		{
-			// The element takes the parent's namespace URI, not the prototype's target namespace.
-			// Nested calls pass OutputNode, so the whole built subtree shares the top parent's
-			// namespace.
-			XmlNode OutputNode = ownerDoc.CreateNode(XmlNodeType.Element, nodePrototype.Name, parentNode.NamespaceURI);
+			// The element takes the prototype's own namespace (empty for an unqualified local
+			// element), whatever the parent's namespace.
+			XmlNode OutputNode = ownerDoc.CreateNode(XmlNodeType.Element, nodePrototype.Name, nodePrototype.QualifiedName.Namespace);
 			XmlSchemaComplexType NodeType = nodePrototype.ElementSchemaType as XmlSchemaComplexType ;
 			
 			// Simple-typed elements skip both steps and are returned with no attributes, children
@@ -54,9 +55,9 @@ namespace Pelrevan.Common.XmlViewer
 				XmlSchemaGroupBase NodeContent = NodeType.ContentTypeParticle as XmlSchemaGroupBase;
 				if (NodeContent != null)
 				{
-					// Every item must be an XmlSchemaElement; a nested group or wildcard in Items
-					// makes this foreach cast throw InvalidCastException.
-					foreach(XmlSchemaElement ElemProto in NodeContent.Items)
+					// Only element items are built; a nested group or wildcard in Items is passed
+					// over. A choice builds its first element alternative only.
+					foreach(XmlSchemaElement ElemProto in NodeContent.Items.OfType<XmlSchemaElement>())
 					{
 						// MinOccurs is a decimal: minOccurs="2" builds two copies, minOccurs="0"
 						// builds none. Each copy recurses, so the schema must have no cycle of
@@ -66,6 +67,8 @@ namespace Pelrevan.Common.XmlViewer
 							XmlNode ChildNode = XmlFromXsdBuilder.BuildNode(ownerDoc, OutputNode, ElemProto) ;
 							OutputNode.AppendChild(ChildNode) ;
 						}
+						if (NodeContent is XmlSchemaChoice)
+							break;
 					}
 				}
 			}
@@ -140,7 +143,7 @@ namespace Pelrevan.Common.XmlViewer
 						{
 							// Exclusive bounds step by one, e.g. minExclusive 4 gives "5" and
 							// maxExclusive 10 gives "9".
-							OutputAttrib.Value = Convert.ToString(Convert.ToDecimal(Rest.Value) + 1);
+							OutputAttrib.Value = Convert.ToString(Convert.ToDecimal(Rest.Value, CultureInfo.InvariantCulture) + 1, CultureInfo.InvariantCulture);
 							break;
 						}
 						else if (Rest is XmlSchemaMaxInclusiveFacet)
@@ -150,7 +153,7 @@ namespace Pelrevan.Common.XmlViewer
 						}
 						else if (Rest is XmlSchemaMaxExclusiveFacet)
 						{
-							OutputAttrib.Value = Convert.ToString(Convert.ToDecimal(Rest.Value) - 1);
+							OutputAttrib.Value = Convert.ToString(Convert.ToDecimal(Rest.Value, CultureInfo.InvariantCulture) - 1, CultureInfo.InvariantCulture);
 							break;
 						}
 					}
