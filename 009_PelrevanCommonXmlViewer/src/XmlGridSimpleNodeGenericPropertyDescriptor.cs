@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 
@@ -143,7 +144,7 @@ namespace Pelrevan.Common.XmlViewer
 								// docu starts as null, so the first line becomes "\n    text".
 								// Tabs become two spaces. No documentation returns null, which the
 								// tooltip shows as Not Applicable.
-								docu += "\n    " + Markup.Value.Trim().Replace("\t","  ");
+								docu += "\n    " + Markup.InnerText.Trim().Replace("\t","  ");
 							}
 						}
 					}
@@ -191,13 +192,13 @@ namespace Pelrevan.Common.XmlViewer
 							descr.MinValue = facet.Value ;
 						
 						else if (facet is XmlSchemaMinExclusiveFacet)
-							descr.MinValue = Convert.ToString(Convert.ToDecimal(facet.Value) + 1) ;
+							descr.MinValue = Convert.ToString(Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) + 1) ;
 						
 						else if (facet is XmlSchemaMaxInclusiveFacet)
 							descr.MaxValue = facet.Value ;
 						
 						else if (facet is XmlSchemaMaxExclusiveFacet)
-							descr.MaxValue = Convert.ToString(Convert.ToDecimal(facet.Value) - 1) ;
+							descr.MaxValue = Convert.ToString(Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) - 1) ;
 					}
 				}
 
@@ -266,23 +267,25 @@ namespace Pelrevan.Common.XmlViewer
 				return base.GetEditor (editorBaseType);
 			}
 
-			// Schema facets narrow the type's full range. Exclusive bounds step by one, e.g.
-			// minExclusive 0 gives min 1.
+			// Schema facets (invariant numbers) narrow the type's full range. Exclusive bounds of
+			// an integral type step by one, e.g. minExclusive 0 gives min 1; a decimal keeps the
+			// bound, and the schema check on set refuses the bound itself.
+			decimal step = (myType == typeof(decimal)) ? 0 : 1;
 			if (Restrictions != null)
 			{
 				foreach (XmlSchemaFacet facet in Restrictions)
 				{
 					if (facet is XmlSchemaMinInclusiveFacet)
-						min = Convert.ToDecimal(facet.Value) ;
+						min = Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) ;
 
 					else if (facet is XmlSchemaMinExclusiveFacet)
-						min = Convert.ToDecimal(facet.Value) + 1;
+						min = Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) + step;
 					
 					else if (facet is XmlSchemaMaxInclusiveFacet)
-						max = Convert.ToDecimal(facet.Value) ;
+						max = Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) ;
 					
 					else if (facet is XmlSchemaMaxExclusiveFacet)
-						max = Convert.ToDecimal(facet.Value) - 1;
+						max = Convert.ToDecimal(facet.Value, CultureInfo.InvariantCulture) - step;
 				}
 			}
 

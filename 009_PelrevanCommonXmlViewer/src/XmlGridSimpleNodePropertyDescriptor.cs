@@ -116,10 +116,10 @@ namespace Pelrevan.Common.XmlViewer
 				MessageBox.Show(e.Message, "Value not validated!", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				// The old text is restored without validating again.
 				XmlNode.InnerText = oldValue ;
+				valueChanged = false ;
 			}
 
-			// valueChanged is never set to false in this method, so the event is raised after a
-			// rejected value too.
+			// A rejected value leaves the node as it was, so no event is raised for it.
 			if (!valueChanged)
 				return;
 			
