@@ -1115,6 +1115,8 @@ namespace Pelrevan.CONEXAGAP
         {
             if (appletTab.Contains(Resources.MainX))
                 tabControl.SelectTab(tabPageMainX);
+            else if (appletTab.Contains(tabPageMainY.Text))
+                tabControl.SelectTab(tabPageMainY);
             else if (appletTab.Contains(Resources.Setup))
                 tabControl.SelectTab(tabPageSetUp);
             else if (appletTab.Contains(Resources.Diagnostics))
