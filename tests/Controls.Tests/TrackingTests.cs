@@ -66,10 +66,10 @@ namespace Pelrevan.Tests
         private static Area NewArea(AppletForm form, AgapDevice device, out MouseConfiguration mouse)
         {
             string dir = Path.GetDirectoryName(typeof(TrackingTests).Assembly.Location);
-            while (!File.Exists(Path.Combine(dir, "002_PelrevanCONEXAGAP", "Config", "Configuration.xml")))
+            while (!File.Exists(Path.Combine(dir, "PelrevanCONEXAGAP", "Config", "Configuration.xml")))
                 dir = Path.GetDirectoryName(dir);
             ConfigurationManager manager = ConfigurationManager.GetInstance();
-            manager.loadConfiguration(Path.Combine(dir, "002_PelrevanCONEXAGAP", "Config", "Configuration.xml"));
+            manager.loadConfiguration(Path.Combine(dir, "PelrevanCONEXAGAP", "Config", "Configuration.xml"));
             mouse = manager.ConvertMouseConfiguration(manager.Config.MouseConfiguration);
 
             Area area = new Area();

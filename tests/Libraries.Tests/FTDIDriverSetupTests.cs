@@ -15,7 +15,7 @@ namespace Pelrevan.Tests
         public void InstallUtilStartsDriverSetupBesideDll()
         {
             string folder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(FTDIDriverSetupTests).Assembly.Location),
-                "../../../../007_PelrevanFTDIDriverSetup/bin/Debug"));
+                "../../../../PelrevanFTDIDriverSetup/bin/Debug"));
             string record = Path.Combine(folder, "Installer.log");
             File.Delete(record);
 
