@@ -800,7 +800,7 @@ namespace Pelrevan.CONEXAGAP
             }
             catch (NullReferenceException ex)
             {
-                ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(System.Reflection.MethodBase.GetCurrentMethod().Name + " " + ex.Message);
+                m_formInterface.InsertTextInStatusListBox(System.Reflection.MethodBase.GetCurrentMethod().Name + " " + ex.Message);
                 m_formInterface.ConexLog.Error(m_formInterface.LogSource, System.Reflection.MethodBase.GetCurrentMethod().Name + " " + ex.Message);
             }
             return string.Empty;
@@ -949,7 +949,7 @@ namespace Pelrevan.CONEXAGAP
                     }
                     if (statusMsg != string.Empty)
                     {
-                        ((IStatusContainer)m_formInterface).StatusBarText = statusMsg;
+                        m_formInterface.StatusBarText = statusMsg;
                     }
                 }
             }
@@ -1017,7 +1017,7 @@ namespace Pelrevan.CONEXAGAP
                 m_formInterface.ConexLog.Error(m_formInterface.LogSource, strMessage);
                 if (bDisplayMessage)
                 {
-                    ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(strMessage);
+                    m_formInterface.InsertTextInStatusListBox(strMessage);
                 }
             }
         }
@@ -1055,7 +1055,7 @@ namespace Pelrevan.CONEXAGAP
                         strControllerVersion = GetControllerVersion();
                         if (string.IsNullOrEmpty(strControllerVersion))
                         {
-                            ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(string.Format("({0}: {1}) {2}", ShortName, InstrumentKey, Properties.Resources.Communication_Initialization_Fail));
+                            m_formInterface.InsertTextInStatusListBox(string.Format("({0}: {1}) {2}", ShortName, InstrumentKey, Properties.Resources.Communication_Initialization_Fail));
                             // Disconnect does not close while communication is marked stopped.
                             m_ConexInterface.CloseInstrument();
                             Disconnect();
@@ -1075,7 +1075,7 @@ namespace Pelrevan.CONEXAGAP
                             {
                                 m_ConexInterface.CloseInstrument();
                                 bRetStatus = false;
-                                ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(string.Format("({0}: {1}) {2}", ShortName, strControllerVersion, Properties.Resources.Error_Invalid_Device));
+                                m_formInterface.InsertTextInStatusListBox(string.Format("({0}: {1}) {2}", ShortName, strControllerVersion, Properties.Resources.Error_Invalid_Device));
                             }
                         }
                     }

@@ -135,9 +135,9 @@ namespace Pelrevan.CONEXAGAP
                 m_ConexDevice.FormInterface = this;
                 m_mainU.FormInterface = this;
                 m_mainV.FormInterface = this;
-                m_trackingControl.FormInterface = (AppletFormInterface.IAppletBaseForm)this;
-                m_joystickControl.FormInterface = (AppletFormInterface.IAppletBaseForm)this;
-                m_positionView.FormInterface = (AppletFormInterface.IAppletBaseForm)this;
+                m_trackingControl.FormInterface = this;
+                m_joystickControl.FormInterface = this;
+                m_positionView.FormInterface = this;
 
                 // Set delegate for refresh the status list box
                 m_setListBoxDelegate = new SetListboxStatusValue(UpdateStatusListbox);
