@@ -62,10 +62,10 @@ namespace Pelrevan.CONEXAGAP
 
         private int[] m_jogMotionDirection = new int[c_nbAxes];
         private bool[] m_jogAccelerationFlag = new bool[c_nbAxes];
-        private bool[] m_jogDeccelerationFlag = new bool[c_nbAxes];
+        private bool[] m_jogDecelerationFlag = new bool[c_nbAxes];
         private bool[] m_jogStartMotion = new bool[c_nbAxes];
         private double[] m_jogAccelerationStep = new double[c_nbAxes];
-        private double[] m_jogDeccelarationStep = new double[c_nbAxes];
+        private double[] m_jogDecelerationStep = new double[c_nbAxes];
         private double[] m_currentJogValue = new double[c_nbAxes];
 
         private Keys[] m_keyPositive = new Keys[c_nbAxes];
@@ -85,7 +85,7 @@ namespace Pelrevan.CONEXAGAP
         private string m_strSelectedGamepad = string.Empty;
         private string m_strGamepadVID = VID_GAME_PAD;
         private string m_strGamepadPID = PID_GAME_PAD;
-        private bool m_bGamepagInUse = false;
+        private bool m_bGamepadInUse = false;
         private bool m_bKeyboardInUse = false;
         #endregion
 
@@ -112,7 +112,7 @@ namespace Pelrevan.CONEXAGAP
                 InitializeComponent();
 
                 m_bKeyboardInUse = false;
-                m_bGamepagInUse = false;
+                m_bGamepadInUse = false;
 
                 m_gamepadConnected = false;
 
@@ -321,8 +321,8 @@ namespace Pelrevan.CONEXAGAP
                     m_jogAccelerationStep[c_ndxX] = m_configManager.Config.JoggingConfiguration.AccelerationStep;
                     m_jogAccelerationStep[c_ndxY] = m_configManager.Config.JoggingConfiguration.AccelerationStep;
 
-                    m_jogDeccelarationStep[c_ndxX] = m_configManager.Config.JoggingConfiguration.DeccelerationStep;
-                    m_jogDeccelarationStep[c_ndxY] = m_configManager.Config.JoggingConfiguration.DeccelerationStep;
+                    m_jogDecelerationStep[c_ndxX] = m_configManager.Config.JoggingConfiguration.DeccelerationStep;
+                    m_jogDecelerationStep[c_ndxY] = m_configManager.Config.JoggingConfiguration.DeccelerationStep;
 
                     m_memorizedPositionManager.MaxMemorizePosition = m_configManager.Config.MemorizedPositionRollingBuffer.BufferDepth;
                 }
@@ -1168,7 +1168,7 @@ namespace Pelrevan.CONEXAGAP
             // through the no-motion branch.
             m_jogMotionDirection[axis] = JOG_NO_MOTION;
             m_jogAccelerationFlag[axis] = false;
-            m_jogDeccelerationFlag[axis] = false;
+            m_jogDecelerationFlag[axis] = false;
         }
 
         public void StartJogMode()
@@ -1270,11 +1270,11 @@ namespace Pelrevan.CONEXAGAP
                             dev.MoveJogging(m_currentJogValue[axis] * m_jogMotionDirection[axis]);
                         }
                     }
-                    else if (m_jogDeccelerationFlag[axis])
+                    else if (m_jogDecelerationFlag[axis])
                     {
                         // The magnitude floors at 0. For example, 3 - 5 gives 0, and a jog of 0 is
                         // then sent while the direction stays set.
-                        double tmp = m_currentJogValue[axis] - m_jogDeccelarationStep[axis];
+                        double tmp = m_currentJogValue[axis] - m_jogDecelerationStep[axis];
 
                         if (tmp < 0.0)
                             tmp = 0.0;
@@ -1303,11 +1303,11 @@ namespace Pelrevan.CONEXAGAP
             // Keyboard and gamepad exclude each other. The gamepad takes over on this tick only
             // when the keyboard has not claimed jogging.
             if (m_bKeyboardInUse == false)
-                m_bGamepagInUse = true;
+                m_bGamepadInUse = true;
             else
-                m_bGamepagInUse = false;
+                m_bGamepadInUse = false;
 
-            if (m_bGamepagInUse)
+            if (m_bGamepadInUse)
             {
                 const int ndxX = 0;
                 const int ndxY = 1;
@@ -1366,21 +1366,21 @@ namespace Pelrevan.CONEXAGAP
                 }
 
                 // Deceleration works the same way: A slows Y and X slows X.
-                m_jogDeccelerationFlag[ndxX] = false;
-                m_jogDeccelerationFlag[ndxY] = false;
+                m_jogDecelerationFlag[ndxX] = false;
+                m_jogDecelerationFlag[ndxY] = false;
                 if (gamepadState.A && (m_jogMotionDirection[ndxY] != JOG_NO_MOTION))
                 {
-                    m_jogDeccelerationFlag[ndxY] = true;
+                    m_jogDecelerationFlag[ndxY] = true;
                 }
                 if (gamepadState.X && (m_jogMotionDirection[ndxX] != JOG_NO_MOTION))
                 {
-                    m_jogDeccelerationFlag[ndxX] = true;
+                    m_jogDecelerationFlag[ndxX] = true;
                 }
 
                 // Once both axes are idle the gamepad gives up ownership, so the keyboard can take
                 // over on its next key press.
                 if (m_jogMotionDirection[ndxX] == JOG_NO_MOTION && m_jogMotionDirection[ndxY] == JOG_NO_MOTION)
-                    m_bGamepagInUse = false;
+                    m_bGamepadInUse = false;
             }
         }
 
@@ -1388,7 +1388,7 @@ namespace Pelrevan.CONEXAGAP
         {
             // The keyboard claims jogging only when the gamepad is not in use. Key presses are
             // ignored while the gamepad holds ownership.
-            if (m_bGamepagInUse == false)
+            if (m_bGamepadInUse == false)
                 m_bKeyboardInUse = true;
             else
                 m_bKeyboardInUse = false;
@@ -1448,13 +1448,13 @@ namespace Pelrevan.CONEXAGAP
                     {
                         if (e.KeyCode == m_keyNegative[axis])
                         {
-                            m_jogDeccelerationFlag[axis] = true;
+                            m_jogDecelerationFlag[axis] = true;
                             m_jogAccelerationFlag[axis] = false;
                         }
                         else if (e.KeyCode == m_keyCenter[axis])
                         {
                             m_jogAccelerationFlag[axis] = true;
-                            m_jogDeccelerationFlag[axis] = false;
+                            m_jogDecelerationFlag[axis] = false;
                         }
                     }
                     break;
@@ -1463,13 +1463,13 @@ namespace Pelrevan.CONEXAGAP
                     {
                         if (e.KeyCode == m_keyPositive[axis])
                         {
-                            m_jogDeccelerationFlag[axis] = true;
+                            m_jogDecelerationFlag[axis] = true;
                             m_jogAccelerationFlag[axis] = false;
                         }
                         else if (e.KeyCode == m_keyCenter[axis])
                         {
                             m_jogAccelerationFlag[axis] = true;
-                            m_jogDeccelerationFlag[axis] = false;
+                            m_jogDecelerationFlag[axis] = false;
                         }
                     }
                     break;
@@ -1490,7 +1490,7 @@ namespace Pelrevan.CONEXAGAP
                         }
                         else if (e.KeyCode == m_keyNegative[axis])
                         {
-                            m_jogDeccelerationFlag[axis] = false;
+                            m_jogDecelerationFlag[axis] = false;
                         }
                         else if (e.KeyCode == m_keyCenter[axis])
                         {
@@ -1507,7 +1507,7 @@ namespace Pelrevan.CONEXAGAP
                         }
                         else if (e.KeyCode == m_keyPositive[axis])
                         {
-                            m_jogDeccelerationFlag[axis] = false;
+                            m_jogDecelerationFlag[axis] = false;
                         }
                         else if (e.KeyCode == m_keyCenter[axis])
                         {
