@@ -393,8 +393,8 @@ namespace Pelrevan.CONEXAGAP
         /// <param name="dev">Device interface</param>
         private Boolean InitApplet(string deviceKey, DeviceInterface dev)
         {
-            string version;
-            Boolean result = dev.InitializeApplet(deviceKey, out version);
+            string error;
+            Boolean result = dev.InitializeApplet(deviceKey, out error);
             if (!dev.IsOpened)
             {
                 ConexLog.Error(LogSource, Resources.Error_Registration_Failure);
@@ -1581,27 +1581,27 @@ namespace Pelrevan.CONEXAGAP
             // startGamePad will connect the newly selected device.
             stopGamePad();
 
-            int firstSubstring = 0;
-            int lastSubstring = 0;
+            int vidIndex = 0;
+            int pidIndex = 0;
 
             m_strSelectedGamepad = comboBoxGamepad.SelectedItem.ToString();
 
-            firstSubstring = m_strSelectedGamepad.IndexOf("VID:");
-            lastSubstring = m_strSelectedGamepad.IndexOf("PID:");
+            vidIndex = m_strSelectedGamepad.IndexOf("VID:");
+            pidIndex = m_strSelectedGamepad.IndexOf("PID:");
             int end = m_strSelectedGamepad.IndexOf("- GEN");
 
             // All three markers must be present. Otherwise no substring is taken, the previous
             // VID/PID are kept, and no connection is tried, which includes the case where "None"
             // is selected.
-            if ((firstSubstring != -1) && (lastSubstring != -1) && (end != -1))
+            if ((vidIndex != -1) && (pidIndex != -1) && (end != -1))
             {
                 // "VID:" and "PID:" are 4 characters, and 2 more are skipped before the value
                 // starts. For example, with "VID:" at index 10 and "PID:" at 24, the VID starts at
                 // 16 and spans 24 - 1 - 16 = 7 characters, which stops one character short of
                 // "PID:".
-                int vidStart = firstSubstring + 6;
-                int pidStart = lastSubstring + 6;
-                m_strGamepadVID = "vid_" + m_strSelectedGamepad.Substring(vidStart, lastSubstring - 1 - vidStart);
+                int vidStart = vidIndex + 6;
+                int pidStart = pidIndex + 6;
+                m_strGamepadVID = "vid_" + m_strSelectedGamepad.Substring(vidStart, pidIndex - 1 - vidStart);
                 // The PID runs from 6 characters past "PID:" up to one character before "- GEN",
                 // in the same way as the VID above.
                 m_strGamepadPID = "pid_" + m_strSelectedGamepad.Substring(pidStart, end - 1 - pidStart);
