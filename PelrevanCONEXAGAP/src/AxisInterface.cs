@@ -167,7 +167,7 @@ namespace Pelrevan.CONEXAGAP
         {
             // Only controller states 60 and 61 count as disabled; every other state, including the
             // initial 0, counts as enabled.
-            if (m_controllerState == 60 || m_controllerState == 61)
+            if (m_controllerState == DeviceInterface.ControllerState3C || m_controllerState == DeviceInterface.ControllerState3D)
                 return true;
             else
                 return false;
