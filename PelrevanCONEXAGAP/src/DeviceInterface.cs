@@ -398,9 +398,8 @@ namespace Pelrevan.CONEXAGAP
                 {
                     if (m_pollingThreadBusy)
                     {
-                        // ControllerState32 is 0x32, so this sleeps 50 ms to let a poll pass that
-                        // is under way finish its pass.
-                        Thread.Sleep(ControllerState32);
+                        // This sleeps 50 ms to let a poll pass that is under way finish its pass.
+                        Thread.Sleep(50);
                     }
 
                     m_pollingThreadBusy = false;
@@ -426,7 +425,7 @@ namespace Pelrevan.CONEXAGAP
                 // A poll pass that is under way gets 50 ms to finish before the thread is aborted.
                 if (m_pollingThreadBusy)
                 {
-                    Thread.Sleep(ControllerState32);
+                    Thread.Sleep(50);
                 }
                 if (m_threadPolling != null)
                 {
@@ -436,7 +435,7 @@ namespace Pelrevan.CONEXAGAP
                     // Running, so a new poll thread is not started on top of it.
                     while (m_threadPolling.ThreadState == System.Threading.ThreadState.Running)
                     {
-                        Thread.Sleep(ControllerState32);
+                        Thread.Sleep(50);
                     }
                     m_pollingThreadBusy = false;
                 }
