@@ -593,8 +593,7 @@ namespace Pelrevan.CONEXAGAP
         {
             // The last argument is 0. The returned code follows the same rule as elsewhere: 0
             // means success.
-            int queryResult = m_ConexInterface.WriteToInstrument(command, ref response, 0); ;
-            return queryResult;
+            return m_ConexInterface.WriteToInstrument(command, ref response, 0);
         }
 
         /// <summary>
