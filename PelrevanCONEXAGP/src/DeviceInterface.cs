@@ -486,15 +486,15 @@ namespace Pelrevan.CONEXAGP
         public void UpdateLimits()
         {
             // read limits
-            double currentRightEndOfRun = m_leftEndOfRun;
-            double currentLeftEndOfRun = m_rightEndOfRun;
+            double currentLeftEndOfRun = m_leftEndOfRun;
+            double currentRightEndOfRun = m_rightEndOfRun;
             // Both limits are re-read, and LimitChanged fires when either one differs from the
             // values held before.
             GetLeftEndOfRun();
             GetRightEndOfRun();
 
             // update if necessary
-            if ((m_leftEndOfRun != currentRightEndOfRun) || (m_rightEndOfRun != currentLeftEndOfRun))
+            if ((m_leftEndOfRun != currentLeftEndOfRun) || (m_rightEndOfRun != currentRightEndOfRun))
             {
                 if (m_LimitChanged != null)
                     m_LimitChanged(this.Axis, m_leftEndOfRun, m_rightEndOfRun);
