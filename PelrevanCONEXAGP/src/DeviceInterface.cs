@@ -937,7 +937,7 @@ namespace Pelrevan.CONEXAGP
             catch (NullReferenceException NRE)
             {
                 // Device disconnected without closing
-                ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(MethodBase.GetCurrentMethod().Name + " " + NRE.Message);
+                m_formInterface.InsertTextInStatusListBox(MethodBase.GetCurrentMethod().Name + " " + NRE.Message);
                 if (m_formInterface.ConexLog != null)
                 {
                     m_formInterface.ConexLog.Error(m_formInterface.LogSource, MethodBase.GetCurrentMethod().Name + " " + NRE.Message);
@@ -1081,7 +1081,7 @@ namespace Pelrevan.CONEXAGP
                 // status message
                 if (statusMsg != string.Empty)
                 {
-                    ((IStatusContainer)m_formInterface).StatusBarText = statusMsg;
+                    m_formInterface.StatusBarText = statusMsg;
                 }
             }
 
@@ -1144,7 +1144,7 @@ namespace Pelrevan.CONEXAGP
                 // status bar
                 if (bDisplayMessage == true)
                 {
-                    ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(strMessage);
+                    m_formInterface.InsertTextInStatusListBox(strMessage);
                 }
             }
         }
@@ -1179,7 +1179,7 @@ namespace Pelrevan.CONEXAGP
                 // again.
                 if (string.IsNullOrEmpty(controllerVersion))
                 {
-                    ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(String.Format(@"({0}: {1}) {2}", ShortName, InstrumentKey, Resources.Communication_Initialization_Fail));
+                    m_formInterface.InsertTextInStatusListBox(String.Format(@"({0}: {1}) {2}", ShortName, InstrumentKey, Resources.Communication_Initialization_Fail));
                     // close instrument; Disconnect does not close while communication is marked stopped
                     m_ConexInterface.CloseInstrument();
                     Disconnect();
@@ -1201,7 +1201,7 @@ namespace Pelrevan.CONEXAGP
                     {
                         m_ConexInterface.CloseInstrument();
                         bOutput = false;
-                        ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(String.Format(@"({0}: {1}) {2}", ShortName, controllerVersion, Resources.Error_Invalid_Device));
+                        m_formInterface.InsertTextInStatusListBox(String.Format(@"({0}: {1}) {2}", ShortName, controllerVersion, Resources.Error_Invalid_Device));
                     }
                 }
             }
@@ -1238,7 +1238,7 @@ namespace Pelrevan.CONEXAGP
             m_CommunicationIsStopped = true;
 
             // log
-            ((IStatusContainer)m_formInterface).InsertTextInStatusListBox(Resources.CommunicationIsStopped);
+            m_formInterface.InsertTextInStatusListBox(Resources.CommunicationIsStopped);
 
             // GUI
             UpdateConnectionStatus();
