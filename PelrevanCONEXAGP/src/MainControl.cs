@@ -43,8 +43,7 @@ namespace Pelrevan.CONEXAGP
         /// <summary>
         /// Handlers are detached from the old device before the field is replaced, so a
         /// re-assignment never leaves a second subscription that would fire every handler twice.
-        /// The casts below throw InvalidCastException for a device that lacks either interface;
-        /// null passes through to both groups.
+        /// Null passes through to both groups.
         /// </summary>
         public DeviceInterface Device
         {
@@ -64,8 +63,8 @@ namespace Pelrevan.CONEXAGP
 
                 m_Device = value;
 
-                groupBoxIMotion.Device = (IMoveableDeviceInterface)value;
-                groupBoxCMotion.Device = (ICyclicMotionDeviceInterface)value;
+                groupBoxIMotion.Device = value;
+                groupBoxCMotion.Device = value;
 
                 if (m_Device != null)
                 {
