@@ -1421,11 +1421,11 @@ namespace Pelrevan.CONEXAGP
 
             if(m_ConexDeviceX != null)
             {
-                positions.Add(0, (double)m_ConexDeviceX.CurrentPosition);
+                positions.Add(0, m_ConexDeviceX.CurrentPosition);
             }
             if(m_ConexDeviceY != null)
             {
-                positions.Add(1, (double)m_ConexDeviceY.CurrentPosition);
+                positions.Add(1, m_ConexDeviceY.CurrentPosition);
             }
             MemorizedPositionManager.MemorizePosition memorizedPosition = m_memorizedPositionManager.AddPosition(positions);
 
