@@ -109,7 +109,7 @@ namespace Pelrevan.CONEXAGP
             // The names "X" and "Y" passed here are what DisplayResponse prints as the short name
             // before ">>" and "<<".
             m_ConexDeviceX = new DeviceInterface("X");
-            m_ConexDeviceY = new DeviceInterface("Y") { Axis = 1 };
+            m_ConexDeviceY = new DeviceInterface("Y") { Axis = Y };
             m_InstrumentKeys = new List<string>();
 
             m_LogFileName  = Properties.Resources.ConexAGP;
@@ -529,8 +529,8 @@ namespace Pelrevan.CONEXAGP
                                 m_mainX.initializeInterface(m_ConexDeviceX, bInitializedX);
                                 // Slot 0 is X in both the tracking control and the memorized
                                 // position manager.
-                                m_trackingControl.initializeInterface(0, m_ConexDeviceX);
-                                m_memorizedPositionManager.initializeInterface(0, m_ConexDeviceX);
+                                m_trackingControl.initializeInterface(X, m_ConexDeviceX);
+                                m_memorizedPositionManager.initializeInterface(X, m_ConexDeviceX);
                             }
                         }
                         textBoxPositionX.Enabled = !m_ConexDeviceX.IsCommunicationStopped;
@@ -564,8 +564,8 @@ namespace Pelrevan.CONEXAGP
                             {
                                 m_mainY.initializeInterface(m_ConexDeviceY, bInitializedY);
                                 // Slot 1 is Y.
-                                m_trackingControl.initializeInterface(1, m_ConexDeviceY);
-                                m_memorizedPositionManager.initializeInterface(1, m_ConexDeviceY);
+                                m_trackingControl.initializeInterface(Y, m_ConexDeviceY);
+                                m_memorizedPositionManager.initializeInterface(Y, m_ConexDeviceY);
                             }
                         }
                         textBoxPositionY.Enabled = !m_ConexDeviceY.IsCommunicationStopped;
@@ -574,14 +574,14 @@ namespace Pelrevan.CONEXAGP
                     if(!bInitializedX)
                     {
                         m_mainX.initializeInterface(null, false);
-                        m_trackingControl.initializeInterface(0, null);
-                        m_memorizedPositionManager.initializeInterface(0, null);
+                        m_trackingControl.initializeInterface(X, null);
+                        m_memorizedPositionManager.initializeInterface(X, null);
                     }
                     if(!bInitializedY)
                     {
                         m_mainY.initializeInterface(null, false);
-                        m_trackingControl.initializeInterface(1, null);
-                        m_memorizedPositionManager.initializeInterface(1, null);
+                        m_trackingControl.initializeInterface(Y, null);
+                        m_memorizedPositionManager.initializeInterface(Y, null);
                     }
                     // Before the form has loaded, polling is left for ConexAGPApplet_Load to
                     // start. Afterwards, as after a setup save, it must be started here.
@@ -1421,11 +1421,11 @@ namespace Pelrevan.CONEXAGP
 
             if(m_ConexDeviceX != null)
             {
-                positions.Add(0, m_ConexDeviceX.CurrentPosition);
+                positions.Add(X, m_ConexDeviceX.CurrentPosition);
             }
             if(m_ConexDeviceY != null)
             {
-                positions.Add(1, m_ConexDeviceY.CurrentPosition);
+                positions.Add(Y, m_ConexDeviceY.CurrentPosition);
             }
             MemorizedPositionManager.MemorizePosition memorizedPosition = m_memorizedPositionManager.AddPosition(positions);
 
