@@ -291,7 +291,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 // The value is decoded only when both the transport and the echo check pass.
@@ -370,7 +370,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeIntegerFromResponse(strcmd, response, out HomeType);
@@ -445,7 +445,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeStringFromResponse(strcmd, response, out StageIdentifier);
@@ -520,7 +520,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out InterpolationFactor);
@@ -597,7 +597,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out IntegralGain);
@@ -673,7 +673,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out ProportionalGain);
@@ -748,7 +748,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out Frequency);
@@ -824,7 +824,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeStringFromResponse(strcmd, response, out DisableState);
@@ -928,7 +928,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out TargetPosition);
@@ -1003,7 +1003,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out Step);
@@ -1078,7 +1078,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeIntegerFromResponse(strcmd, response, out ConfigurationState);
@@ -1209,7 +1209,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeIntegerFromResponse(strcmd, response, out Adress);
@@ -1284,7 +1284,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out LeftLimit);
@@ -1359,7 +1359,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out RightLimit);
@@ -1462,7 +1462,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out IncrementValue);
@@ -1550,7 +1550,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
                 errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-                if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+                if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
                 {
 
                     decodeStringFromResponse(strcmd, response, out outErrorCode);
@@ -1596,7 +1596,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeStringFromResponse(strcmd, response, out LastCommandError);
@@ -1640,7 +1640,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out SetPointPosition);
@@ -1684,7 +1684,7 @@ namespace Pelrevan.ConexAGPCmdLib
             
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeDoubleFromResponse(strcmd, response, out CurrentPosition);
@@ -1731,7 +1731,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
                 // Replies shorter than 9 characters are rejected before slicing. The later length
                 // checks therefore guard only the slices taken after the command echo is stripped.
@@ -1811,7 +1811,7 @@ namespace Pelrevan.ConexAGPCmdLib
 
             errstring = checkReturnCodeAndResponse(strcmd, iResult, response);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
 
                 decodeStringFromResponse(strcmd, response, out ControllerVersion);
@@ -1857,7 +1857,7 @@ namespace Pelrevan.ConexAGPCmdLib
             // multi-token dump rather than a single echoed value.
             errstring = checkReturnCode(strcmd, iResult);
 
-            if ((iResult == 0) && (string.IsNullOrEmpty(errstring)))
+            if ((iResult == SUCCESS) && (string.IsNullOrEmpty(errstring)))
             {
                 if (response.Length > 0)
                 {
