@@ -1766,9 +1766,7 @@ namespace Pelrevan.ConexAGPCmdLib
                     // GetTSState. A remainder of 4 or 5 characters leaves controllerState empty.
                     if (response.Length >= 6)
                     {
-                        string currentState = response.Substring(4, response.Length - 4);
-
-                        controllerState = currentState;
+                        controllerState = response.Substring(4, response.Length - 4);
                     }
                 }
             }
