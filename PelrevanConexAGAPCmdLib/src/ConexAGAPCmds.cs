@@ -197,7 +197,7 @@ namespace Pelrevan.ConexAGAPCmdLib
                 {
                     int ret = m_COM.Write(command);
 
-                    if (ret == 0)
+                    if (ret == SUCCESS)
                     {
                         return SUCCESS;
                     }
