@@ -141,8 +141,7 @@ namespace Pelrevan.ConexAGAPCmdLib
             // Open is passed through as it is.
             try
             {
-                int ret = m_COM.Open(strDeviceKey, VCP_BAUDRATE);
-                return ret;
+                return m_COM.Open(strDeviceKey, VCP_BAUDRATE);
             }
             catch (Exception e)
             {
@@ -160,8 +159,7 @@ namespace Pelrevan.ConexAGAPCmdLib
             // returned.
             try
             {
-                int ret = m_COM.Close();
-                return ret;
+                return m_COM.Close();
             }
             catch (Exception e)
             {
