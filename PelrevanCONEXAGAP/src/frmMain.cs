@@ -173,7 +173,7 @@ namespace Pelrevan.CONEXAGAP
                 memorizePositionListBox2.MemorizedPositionManager = m_memorizedPositionManager;
                 memorizePositionListBox3.MemorizedPositionManager = m_memorizedPositionManager;
                 memorizePositionListBox4.MemorizedPositionManager = m_memorizedPositionManager;
-                m_memorizedPositionManager.Changed += new MemorizedPositionManager.Handler3(memorizedPositionManager_Changed);
+                m_memorizedPositionManager.Changed += new MemorizedPositionManager.PositionsChangedHandler(memorizedPositionManager_Changed);
                 // The stored positions are loaded again after every control has been attached to
                 // the manager.
                 m_memorizedPositionManager.ConfigurationString = m_configManager.Config.MemorizedPositionRollingBuffer.Positions;

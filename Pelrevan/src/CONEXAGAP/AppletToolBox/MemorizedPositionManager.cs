@@ -14,7 +14,7 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
     {
         #region Types
 
-        public delegate void Handler3();
+        public delegate void PositionsChangedHandler();
 
         /// <summary>
         /// One memorized position: its name and the value of each axis (null where the axis had
@@ -84,12 +84,12 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         /// <summary>
         /// Raised when a position is added, so the applet can store ConfigurationString.
         /// </summary>
-        public event Handler3 Changed;
+        public event PositionsChangedHandler Changed;
 
         /// <summary>
         /// Raised whenever the entries change (added, loaded or dropped), so the list boxes refresh.
         /// </summary>
-        internal event Handler3 ListChanged;
+        internal event PositionsChangedHandler ListChanged;
 
         #endregion
 
