@@ -275,10 +275,9 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
             {
                 int nCounter = 0;
                 bool[] arrBit = new bool[8];
-                byte[] GamepadValue2 = GamepadValue;
                 foreach (byte ncmd in GamepadValue)
                 {
-                    Console.WriteLine((Int32)ncmd);
+                    Console.WriteLine(ncmd);
                     switch (nCounter)
                     {
                         case JOYSTICK1_HORIZONTAL:
@@ -349,7 +348,7 @@ namespace Pelrevan.CONEXAGAP.AppletFormInterface
                     GamepadStateChanged(m_gamepadState);
                 // Passes the same array that was parsed, not a copy.
                 if (GamepadValueChanged != null)
-                    GamepadValueChanged(GamepadValue2);
+                    GamepadValueChanged(GamepadValue);
             }
             catch
             {
