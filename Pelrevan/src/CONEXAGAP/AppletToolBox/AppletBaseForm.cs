@@ -198,10 +198,10 @@ namespace Pelrevan.CONEXAGAP.AppletToolBox
         /// <summary>
         /// Changes visibility only; the form height and the menu check marks are not updated.
         /// </summary>
-        public void SetStatusBoxStatus(bool stateStatusBar)
+        public void SetStatusBoxStatus(bool stateStatusBox)
         {
-            listBoxStatus.Visible = stateStatusBar;
-            buttonClearListBox.Visible = stateStatusBar;
+            listBoxStatus.Visible = stateStatusBox;
+            buttonClearListBox.Visible = stateStatusBox;
         }
 
         public void SetStatusBarStatus(bool bVisible)
