@@ -2206,7 +2206,7 @@ namespace Pelrevan.ConexAGAPCmdLib
 
         /// <summary>
         /// Accepts any text that contains a known two-letter code anywhere, not only at the start.
-        /// For example, "1PA5" matches both "PA" and "A5"-free checks via "PA", and the address and
+        /// For example, "1PA5" matches through "PA", and the address and
         /// value digits are not validated.
         /// </summary>
         private bool IsConexAGAPCommand(string command)
