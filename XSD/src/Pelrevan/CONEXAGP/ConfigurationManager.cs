@@ -53,7 +53,7 @@ namespace Pelrevan.CONEXAGP
             }
         }
 
-        public Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration ConvertMouseConfiguration(XSD.MouseConfiguration obj)
+        public Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration ConvertMouseConfiguration(XSD.MouseConfiguration xsdMouseConfiguration)
         {
             Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration mouseConfiguration = new AppletToolBox.MouseConfiguration();
 
@@ -95,22 +95,22 @@ namespace Pelrevan.CONEXAGP
             // Values are copied without checking the source Specified flags, so an attribute
             // missing from the file arrives as None. Every one of the seven source entries must be
             // non-null, or this throws NullReferenceException.
-            mouseConfiguration.DecreaseSensibility.MouseButton = obj.DecreaseSensibility.MouseButton;
-            mouseConfiguration.EnterPositionTracking.MouseButton = obj.EnterPositionTracking.MouseButton;
-            mouseConfiguration.ExitPositionTracking.MouseButton = obj.ExitPositionTracking.MouseButton;
-            mouseConfiguration.IncreaseSensibility.MouseButton = obj.IncreaseSensibility.MouseButton;
-            mouseConfiguration.MemorizeCurrentPosition.MouseButton = obj.MemorizeCurrentPosition.MouseButton;
-            mouseConfiguration.SelectXaxis.MouseButton = obj.SelectXaxis.MouseButton;
-            mouseConfiguration.SelectYaxis.MouseButton = obj.SelectYaxis.MouseButton;
+            mouseConfiguration.DecreaseSensibility.MouseButton = xsdMouseConfiguration.DecreaseSensibility.MouseButton;
+            mouseConfiguration.EnterPositionTracking.MouseButton = xsdMouseConfiguration.EnterPositionTracking.MouseButton;
+            mouseConfiguration.ExitPositionTracking.MouseButton = xsdMouseConfiguration.ExitPositionTracking.MouseButton;
+            mouseConfiguration.IncreaseSensibility.MouseButton = xsdMouseConfiguration.IncreaseSensibility.MouseButton;
+            mouseConfiguration.MemorizeCurrentPosition.MouseButton = xsdMouseConfiguration.MemorizeCurrentPosition.MouseButton;
+            mouseConfiguration.SelectXaxis.MouseButton = xsdMouseConfiguration.SelectXaxis.MouseButton;
+            mouseConfiguration.SelectYaxis.MouseButton = xsdMouseConfiguration.SelectYaxis.MouseButton;
 
 
-            mouseConfiguration.DecreaseSensibility.MouseEvent = obj.DecreaseSensibility.MouseEvent;
-            mouseConfiguration.EnterPositionTracking.MouseEvent = obj.EnterPositionTracking.MouseEvent;
-            mouseConfiguration.ExitPositionTracking.MouseEvent = obj.ExitPositionTracking.MouseEvent;
-            mouseConfiguration.IncreaseSensibility.MouseEvent = obj.IncreaseSensibility.MouseEvent;
-            mouseConfiguration.MemorizeCurrentPosition.MouseEvent = obj.MemorizeCurrentPosition.MouseEvent;
-            mouseConfiguration.SelectXaxis.MouseEvent = obj.SelectXaxis.MouseEvent;
-            mouseConfiguration.SelectYaxis.MouseEvent = obj.SelectYaxis.MouseEvent;
+            mouseConfiguration.DecreaseSensibility.MouseEvent = xsdMouseConfiguration.DecreaseSensibility.MouseEvent;
+            mouseConfiguration.EnterPositionTracking.MouseEvent = xsdMouseConfiguration.EnterPositionTracking.MouseEvent;
+            mouseConfiguration.ExitPositionTracking.MouseEvent = xsdMouseConfiguration.ExitPositionTracking.MouseEvent;
+            mouseConfiguration.IncreaseSensibility.MouseEvent = xsdMouseConfiguration.IncreaseSensibility.MouseEvent;
+            mouseConfiguration.MemorizeCurrentPosition.MouseEvent = xsdMouseConfiguration.MemorizeCurrentPosition.MouseEvent;
+            mouseConfiguration.SelectXaxis.MouseEvent = xsdMouseConfiguration.SelectXaxis.MouseEvent;
+            mouseConfiguration.SelectYaxis.MouseEvent = xsdMouseConfiguration.SelectYaxis.MouseEvent;
 
             return mouseConfiguration;
         }
