@@ -253,9 +253,9 @@ namespace Pelrevan.Common.Logging
 		///			properties during writing log entries.  When the property changes
 		///			this method will notify them next time they have log entries to 
 		///			write.</summary>
-		public virtual void SetBaseProperty(string name, string properyValue)
+		public virtual void SetBaseProperty(string name, string propertyValue)
 		{
-			this._baseProperties[name] = properyValue;
+			this._baseProperties[name] = propertyValue;
 			// A general property can affect every log, so all of them are flagged.
 			int length = m_Logs.Count;
 			for (int i = 0; i < length; ++i)

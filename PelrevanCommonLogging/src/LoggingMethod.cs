@@ -340,12 +340,12 @@ namespace Pelrevan.Common.Logging
 			LogManager manager = LogManager.Instance;
 
 			String applicationName = manager.GetBaseProperty(log, "applicationName");
-			String applictionVersion = manager.GetBaseProperty(log, "applicationVersion");
+			String applicationVersion = manager.GetBaseProperty(log, "applicationVersion");
 			String instanceName = manager.GetBaseProperty(log, "instanceName");
 			String instanceVersion = manager.GetBaseProperty(log, "instanceVersion");
 
 			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Log " + log.Name + " opened for " +
-				applicationName + " version " + applictionVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
+				applicationName + " version " + applicationVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
 			
 			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Log " + log.Name +
 				" is logging at level " + log.LoggingLevel));
@@ -356,12 +356,12 @@ namespace Pelrevan.Common.Logging
 			LogManager manager = LogManager.Instance;
 			
 			String applicationName = manager.GetBaseProperty(log, "applicationName");
-			String applictionVersion = manager.GetBaseProperty(log, "applicationVersion");
+			String applicationVersion = manager.GetBaseProperty(log, "applicationVersion");
 			String instanceName = manager.GetBaseProperty(log, "instanceName");
 			String instanceVersion = manager.GetBaseProperty(log, "instanceVersion");
 
 			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Logging device for " + log.Name + " opened for " +
-				applicationName + " version " + applictionVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
+				applicationName + " version " + applicationVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
 		}
 		
 		internal virtual void OpenForLog(Log log)
