@@ -29,7 +29,7 @@ namespace Pelrevan.Common.Logging
 		/// <summary>
 		/// Level 3 is "Info".
 		/// </summary>
-		public static readonly int    DEFAULT_LOGGING_LEVEL = 3;
+		public static readonly int    DEFAULT_LOGGING_LEVEL = Log.LOG_LEVEL_INFO;
 
 		public static readonly String DEFAULT_LOGGING_MECHANISM;
 

@@ -325,14 +325,14 @@ namespace Pelrevan.Common.Logging
 		internal virtual void LogLoggingLevelChange(Log log, int loggingLevel)
 		{
 			// Level 3 is "Info" in m_LogLevel.
-			LogString(log, Thread.CurrentThread.Name, GetType().ToString(), 3, "Log " + log.Name + " is logging at level " + loggingLevel);
+			LogString(log, Thread.CurrentThread.Name, GetType().ToString(), Log.LOG_LEVEL_INFO, "Log " + log.Name + " is logging at level " + loggingLevel);
 		}
 		
 		protected virtual void NotifyLogClosed(Log log)
 		{
 			// Written synchronously, bypassing the queue, so that this line lands before
 			// CloseLoggingStream runs.
-			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Log " + log.Name + " closed"));
+			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), Log.LOG_LEVEL_INFO, DateTime.Now, "Log " + log.Name + " closed"));
 		}
 		
 		protected virtual void NotifyLogOpened(Log log)
@@ -344,10 +344,10 @@ namespace Pelrevan.Common.Logging
 			String instanceName = manager.GetBaseProperty(log, "instanceName");
 			String instanceVersion = manager.GetBaseProperty(log, "instanceVersion");
 
-			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Log " + log.Name + " opened for " +
+			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), Log.LOG_LEVEL_INFO, DateTime.Now, "Log " + log.Name + " opened for " +
 				applicationName + " version " + applicationVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
 			
-			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Log " + log.Name +
+			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), Log.LOG_LEVEL_INFO, DateTime.Now, "Log " + log.Name +
 				" is logging at level " + log.LoggingLevel));
 		}
 
@@ -360,7 +360,7 @@ namespace Pelrevan.Common.Logging
 			String instanceName = manager.GetBaseProperty(log, "instanceName");
 			String instanceVersion = manager.GetBaseProperty(log, "instanceVersion");
 
-			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), 3, DateTime.Now, "Logging device for " + log.Name + " opened for " +
+			WriteLogEntry(new LogEntry(log, Thread.CurrentThread.Name, GetType().ToString(), Log.LOG_LEVEL_INFO, DateTime.Now, "Logging device for " + log.Name + " opened for " +
 				applicationName + " version " + applicationVersion + ".  Instance name = " + instanceName + ", Instance version = " + instanceVersion));
 		}
 		
