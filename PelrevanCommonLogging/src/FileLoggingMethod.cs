@@ -63,9 +63,9 @@ namespace Pelrevan.Common.Logging
 			DateTime now = DateTime.Now;
 			// This rounds down to today's midnight and then adds one day. At 13:00 the first purge
 			// is due in 11 hours, and after that every 24 hours.
-			DateTime make24HourTicksDivisbleBy24Hours = new DateTime((now.Ticks+TICKS_PER_DAY)/TICKS_PER_DAY * TICKS_PER_DAY);
+			DateTime nextMidnight = new DateTime((now.Ticks+TICKS_PER_DAY)/TICKS_PER_DAY * TICKS_PER_DAY);
 			twentyFourHourTimer = new Timer(new TimerCallback(TwentyFourHourTimerCallback), null, 
-				(make24HourTicksDivisbleBy24Hours - now), new System.TimeSpan(1, 0, 0, 0, 0));
+				(nextMidnight - now), new System.TimeSpan(1, 0, 0, 0, 0));
 		}
 
 		~FileLoggingMethod()

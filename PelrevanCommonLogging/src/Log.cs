@@ -304,10 +304,10 @@ namespace Pelrevan.Common.Logging
 			}
             System.Console.Out.WriteLine("Initializing log named " + m_LogName +
                 " at logging level " + m_CurrentLoggingLevel);
-			String propertyName = manager.GetBaseProperty ( this, "loggingMechanism" );
+			String methodNames = manager.GetBaseProperty ( this, "loggingMechanism" );
 			// This is the same parsing as ResetProperties, but without first removing existing
 			// methods, and each name goes through AddLogMethodToGenerateNewLogFile.
-			string[] tokens = propertyName.Split ( new char[] {';'});
+			string[] tokens = methodNames.Split ( new char[] {';'});
 
 			for ( int i = 0; i < tokens.Length; i ++ )
 			{
