@@ -443,12 +443,6 @@ namespace Pelrevan.Common.Logging
 
 		protected virtual void WriteLogEntry(LogEntry entry)
 		{
-			object entrySource = entry.Source;
-			if (entrySource != null)
-			{
-				string className = entrySource.GetType().FullName;
-			}
-
 			string source = entry.Source;
 			DateTime dt = entry.LogDate;
 
