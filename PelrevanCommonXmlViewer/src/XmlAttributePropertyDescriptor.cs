@@ -12,8 +12,8 @@ namespace Pelrevan.Common.XmlViewer
 	/// </summary>
 	internal class XmlAttributePropertyDescriptor: XmlGridSimpleNodeGenericPropertyDescriptor
 	{
-		public delegate void ModiffiedEventHandler(object sender, ModiffiedEvent ev);
-		public event ModiffiedEventHandler ModiffiedEv;
+		public delegate void ModifiedEventHandler(object sender, ModifiedEvent ev);
+		public event ModifiedEventHandler ModifiedEv;
 
 		private bool restrictedValue;
 
@@ -144,7 +144,7 @@ namespace Pelrevan.Common.XmlViewer
 
 			// Raised only after a successful edit; with no subscriber attached this throws
 			// NullReferenceException.
-			ModiffiedEv(this, new ModiffiedEvent());
+			ModifiedEv(this, new ModifiedEvent());
 		}
 
 		public override bool IsReadOnly 

@@ -31,7 +31,7 @@ namespace Pelrevan.Common.XmlViewer
 		/// Shared by all instances. Any modification sets it to false.
 		/// </summary>
 		public static bool updateSave = true;
-		public delegate void ModiffiedEventHandler(object sender, ModiffiedEvent e);
+		public delegate void ModifiedEventHandler(object sender, ModifiedEvent e);
 		public delegate void UpdateButton();
 		
 		public static UpdateButton updateBtn;
@@ -193,7 +193,7 @@ namespace Pelrevan.Common.XmlViewer
                             descr.SetFixedValue(fixedValue, fixedValueName);
                             swatchDescrs.Add(descr);
                             // Every call builds fresh descriptors with fresh subscriptions.
-                            descr.ModiffiedEv += new XmlAttributePropertyDescriptor.ModiffiedEventHandler(this.propertyDescr_ModiffiedEv);
+                            descr.ModifiedEv += new XmlAttributePropertyDescriptor.ModifiedEventHandler(this.propertyDescr_ModifiedEv);
                         }
 					}
 				}
@@ -210,7 +210,7 @@ namespace Pelrevan.Common.XmlViewer
                     if (fixedValue)
                         simpleDescr.SetFixedValue(fixedValue);
 					swatchDescrs.Add(simpleDescr);
-					simpleDescr.ModiffiedEv += new XmlGridSimpleNodePropertyDescriptor.ModiffiedEventHandler(this.simpleNodePropertyDescr_ModiffiedEv);
+					simpleDescr.ModifiedEv += new XmlGridSimpleNodePropertyDescriptor.ModifiedEventHandler(this.simpleNodePropertyDescr_ModifiedEv);
 				}
 				else
 				{
@@ -221,13 +221,13 @@ namespace Pelrevan.Common.XmlViewer
 			return swatchDescrs;
 		}
 		
-		private void simpleNodePropertyDescr_ModiffiedEv(object sender, ModiffiedEvent ev)
+		private void simpleNodePropertyDescr_ModifiedEv(object sender, ModifiedEvent ev)
 		{
-			// Clears the shared static flag, as propertyDescr_ModiffiedEv does.
+			// Clears the shared static flag, as propertyDescr_ModifiedEv does.
 			updateSave = false;
 		}
 
-		private void propertyDescr_ModiffiedEv(object sender, ModiffiedEvent ev)
+		private void propertyDescr_ModifiedEv(object sender, ModifiedEvent ev)
 		{
 			updateSave = false;
 		}

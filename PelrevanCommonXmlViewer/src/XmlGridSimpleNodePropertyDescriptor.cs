@@ -11,8 +11,8 @@ namespace Pelrevan.Common.XmlViewer
 	/// </summary>
 	internal class XmlGridSimpleNodePropertyDescriptor : XmlGridSimpleNodeGenericPropertyDescriptor
 	{
-		public delegate void ModiffiedEventHandler(object sender, ModiffiedEvent ev);
-		public event ModiffiedEventHandler ModiffiedEv;
+		public delegate void ModifiedEventHandler(object sender, ModifiedEvent ev);
+		public event ModifiedEventHandler ModifiedEv;
 
 		XmlSchemaElement _schemaElement ;
 		bool restrictedValue = false;
@@ -124,7 +124,7 @@ namespace Pelrevan.Common.XmlViewer
 				return;
 			
 			// Needs a subscriber; XmlGridNode.GetProperties always attaches one.
-			ModiffiedEv(this, new ModiffiedEvent());
+			ModifiedEv(this, new ModifiedEvent());
 		}
 		
 		public override bool IsReadOnly

@@ -8,9 +8,9 @@ namespace Pelrevan.Common.XmlViewer
 /// <summary>
 /// Carries no data; handlers learn the source only from sender.
 /// </summary>
-public class ModiffiedEvent : System.EventArgs
+public class ModifiedEvent : System.EventArgs
 	{
-		public ModiffiedEvent()
+		public ModifiedEvent()
 			: base()
 		{
 		}
