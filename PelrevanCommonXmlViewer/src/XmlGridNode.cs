@@ -177,21 +177,21 @@ namespace Pelrevan.Common.XmlViewer
 		public PropertyDescriptorCollection GetProperties()
 		{
             bool fixedValue = false; string fixedValueName = "";
-            PropertyDescriptorCollection swatchDescrs = new PropertyDescriptorCollection(null);
+            PropertyDescriptorCollection propertyDescrs = new PropertyDescriptorCollection(null);
 			if (_xmlNode.Attributes != null)
 			{
 				// Attributes of the document element are not listed. ParentNode must not be null,
 				// so a detached node throws here.
 				if (_xmlNode.ParentNode.NodeType != XmlNodeType.Document)
 				{
-					foreach (XmlAttribute swatchAttr in _xmlNode.Attributes)
+					foreach (XmlAttribute attribute in _xmlNode.Attributes)
 					{
                         // Permission attributes are never listed.
-                        if (swatchAttr.Name != "Permission")
+                        if (attribute.Name != "Permission")
                         {
-                            XmlAttributePropertyDescriptor descr = new XmlAttributePropertyDescriptor(swatchAttr);
+                            XmlAttributePropertyDescriptor descr = new XmlAttributePropertyDescriptor(attribute);
                             descr.SetFixedValue(fixedValue, fixedValueName);
-                            swatchDescrs.Add(descr);
+                            propertyDescrs.Add(descr);
                             // Every call builds fresh descriptors with fresh subscriptions.
                             descr.ModifiedEv += new XmlAttributePropertyDescriptor.ModifiedEventHandler(this.propertyDescr_ModifiedEv);
                         }
@@ -205,20 +205,18 @@ namespace Pelrevan.Common.XmlViewer
 				// wrap their XmlGridNode.
 				if (_childNodes[i].IsLeaf)
 				{
-					string name = _childNodes[i].XmlNode.Name;
 					XmlGridSimpleNodePropertyDescriptor simpleDescr = new XmlGridSimpleNodePropertyDescriptor(_childNodes[i].XmlNode) ;
                     if (fixedValue)
                         simpleDescr.SetFixedValue(fixedValue);
-					swatchDescrs.Add(simpleDescr);
+					propertyDescrs.Add(simpleDescr);
 					simpleDescr.ModifiedEv += new XmlGridSimpleNodePropertyDescriptor.ModifiedEventHandler(this.simpleNodePropertyDescr_ModifiedEv);
 				}
 				else
 				{
-					string name = _childNodes[i].XmlNode.Name;
-					swatchDescrs.Add(new XmlGridNodePropertyDescriptor(_childNodes[i]));
+					propertyDescrs.Add(new XmlGridNodePropertyDescriptor(_childNodes[i]));
 				}
 			}
-			return swatchDescrs;
+			return propertyDescrs;
 		}
 		
 		private void simpleNodePropertyDescr_ModifiedEv(object sender, ModifiedEvent ev)
