@@ -43,12 +43,12 @@ namespace Pelrevan.Common.XmlViewer
 										// attribute name; the first one present on the node
 										// supplies the summary, e.g. an attribute name giving
 										// "(main)".
-										string count = appNode.Value.Trim();
+										string attributeName = appNode.Value.Trim();
 
 										//works for lists of attributes; if no attributes are found the loop body just will not execute
-										if (count.Length > 0)
+										if (attributeName.Length > 0)
 										{
-											XmlAttribute joinAttribute = node.XmlNode.Attributes[count];
+											XmlAttribute joinAttribute = node.XmlNode.Attributes[attributeName];
 
 											if (null != joinAttribute)
 											{
