@@ -135,11 +135,11 @@ namespace Pelrevan.Common.XmlViewer
 					string docu = null ;
 					foreach (XmlSchemaObject ItemObject in ItemCollection)
 					{
-						XmlSchemaDocumentation DocubObject = ItemObject as XmlSchemaDocumentation;
+						XmlSchemaDocumentation DocuObject = ItemObject as XmlSchemaDocumentation;
 						
-						if ( DocubObject != null && DocubObject.Markup != null)
+						if ( DocuObject != null && DocuObject.Markup != null)
 						{
-							foreach (XmlNode Markup in DocubObject.Markup)
+							foreach (XmlNode Markup in DocuObject.Markup)
 							{
 								// docu starts as null, so the first line becomes "\n    text".
 								// Tabs become two spaces. No documentation returns null, which the
