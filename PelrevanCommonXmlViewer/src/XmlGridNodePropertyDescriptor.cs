@@ -103,8 +103,7 @@ namespace Pelrevan.Common.XmlViewer
 				// typed schema still show up as text.
 				try
 				{
-					Type type = _node.SchemaElement.SchemaType.Datatype.ValueType;
-					return type;
+					return _node.SchemaElement.SchemaType.Datatype.ValueType;
 				}
 				catch (NullReferenceException)
 				{
