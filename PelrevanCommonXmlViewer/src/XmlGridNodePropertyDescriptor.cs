@@ -58,11 +58,11 @@ namespace Pelrevan.Common.XmlViewer
 			{
 				// Builds the grid help text from the element name, its schema type name and every
 				// documentation text of its annotation; appinfo items are passed over.
-				XmlNodeDescription d = new XmlNodeDescription(DisplayName);
+				XmlNodeDescription descr = new XmlNodeDescription(DisplayName);
 				XmlSchemaElement schemaElement = _node.SchemaElement;
 				if (schemaElement != null && schemaElement.ElementSchemaType != null)
 				{
-					d.DataType = schemaElement.ElementSchemaType.Name;
+					descr.DataType = schemaElement.ElementSchemaType.Name;
 					if (schemaElement.Annotation != null)
 					{
 						string docs = null;
@@ -75,10 +75,10 @@ namespace Pelrevan.Common.XmlViewer
 								docs = docs + "\n" + documentationNode.InnerText.Trim();
 							}
 						}
-						d.Documentation = docs;
+						descr.Documentation = docs;
 					}
 				}
-				return d.ToString();
+				return descr.ToString();
 			}
 		}
 
@@ -170,27 +170,27 @@ namespace Pelrevan.Common.XmlViewer
 				return value;
 			}
 
-			NumericUpDown dem = new NumericUpDown();
+			NumericUpDown numericUpDown = new NumericUpDown();
 
 			// Convert.ToDecimal throws on a value that cannot be read as a number.
 			decimal val = Convert.ToDecimal(value);
 
 			// A bound that the value lies outside of is moved to the value, so a value of 150 with
 			// a maximum of 100 gets a maximum of 150 and is shown as it is.
-			dem.Maximum = Math.Max(_maxVal, val);
-			dem.Minimum = Math.Min(_minVal, val);
+			numericUpDown.Maximum = Math.Max(_maxVal, val);
+			numericUpDown.Minimum = Math.Min(_minVal, val);
 
 			// Setting a value outside the control's current range throws, so the bounds above must
 			// be set first.
-			dem.Value = val;
+			numericUpDown.Value = val;
 
 			// Use the edSvc to show our forms control as the drop down.
-			edSvc.DropDownControl(dem);
+			edSvc.DropDownControl(numericUpDown);
 
 			// The edited value goes back as text, as the grid reads it, so that the grid converts
 			// it to the property's type.
-			string edited = dem.Value.ToString();
-			dem.Dispose();
+			string edited = numericUpDown.Value.ToString();
+			numericUpDown.Dispose();
 			return edited;
 		}
 	}
