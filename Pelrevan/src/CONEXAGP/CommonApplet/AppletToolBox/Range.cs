@@ -18,21 +18,21 @@ namespace Pelrevan.CONEXAGP.CommonApplet.AppletToolBox
 			set {m_maximum = value;}
 		}
 
-		// сonstructor for integers
+		// constructor for integers
 		public Range(int minimum, int maximum)
 		{
 			m_minimum = minimum;
 			m_maximum = maximum;
 		}
 
-		// сonstructor for double floating point
+		// constructor for double floating point
 		public Range(double minimum, double maximum)
 		{
 			m_minimum = minimum ; 
 			m_maximum = maximum ; 
 		}
 
-		// сonstructor for strings
+		// constructor for strings
 		public Range (string strMinimum, string strMaximum)
 		{
 			// Set minium to desired decimal formatting
