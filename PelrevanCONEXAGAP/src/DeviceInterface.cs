@@ -1048,7 +1048,6 @@ namespace Pelrevan.CONEXAGAP
                     int queryResult = m_ConexInterface.OpenInstrument(InstrumentKey);
                     if (queryResult == 0)
                     {
-                        string strErrString = string.Empty;
                         string strControllerVersion = string.Empty;
                         strControllerVersion = GetControllerVersion();
                         if (string.IsNullOrEmpty(strControllerVersion))
