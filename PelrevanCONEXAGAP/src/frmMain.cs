@@ -980,10 +980,10 @@ namespace Pelrevan.CONEXAGAP
         {
             if (listBoxCommandHistory.SelectedItem != null)
             {
-                string temp = listBoxCommandHistory.SelectedItem.ToString();
+                string historyEntry = listBoxCommandHistory.SelectedItem.ToString();
                 // The "device:" prefix added when sending is dropped. For example, "dev:cmd"
                 // becomes "cmd". Without any ':' IndexOf returns -1, so the whole entry is used.
-                textBoxCommand.Text = temp.Substring(1 + temp.IndexOf(':'));
+                textBoxCommand.Text = historyEntry.Substring(1 + historyEntry.IndexOf(':'));
             }
         }
         #endregion
@@ -1257,16 +1257,16 @@ namespace Pelrevan.CONEXAGAP
                     {
                         // The magnitude is clamped to 100. For example, 95 + a step of 10 gives
                         // 100 rather than 105.
-                        double tmp = m_currentJogValue[axis] + m_jogAccelerationStep[axis];
+                        double newJogValue = m_currentJogValue[axis] + m_jogAccelerationStep[axis];
 
-                        if (tmp > 100.0)
-                            tmp = 100.0;
+                        if (newJogValue > 100.0)
+                            newJogValue = 100.0;
 
                         // If a step would take the value below 0, the value is left unchanged and
                         // no new command is sent.
-                        if (tmp >= 0.0 && tmp <= 100.0)
+                        if (newJogValue >= 0.0 && newJogValue <= 100.0)
                         {
-                            m_currentJogValue[axis] = tmp;
+                            m_currentJogValue[axis] = newJogValue;
                             dev.MoveJogging(m_currentJogValue[axis] * m_jogMotionDirection[axis]);
                         }
                     }
@@ -1274,14 +1274,14 @@ namespace Pelrevan.CONEXAGAP
                     {
                         // The magnitude floors at 0. For example, 3 - 5 gives 0, and a jog of 0 is
                         // then sent while the direction stays set.
-                        double tmp = m_currentJogValue[axis] - m_jogDecelerationStep[axis];
+                        double newJogValue = m_currentJogValue[axis] - m_jogDecelerationStep[axis];
 
-                        if (tmp < 0.0)
-                            tmp = 0.0;
+                        if (newJogValue < 0.0)
+                            newJogValue = 0.0;
 
-                        if (tmp >= 0.0 && tmp <= 100.0)
+                        if (newJogValue >= 0.0 && newJogValue <= 100.0)
                         {
-                            m_currentJogValue[axis] = tmp;
+                            m_currentJogValue[axis] = newJogValue;
                             dev.MoveJogging(m_currentJogValue[axis] * m_jogMotionDirection[axis]);
                         }
                     }
