@@ -1108,7 +1108,7 @@ namespace Pelrevan.CONEXAGP
         private bool IsQuerySuccess(int queryResult)
         {
             // disconnect
-            if (queryResult != 0)
+            if (queryResult != ConexAGPCmds.SUCCESS)
             {
                 if (m_CommunicationIsStopped == false)
                 {
@@ -1117,7 +1117,7 @@ namespace Pelrevan.CONEXAGP
             }
 
             // status
-            return queryResult == 0;
+            return queryResult == ConexAGPCmds.SUCCESS;
         }
 
         private void UpdateErrorMessage(string strCurrentMethodName, string strErrorMessage, string strErrorStringReturnedByCommand)
@@ -1168,7 +1168,7 @@ namespace Pelrevan.CONEXAGP
             // try to open controller
             if ((m_ConexInterface != null) &&
                 (string.IsNullOrEmpty(InstrumentKey) == false) &&
-                (m_ConexInterface.OpenInstrument(this.InstrumentKey) == 0))
+                (m_ConexInterface.OpenInstrument(this.InstrumentKey) == ConexAGPCmds.SUCCESS))
             {
                 string controllerVersion = string.Empty;
 
