@@ -1358,9 +1358,8 @@ namespace Pelrevan.CONEXAGP
                             // the assembly's code. A file that is not a .NET assembly throws and
                             // ends the listing with a message box.
                             AssemblyName assemblyName = Assembly.ReflectionOnlyLoadFrom(assyPath + "\\" + fsInfo[i].Name).GetName();
-                            System.Version version = assemblyName.Version;
                             m_strAssName[i] = assemblyName.Name;
-                            m_strAssVers[i] = version.ToString();
+                            m_strAssVers[i] = assemblyName.Version.ToString();
                         }
                     }
                 }
