@@ -136,8 +136,7 @@ namespace Pelrevan.Common.XmlViewer
 					return base.IsReadOnly;
 				else
 				{
-					string fixedValue = SchemaElement.FixedValue;
-					if (fixedValue != null)
+					if (SchemaElement.FixedValue != null)
 						return true ;
 					return false;
 				}
