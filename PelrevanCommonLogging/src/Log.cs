@@ -639,7 +639,7 @@ namespace Pelrevan.Common.Logging
 		{
 			LogString ( source, message, LOG_LEVEL_WARNING );
 		}
-		/// <summary>External method to log a message at the LOG_LEVEL_DEACTIVATED level;
+		/// <summary>External method to log a message at the LOG_LEVEL_DEACTIVATE level;
 		/// that is, always log this message.
 		/// </summary>
 		/// <param name="source">What class the message is coming from.

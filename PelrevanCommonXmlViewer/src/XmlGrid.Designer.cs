@@ -189,7 +189,7 @@ namespace Pelrevan.Common.XmlViewer
 		}
 
         //
-        // fileNameStatusBar_Hover
+        // fileNameStatusBar_MouseHover
         //
 		private void fileNameStatusBar_MouseHover(object sender, System.EventArgs e)
 		{
