@@ -442,7 +442,7 @@ namespace Pelrevan.CONEXAGAP
         private Boolean IsQuerySuccess(Int32 queryResult)
         {
             // The command library reports success as 0; any other code is treated as a failure.
-            return queryResult == 0;
+            return queryResult == ConexAGAPCmds.SUCCESS;
         }
 
         #endregion

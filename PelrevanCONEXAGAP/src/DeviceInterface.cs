@@ -984,14 +984,14 @@ namespace Pelrevan.CONEXAGAP
         {
             // Any nonzero result counts as a failure. Only the first failure after a connect calls
             // Disconnect, because Disconnect marks communication stopped.
-            if (queryResult != 0)
+            if (queryResult != ConexAGAPCmds.SUCCESS)
             {
                 if (!m_CommunicationIsStopped)  //means only the first time disconnect detected
                 {
                     Disconnect();       //disconnect if connection lost
                 }
             }
-            return (queryResult == 0);
+            return (queryResult == ConexAGAPCmds.SUCCESS);
         }
 
         /// <summary>
@@ -1046,7 +1046,7 @@ namespace Pelrevan.CONEXAGAP
                 if (!string.IsNullOrEmpty(InstrumentKey))
                 {
                     int queryResult = m_ConexInterface.OpenInstrument(InstrumentKey);
-                    if (queryResult == 0)
+                    if (queryResult == ConexAGAPCmds.SUCCESS)
                     {
                         string strControllerVersion = string.Empty;
                         strControllerVersion = GetControllerVersion();
