@@ -22,8 +22,8 @@ namespace Pelrevan.Tests
         /// so each one must list the generated enum's values in its order (Level is cast to int).
         /// </summary>
         [Theory]
-        [InlineData("002")]
-        [InlineData("004")]
+        [InlineData("PelrevanCONEXAGAP")]
+        [InlineData("PelrevanCONEXAGP")]
         public void ShippedXmlValidatesAgainstItsXsdWhoseEnumerationsMatchTheClasses(string program)
         {
             XmlDocument document = new XmlDocument();
@@ -49,7 +49,7 @@ namespace Pelrevan.Tests
         public void ConvertMouseConfigurationCarriesTheSevenActionsOver()
         {
             ConfigurationManager manager = ConfigurationManager.GetInstance();
-            manager.loadConfiguration(Shipped("002"));
+            manager.loadConfiguration(Shipped("PelrevanCONEXAGAP"));
             Pelrevan.CONEXAGAP.AppletToolBox.MouseConfiguration m = manager.ConvertMouseConfiguration(manager.Config.MouseConfiguration);
 
             var actions = new[] { m.EnterPositionTracking, m.ExitPositionTracking, m.SelectXaxis, m.SelectYaxis, m.IncreaseSensibility, m.DecreaseSensibility, m.MemorizeCurrentPosition };
